@@ -6,7 +6,7 @@ using DriverServiceEx.ReceiveEvent;
 using MQTTnet;
 using Melvirix.AutoWeighingSystem.Business.CustomModel;
 using Melvirix.AutoWeighingSystem.Business.CustomScale;
-using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using Melvirix.AutoWeighingSystem.Business.PropertyUI;
 using System;

@@ -11,7 +11,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage;
-using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using Common;
 
 namespace Melvirix.AutoWeighingSystem.Business.CustomMachine

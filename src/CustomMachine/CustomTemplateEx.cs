@@ -4,7 +4,7 @@ using DriverServiceEx.Device;
 using DriverServiceEx.Handshake;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using Melvirix.AutoWeighingSystem.Business.CustomModel;
 using Melvirix.AutoWeighingSystem.Business.CustomScale;
 using Melvirix.AutoWeighingSystem.Business.KeyEventHandlerUtil;

@@ -8,7 +8,7 @@ using Melvirix.AutoWeighingSystem.Business.CustomScale;
 using Melvirix.AutoWeighingSystem.Business.CustomModel;
 using AutoScale.Model;
 using AutoScale.Model.AWS;
-using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using Common;
 using System.Collections;
 

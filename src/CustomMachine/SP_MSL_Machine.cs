@@ -3,7 +3,7 @@ using AutoScale.Model.AWS;
 using DriverServiceEx;
 using ICMQTT;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using Melvirix.AutoWeighingSystem.Business.CustomModel;
 using MQTTClass;
 using MQTTnet.Protocol;

@@ -4,7 +4,7 @@ using DriverServiceEx.Device;
 using DriverServiceEx.Handshake;
 using DriverServiceEx.ReceiveEvent;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using Melvirix.AutoWeighingSystem.Business.CustomModel;
 using Melvirix.AutoWeighingSystem.Business.PropertyUI;
 using System;

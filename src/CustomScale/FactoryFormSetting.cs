@@ -2,7 +2,7 @@ using DriverServiceEx;
 using DriverServiceEx.Device;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -13,7 +13,7 @@ using DriverServiceEx.Model;
 using DriverServiceEx.ReceiveEvent;
 using Melvirix.AutoWeighingSystem.Business.Common;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using Melvirix.AutoWeighingSystem.Business.CustomModel;
 using Melvirix.AutoWeighingSystem.Business.PropertyUI;
 using AutoScale.Common;

@@ -1,5 +1,5 @@
 using Melvirix.AutoWeighingSystem.Business.Common;
-using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using System.Collections.Generic;
 using System.ComponentModel;
 

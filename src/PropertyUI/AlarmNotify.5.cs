@@ -1,5 +1,4 @@
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage;
-using Melvirix.AutoWeighingSystem.Business.DeviceManage;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Threading;

@@ -1,4 +1,4 @@
-using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using System.Collections.Generic;
 using System.ComponentModel;
 

@@ -1,4 +1,4 @@
-using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using System.Windows;
 using System.Windows.Controls;
 

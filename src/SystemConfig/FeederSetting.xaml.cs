@@ -1,5 +1,5 @@
 using Common;
-using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,5 +1,4 @@
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-using Melvirix.AutoWeighingSystem.Business.NewControl;
 using Melvirix.AutoWeighingSystem.Business.PropertyUI;
 using System;
 using System.ComponentModel;

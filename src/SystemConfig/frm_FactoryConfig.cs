@@ -9,7 +9,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DriverServiceEx;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using AutoScale.Common;
 
 namespace Melvirix.AutoWeighingSystem.Business.SystemConfig

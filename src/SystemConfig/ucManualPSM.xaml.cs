@@ -1,7 +1,7 @@
 using Common;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using Melvirix.AutoWeighingSystem.Business.PropertyUI;
 using Melvirix.AutoWeighingSystem.Business.PropertyUI.HelixProperty;
 using PCManualScale;

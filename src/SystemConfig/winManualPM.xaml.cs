@@ -1,4 +1,4 @@
-using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using Melvirix.AutoWeighingSystem.Business.Common.Core;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using Melvirix.AutoWeighingSystem.Business.PropertyUI;
