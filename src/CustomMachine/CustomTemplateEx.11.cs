@@ -17,37 +17,8 @@ using System.Windows.Media.Animation;
 
 namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
 {
-    [TemplatePart(Name = "PART_ButtonStart", Type = typeof(Button))]
-    public class CustomTemplateEx : Control
+    public partial class CustomTemplateEx : Control
     {
-
-        private ISubGroup ISubGroupBSMaterialBucketsLock;
-
-        private ISubGroup ISubGroupBSBucketError;
-
-        /// <summary>
-        /// 日志
-        /// </summary>
-        protected ArrayList arrLog;
-
-        /// <summary>
-        /// 料桶管道对照
-        /// </summary>
-        public TanksNotify TanksRealTime { get; set; }
-
-        /// <summary>
-        /// 条码扫描
-        /// </summary>
-        private BarcodeScanning BarcodeScanning;
-
-        /// <summary>
-        /// 日志名称
-        /// </summary>
-        private string bsLogName;
-
-        private bool isBarcodeScanning;
-
-        private List<BarcodeScanningModel> _BarcodeScanningModelList;
 
         /// <summary>
         /// Starts one background write to the line controller, chosen by the first list entry. When
@@ -66,7 +37,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                 {
                     arrLog = new ArrayList();
                     arrLog.Add("获写入扫描指示过程中........"); ;
-                    Common.Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.Error, bsLogName);
+                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Error, bsLogName);
                     return;
                 }
 
@@ -96,7 +67,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                 ISubGroupBSBucketError.DeviceGroup.ListItems.Where(w => w.Type == channelno.ToString()).FirstOrDefault().Value = bucketno;
                                 arrLog = new ArrayList();
                                 arrLog.Add(string.Format("开始入料管道号{0}，桶号{1}", channelno, bucketno));
-                                Common.Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.Error, bsLogName);
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Error, bsLogName);
                                 isBarcodeScanning = false;
                                 // Handle TransactionID + 2 marks the channel write. The completion
                                 // handler treats it like the error write and starts the error
@@ -104,7 +75,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                 ISubGroupBSBucketError.AsyncWrite(ISubGroupBSBucketError.DeviceGroup.ListItems.ToArray(), ISubGroupBSBucketError.DeviceGroup.TransactionID + 2);
                                 arrLog = new ArrayList();
                                 arrLog.Add(string.Format("结束入料管道号{0}，桶号{1}", channelno, bucketno));
-                                Common.Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.Error, bsLogName);
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Error, bsLogName);
                             }
                             #endregion
                             else
@@ -117,14 +88,14 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                     ISubGroupBSBucketError.DeviceGroup.ListItems.ForEach(v => v.Value = ErrorNo);
                                     arrLog = new ArrayList();
                                     arrLog.Add(string.Format("开始写入扫描错误指示{0}", ErrorNo));
-                                    Common.Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.Error, bsLogName);
+                                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Error, bsLogName);
                                     isBarcodeScanning = false;
                                     // Handle TransactionID (no offset) marks the error-indicator
                                     // write.
                                     ISubGroupBSBucketError.AsyncWrite(ISubGroupBSBucketError.DeviceGroup.ListItems.ToArray(), ISubGroupBSBucketError.DeviceGroup.TransactionID);
                                     arrLog = new ArrayList();
                                     arrLog.Add(string.Format("写入扫描错误指示{0}结束", ErrorNo));
-                                    Common.Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.Error, bsLogName);
+                                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Error, bsLogName);
                                 }
                                 #endregion
                                 else
@@ -133,14 +104,14 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                     ISubGroupBSBucketError.DeviceGroup.ListItems.ForEach(v => v.Value = 0);
                                     arrLog = new ArrayList();
                                     arrLog.Add("开始复归扫描错误");
-                                    Common.Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.Error, bsLogName);
+                                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Error, bsLogName);
                                     isBarcodeScanning = false;
                                     // Handle TransactionID + 1 marks the reset. On success it is
                                     // only logged.
                                     ISubGroupBSBucketError.AsyncWrite(ISubGroupBSBucketError.DeviceGroup.ListItems.ToArray(), ISubGroupBSBucketError.DeviceGroup.TransactionID + 1);
                                     arrLog = new ArrayList();
                                     arrLog.Add("复归扫描错误结束");
-                                    Common.Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.Error, bsLogName);
+                                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Error, bsLogName);
                                     #endregion
                                 }
                             }
@@ -172,12 +143,12 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                 }
                                 arrLog = new ArrayList();
                                 arrLog.Add(string.Format("写入扫描管道号{0}和桶号{1}开始", BarcodeScanningModelList.FirstOrDefault().ChannelType, string.Join(",", BarcodeScanningModelList.Select(s => s.BucketNo).ToArray())));
-                                Common.Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.Error, bsLogName);
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Error, bsLogName);
                                 isBarcodeScanning = false;
                                 ISubGroupBSMaterialBucketsLock.AsyncWrite(ISubGroupBSMaterialBucketsLock.DeviceGroup.ListItems.ToArray(), ISubGroupBSMaterialBucketsLock.DeviceGroup.TransactionID);
                                 arrLog = new ArrayList();
                                 arrLog.Add(string.Format("写入扫描管道号{0}和桶号{1}结束", BarcodeScanningModelList.FirstOrDefault().ChannelType, string.Join(",", BarcodeScanningModelList.Select(s => s.BucketNo).ToArray())));
-                                Common.Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.Error, bsLogName);
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Error, bsLogName);
                             }
                             #endregion
                             else
@@ -207,14 +178,14 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                 }
                                 arrLog = new ArrayList();
                                 arrLog.Add("所有料桶关锁开始"); ;
-                                Common.Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.Error, bsLogName);
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Error, bsLogName);
                                 isBarcodeScanning = false;
                                 // Only items whose value is 0 are sent, under handle TransactionID
                                 // + 1.
                                 ISubGroupBSMaterialBucketsLock.AsyncWrite(ISubGroupBSMaterialBucketsLock.DeviceGroup.ListItems.Where(w => w.Value != null && (int)w.Value == 0).ToArray(), ISubGroupBSMaterialBucketsLock.DeviceGroup.TransactionID + 1);
                                 arrLog = new ArrayList();
                                 arrLog.Add("所有料桶关锁结束"); ;
-                                Common.Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.Error, bsLogName);
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Error, bsLogName);
                                 #endregion
                             }
 
@@ -223,14 +194,14 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                     catch (Exception e)
                     {
                         isBarcodeScanning = true;
-                        Common.Log.GetIns().WriteErrorLog(e, Common.Log.LogType.Exception);
+                        global::Common.Log.GetIns().WriteErrorLog(e, global::Common.Log.LogType.Exception);
                     }
                 });
                 taskScanBarcode.Start();
             }
             catch (Exception ex)
             {
-                Common.Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.Exception);
+                global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.Exception);
             }
         }
 
@@ -265,7 +236,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         {
                             arrLog = new ArrayList();
                             arrLog.Add("扫描错误，写入扫描错误指示成功");
-                            Common.Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.Error, bsLogName);
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Error, bsLogName);
                             // Both the channel write and the error write start the scanner's error
                             // countdown.
                             ScanWriteComplete(false);
@@ -274,7 +245,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         {
                             arrLog = new ArrayList();
                             arrLog.Add("扫描错误，复归扫描错误指示成功");
-                            Common.Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.Error, bsLogName);
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Error, bsLogName);
                         }
                         #endregion
                     }
@@ -287,14 +258,14 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         {
                             arrLog = new ArrayList();
                             arrLog.Add("扫描成功，写入扫描管道号和桶号成功");
-                            Common.Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.Error, bsLogName);
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Error, bsLogName);
                             ScanWriteComplete(true);
                         }
                         else
                         {
                             arrLog = new ArrayList();
                             arrLog.Add("扫描成功，复归扫描管道号和桶号成功");
-                            Common.Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.Error, bsLogName);
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Error, bsLogName);
                         }
                         #endregion
                     }
@@ -311,7 +282,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         #region 错误
                         arrLog = new ArrayList();
                         arrLog.Add("扫描错误，写入扫描错误指示失败");
-                        Common.Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.Error, bsLogName);
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Error, bsLogName);
                         // A failed write is sent again with the stored list and the same isError
                         // flag. No limit is kept here, so each failed completion queues another
                         // attempt.
@@ -322,7 +293,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                     {
                         arrLog = new ArrayList();
                         arrLog.Add("扫描成功，写入扫描管道号和桶号失败");
-                        Common.Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.Error, bsLogName);
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Error, bsLogName);
                         WirteBarcodeCodeScanning(_BarcodeScanningModelList, true);
                     }
                     #endregion
@@ -331,7 +302,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
             catch (Exception e)
             {
                 isBarcodeScanning = true;
-                Common.Log.GetIns().WriteErrorLog(e, Common.Log.LogType.Exception);
+                global::Common.Log.GetIns().WriteErrorLog(e, global::Common.Log.LogType.Exception);
             }
         }
 
@@ -355,7 +326,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
             }
             catch (Exception e)
             {
-                Common.Log.GetIns().WriteErrorLog(e, Common.Log.LogType.Exception);
+                global::Common.Log.GetIns().WriteErrorLog(e, global::Common.Log.LogType.Exception);
             }
         }
 

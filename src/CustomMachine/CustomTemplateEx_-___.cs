@@ -1598,7 +1598,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
 
                 // The error is only logged under LogType.Computer and not rethrown, so the caller
                 // always sees a normal return.
-                Common.Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.Computer);
+                global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.Computer);
             }
         }
     }

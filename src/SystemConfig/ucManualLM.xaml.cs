@@ -140,7 +140,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
-                Common.Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.Manual);
+                global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.Manual);
             }
         }
 
@@ -185,7 +185,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
-                Common.Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.Manual);
+                global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.Manual);
             }
         }
     }

@@ -149,7 +149,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
-                Common.Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.Manual);
+                global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.Manual);
             }
         }
 
@@ -196,7 +196,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 // Any failure, including a bad Tag, is shown to the operator and logged under the
                 // Manual log type.
                 MessageBox.Show(ex.Message);
-                Common.Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.Manual);
+                global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.Manual);
             }
         }
     }
