@@ -1,8 +1,6 @@
 using Melvirix.AutoWeighingSystem.Business.Common;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage;
-using Melvirix.AutoWeighingSystem.Business.CustomLanguage;
 using Melvirix.AutoWeighingSystem.Business.CustomModel;
-using Melvirix.AutoWeighingSystem.Business.CustomProcess;
 using Melvirix.AutoWeighingSystem.Business.CustomScale;
 using Melvirix.AutoWeighingSystem.Business.PropertyUI;
 using AutoScale.Model;
@@ -20,9 +18,7 @@ using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
 using UserAuthority;
-using Melvirix.AutoWeighingSystem.Business.CustomThread;
 using Newtonsoft.Json;
-using Melvirix.AutoWeighingSystem.Business.CustomMachine.CustomModel;
 using System.Windows.Media.Media3D;
 using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 

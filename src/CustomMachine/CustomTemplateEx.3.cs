@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Melvirix.AutoWeighingSystem.Business.Common.DBHelper;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;

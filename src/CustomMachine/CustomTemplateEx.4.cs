@@ -17,11 +17,7 @@ using System.Data.OleDb;
 using System.Threading.Tasks;
 using System.Windows;
 using AutoScale.BLL;
-using Melvirix.AutoWeighingSystem.Business.Common.BatchingSet;
-using Melvirix.AutoWeighingSystem.Business.Common.FileManage;
-using AutoScale.Business.CustomMachine;
 using NetModule.Operation;
-using Melvirix.AutoWeighingSystem.Business.Common.LightsSignal;
 using LogType = Common.Log.LogType;
 
 namespace Melvirix.AutoWeighingSystem.Business.CustomMachine

@@ -15,8 +15,6 @@ using Melvirix.AutoWeighingSystem.Business.Common.SystemManage;
 using Melvirix.AutoWeighingSystem.Business.CustomModel;
 using Melvirix.AutoWeighingSystem.Business.CustomScale;
 using Melvirix.AutoWeighingSystem.Business.SystemConfig;
-using Melvirix.AutoWeighingSystem.Business.UserLogin;
-using Melvirix.AutoWeighingSystem.Business.UserManage;
 using MQTTClass;
 
 namespace Melvirix.AutoWeighingSystem.Business.CustomMachine

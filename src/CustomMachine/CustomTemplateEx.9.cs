@@ -12,6 +12,7 @@ using System.Windows;
 using System.Windows.Controls;
 using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using LogType = Common.Log.LogType;
+using WorkOrderModel = Melvirix.AutoWeighingSystem.Business.CustomModel.WorkOrderModel;
 
 namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
 {

@@ -2,19 +2,14 @@ using Common;
 using DriverServiceEx;
 using DriverServiceEx.Device;
 using DriverServiceEx.Handshake;
+using PCManualScale.Common.DeviceService;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using Melvirix.AutoWeighingSystem.Business.CustomModel;
 using Melvirix.AutoWeighingSystem.Business.CustomScale;
-using Melvirix.AutoWeighingSystem.Business.KeyEventHandlerUtil;
-using Melvirix.AutoWeighingSystem.Business.KeyEventUtil;
-using Melvirix.AutoWeighingSystem.Business.PrintScreen.Details;
-using Melvirix.AutoWeighingSystem.Business.PrintScreen.Monthly;
 using Melvirix.AutoWeighingSystem.Business.PropertyUI;
 using Melvirix.AutoWeighingSystem.Business.SystemConfig;
-using Melvirix.AutoWeighingSystem.Common;
-using Melvirix.AutoWeighingSystem.Model;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -117,7 +112,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
 
         private Calibration Calibration;
 
-        private ManualValve ManualValveOP;
+        private CustomScale.ManualValve ManualValveOP;
 
         private AutoCalibration AutoCalibration;
 

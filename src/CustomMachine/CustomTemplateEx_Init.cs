@@ -2,17 +2,11 @@ using AutoScale.BLL.AWS;
 using AutoScale.Common;
 using AutoScale.Model;
 using AutoScale.Model.AWS;
-using AutoScale.Model.NetRs;
 using Common;
 using DriverServiceEx.Device;
 using DriverServiceEx.Device.KepDevice;
-using Melvirix.AutoWeighingSystem.Business.Common.DeviceInterface;
-using Melvirix.AutoWeighingSystem.Business.Common.Protocol;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-using Melvirix.AutoWeighingSystem.Business.CustomControl;
-using Melvirix.AutoWeighingSystem.Business.CustomLog;
-using Melvirix.AutoWeighingSystem.Business.CustomMachine.ScanBarcode;
 using Melvirix.AutoWeighingSystem.Business.CustomModel;
 using Melvirix.AutoWeighingSystem.Business.CustomScale;
 using Melvirix.AutoWeighingSystem.Business.PropertyUI;
@@ -23,9 +17,9 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using UserAuthority.BLL;
-using UserAuthority.Common;
 using UserAuthority.Model;
+using SystemClass = Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
+using WorkOrderModel = Melvirix.AutoWeighingSystem.Business.CustomModel.WorkOrderModel;
 
 namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Melvirix.AutoWeighingSystem.Business.CustomControl;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using Melvirix.AutoWeighingSystem.Business.CustomScale;
 using Melvirix.AutoWeighingSystem.Business.CustomModel;
@@ -11,6 +10,7 @@ using AutoScale.Model.AWS;
 using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using Common;
 using System.Collections;
+using WorkOrderModel = Melvirix.AutoWeighingSystem.Business.CustomModel.WorkOrderModel;
 
 namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
 {

@@ -19,6 +19,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using LogType = global::Common.Log.LogType;
 using SystemEnum = Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using WorkOrderModel = Melvirix.AutoWeighingSystem.Business.CustomModel.WorkOrderModel;
 
 namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
 {

@@ -4,7 +4,7 @@ using Common;
 using DriverServiceEx;
 using DriverServiceEx.Device;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage;
-using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
+using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 
 namespace Melvirix.AutoWeighingSystem.Business.CustomScale

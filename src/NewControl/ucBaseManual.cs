@@ -9,7 +9,7 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace Melvirix.AutoWeighingSystem.Business.NewControl
+namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
 {
     /// <summary>
     /// Base for manual valve panels. Derived panels must assign ValveNotify before RefreshValue

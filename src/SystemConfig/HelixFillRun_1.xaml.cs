@@ -1,5 +1,4 @@
 using AutoScale.BLL.AWS;
-using AutoScale.Model.ViewModels;
 using Common;
 using DriverServiceEx;
 using DriverServiceEx.Device;

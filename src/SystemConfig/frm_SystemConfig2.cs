@@ -23,7 +23,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
 {
     public partial class frm_SystemConfig2 : Form
     {
-        List<Model.SystemConfig> listIOConfigDischarge = new List<Model.SystemConfig>();
+        List<SystemConfig> listIOConfigDischarge = new List<SystemConfig>();
         SystemSetting systemSetting;
         ISubServer ISubServer = null;
         Channel<Group<Item>> IDeviceChannel = null;
@@ -141,10 +141,10 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     {
                         case "IOConfig_Discharge":
                             listIOConfigDischarge.Clear();
-                            Model.SystemConfig config = null;
+                            SystemConfig config = null;
                             foreach (var item in group.ListItems)
                             {
-                                config = new Model.SystemConfig();
+                                config = new SystemConfig();
                                 DataRow[] dr = dtLang.Select("ControlName='" + item.Name + "'");
                                 // When the language table has no row for the item, the raw item
                                 // name is shown.
@@ -171,12 +171,12 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 Log.GetIns().WriteErrorLog(ex, Log.LogType.ERR);
             }
         }
-        private delegate void dgvDelegate(List<Model.SystemConfig> listConfig, string groupName);
+        private delegate void dgvDelegate(List<SystemConfig> listConfig, string groupName);
         /// <summary>
         /// RefreshValue may be called off the UI thread, so the call is re-dispatched through
         /// Invoke before the grid is touched.
         /// </summary>
-        private void SetDgvDataSource(List<Model.SystemConfig> listConfig, string groupName)
+        private void SetDgvDataSource(List<SystemConfig> listConfig, string groupName)
         {
             try
             {

@@ -10,7 +10,6 @@ using DriverServiceEx;
 using DriverServiceEx.Device;
 using Common;
 using Melvirix.AutoWeighingSystem.Business.PropertyUI;
-using Melvirix.AutoWeighingSystem.Business.BusinessMain;
 using AutoScale.Model;
 using AutoScale.Model.AWS;
 using AutoScale.BLL.AWS;

@@ -9,12 +9,9 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Linq.Expressions;
 using Common;
-using Melvirix.AutoWeighingSystem.Business.Common.GlobalCommand;
 using AutoScale.Model.AWS;
 using AutoScale.BLL.AWS;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.Model;
-using Melvirix.AutoWeighingSystem.Experiment.Common;
 
 using DriverServiceEx;
 using DriverServiceEx.Device;

@@ -8,6 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Melvirix.AutoWeighingSystem.Business.PropertyUI;
+using SystemClass = Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 #region 注释
 /*****************************************************************
 * 文件名称：ucManualLM.xaml.cs

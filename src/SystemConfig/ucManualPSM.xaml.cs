@@ -3,7 +3,6 @@ using Melvirix.AutoWeighingSystem.Business.Common.SystemManage;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using Melvirix.AutoWeighingSystem.Business.PropertyUI;
-using Melvirix.AutoWeighingSystem.Business.PropertyUI.HelixProperty;
 using PCManualScale;
 using System;
 using System.Collections.Generic;

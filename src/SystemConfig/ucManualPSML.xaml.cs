@@ -1,7 +1,6 @@
 using Common;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage;
 using Melvirix.AutoWeighingSystem.Business.PropertyUI;
-using Melvirix.AutoWeighingSystem.Business.UpdatePart.ControlPCTest;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -10,6 +9,7 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using SystemClass = Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 
 namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
 {

@@ -10,7 +10,6 @@ using Melvirix.AutoWeighingSystem.Business.Common.SystemManage;
 using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using Melvirix.AutoWeighingSystem.Business.PropertyUI;
-using Melvirix.AutoWeighingSystem.Business.PropertyUI.HelixProperty;
 
 namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
 {

@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Melvirix.AutoWeighingSystem.Business.Common.DAL;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage;
 using Melvirix.AutoWeighingSystem.Business.PropertyUI;
 using Common;

@@ -1,5 +1,4 @@
 using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
-using Melvirix.AutoWeighingSystem.Business.Common.Core;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using Melvirix.AutoWeighingSystem.Business.PropertyUI;
 using Common;
@@ -91,7 +90,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
 
                     short AreaNo = 0;
                     short BucketNo = 0;
-                    DataTable dtBucketInfo = openCloseManager.GetBucketNoForManualMode(ScaleNo, VNum);
+                    DataTable dtBucketInfo = bm.GetBucketNoForManualMode(ScaleNo, VNum);
                     // The valve must map to exactly one bucket. No match or several matches are
                     // both rejected.
                     if (dtBucketInfo.Rows.Count != 1)
