@@ -182,6 +182,81 @@ namespace Melvirix.AutoWeighingSystem.Business.PropertyUI
         }
 
         /// <summary>
+        /// PLC points M.1126, M.1127, M.1226, M.1227 and M.1183, as VanPointMonitoring reads
+        /// them. Each starts false and raises PropertyChanged only on a change.
+        /// </summary>
+        private bool _M1126 = false;
+        private bool _M1127 = false;
+        private bool _M1226 = false;
+        private bool _M1227 = false;
+        private bool _M1183 = false;
+
+        public bool M1126
+        {
+            get { return _M1126; }
+            set
+            {
+                if (_M1126 != value)
+                {
+                    _M1126 = value;
+                    OnPropertyChanged("M1126");
+                }
+            }
+        }
+
+        public bool M1127
+        {
+            get { return _M1127; }
+            set
+            {
+                if (_M1127 != value)
+                {
+                    _M1127 = value;
+                    OnPropertyChanged("M1127");
+                }
+            }
+        }
+
+        public bool M1226
+        {
+            get { return _M1226; }
+            set
+            {
+                if (_M1226 != value)
+                {
+                    _M1226 = value;
+                    OnPropertyChanged("M1226");
+                }
+            }
+        }
+
+        public bool M1227
+        {
+            get { return _M1227; }
+            set
+            {
+                if (_M1227 != value)
+                {
+                    _M1227 = value;
+                    OnPropertyChanged("M1227");
+                }
+            }
+        }
+
+        public bool M1183
+        {
+            get { return _M1183; }
+            set
+            {
+                if (_M1183 != value)
+                {
+                    _M1183 = value;
+                    OnPropertyChanged("M1183");
+                }
+            }
+        }
+
+        /// <summary>
         /// 释放
         /// </summary>
         public void Dispose()
