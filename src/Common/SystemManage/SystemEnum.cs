@@ -28,7 +28,6 @@ namespace Melvirix.AutoWeighingSystem.Business.Common.SystemManage
         public enum ProcessExecute { ProcessContinue }
         public enum PlcMemoryIndexZK { BlowdownValve = 14, RelayTankBlowdownValve = 15, AirBlowingValveForLiquid = 16, BucketNo = 17, AreaNo = 18 }
         public enum FormulaType { AutoDischarge = 0, ManualDischarge = 1 }
-        public enum CalibrateStateEnum { PreCheck, Checking, Checked }
         public enum ScaleStatusLight { }
         public enum ManualValve
         {
