@@ -4,7 +4,6 @@ using AutoScale.Model;
 using AutoScale.Model.AWS;
 using Common;
 using DriverServiceEx.Device;
-using DriverServiceEx.Device.KepDevice;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using Melvirix.AutoWeighingSystem.Business.CustomModel;

@@ -9,7 +9,6 @@ using System.Windows;
 using DriverServiceEx;
 using DriverServiceEx.Device;
 using DriverServiceEx.Handshake;
-using DriverServiceEx.Model;
 using DriverServiceEx.ReceiveEvent;
 using Melvirix.AutoWeighingSystem.Business.Common;
 using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;

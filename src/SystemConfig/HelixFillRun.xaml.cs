@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using DriverServiceEx;
+using ReceiveEvent = DriverServiceEx.ReceiveEvent;
 
 namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
 {

@@ -7,6 +7,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using DriverServiceEx;
+using ReceiveEvent = DriverServiceEx.ReceiveEvent;
 using DriverServiceEx.Device;
 using Common;
 using Melvirix.AutoWeighingSystem.Business.PropertyUI;
