@@ -325,7 +325,7 @@ namespace Melvirix.AutoWeighingSystem.Business.PropertyUI
                     if (value)
                     {
                         if (!ImportantAlarm.ContainsKey("SmallCommunicationAbnormal"))
-                            ImportantAlarm.Add("SmallCommunicationAbnormal", "A417");
+                            ImportantAlarm.Add("SmallCommunicationAbnormal", "A700");
                     }
                     else
                     {
