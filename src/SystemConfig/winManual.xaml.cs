@@ -223,9 +223,9 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 {
                     foreach (ucBaseManual item in this.spBody.Children)
                     {
-                        // Each panel reads its own mode, so the readings follow the i+1 or i+4
-                        // numbering chosen in InitLoad.
-                        item.ReadValue(item.ScaleType);
+                        // Each panel's mode is read through this window's ReadParam, so the
+                        // readings follow the i+1 or i+4 numbering chosen in InitLoad.
+                        ReadValue(item.ScaleType);
                     }
                 }
             }
