@@ -4,7 +4,6 @@ using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using static Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Melvirix.AutoWeighingSystem.Business.CustomScale
 {
