@@ -1104,7 +1104,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                                 try
                                 {
                                     arrLog = new ArrayList();
-                                    arrLog.Add($"称量，工单号:{sectionFormulaModel.WorkOrderNo},批次号:{sectionFormulaModel.Section},段:{sectionFormulaModel.CurrentBatch},原料编号:{fdm.MaterialNo},设定重量:{fdm.SetValue},计量重量:{fdm.ActualValue}");
+                                    arrLog.Add($"称量，工单号:{sectionFormulaModel.WorkOrderNo},批次号:{sectionFormulaModel.CurrentBatch},段:{sectionFormulaModel.Section},原料编号:{fdm.MaterialNo},设定重量:{fdm.SetValue},计量重量:{fdm.ActualValue}");
                                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, ScaleGroupParamModel.ScaleType.ToString());
 
                                     // 计算计量时间
