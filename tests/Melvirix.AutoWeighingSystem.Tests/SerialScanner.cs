@@ -49,6 +49,9 @@ namespace Melvirix.AutoWeighingSystem.Tests
             }
             socat.WaitForExit();
             socat.Dispose();
+            // Killed, socat leaves its links behind.
+            File.Delete(PortName);
+            File.Delete(scannerEnd);
         }
     }
 }
