@@ -114,6 +114,31 @@ namespace Melvirix.AutoWeighingSystem.Tests
         }
 
         [Fact]
+        public void AResetDropsAFormulaHandshakeHalfwayAndTheNextRequestIsServed()
+        {
+            var order = new WorkOrderModel();
+            var scale = NewScale(ScaleType.HostScale, Setting("NNN"), order, new ScaleRealTimeNotify());
+            var detail = new FormulaDetailModel { Sequence = 1, ConduitNoSort = 1, SetValue = 6m };
+            order.listScaleFormulas.Add(Formula(ScaleType.HostScale, SectionFormulaEnum.DownloadFormula, detail));
+            SectionFormulaModel section = order.listScaleFormulas[0].listSectionFormulas[0];
+            scale.IPLCRepuestHandshakeFormula.Start = true;
+            scale.IPLCRepuestHandshakeFormula.Request = true;
+            Assert.True(Line.WaitFor(() => Server.PLCRead("HostFormulaDownLoad", 1) == 1 && section.sectionFormulaState == SectionFormulaEnum.Metering));
+
+            // The machine's OnSystemReset disposes the scales; the PLC drops its bits.
+            scale.Dispose();
+            Assert.True(Line.WaitFor(() => Server.PLCRead("HostFormulaDownLoad", 1) == 0));
+            scale.IPLCRepuestHandshakeFormula.Request = false;
+            scale.IPLCRepuestHandshakeFormula.Start = false;
+
+            // The next batch asks again through the same handshake.
+            detail.SetValue = 9m;
+            section.sectionFormulaState = SectionFormulaEnum.DownloadFormula;
+            PlcRequest(scale.IPLCRepuestHandshakeFormula, "HostFormulaDownLoad", () => section.sectionFormulaState == SectionFormulaEnum.Metering);
+            Assert.Equal(900, Server.PLCRead("HostFormula", 2));
+        }
+
+        [Fact]
         public void TheConduitWeighingOfOneFeedGoesIntoItsRecord()
         {
             var scale = NewScale(ScaleType.HostScale, Setting("NNN"), new WorkOrderModel(), new ScaleRealTimeNotify());
