@@ -26,7 +26,6 @@ namespace Melvirix.AutoWeighingSystem.Tests
     /// </summary>
     public class AutomaticScalesExTests
     {
-        private static readonly string DataFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AutoScaleData.xml");
 
         [Theory]
         [InlineData(ScaleType.HostScale)]
@@ -408,39 +407,20 @@ namespace Melvirix.AutoWeighingSystem.Tests
         /// </summary>
         private static void AddWorkOrder(string workOrderNo, string lineNo, int formulaType, params object[][] details)
         {
-            var ds = new DataSet();
-            ds.ReadXml(DataFile, XmlReadMode.ReadSchema);
-            ds.Tables["WorkOrder"].Rows.Add(workOrderNo, lineNo, "BU", "F-" + workOrderNo, "Formula", 5, 0, 1, 0, 0);
+            DataFile.Add("WorkOrder", new { WorkOrderNo = workOrderNo, LineNo = lineNo, BU_Code = "BU", FormulaNo = "F-" + workOrderNo,
+                FormulaName = "Formula", Batch = 5, CurrentBatch = 0, StartBatch = 1, FinishBatchNum = 0, OrderState = 0 });
             foreach (object[] d in details)
             {
-                DataRow row = ds.Tables["FormulaDetail"].NewRow();
-                row["WorkOrderNo"] = workOrderNo;
-                row["FormulaType"] = formulaType.ToString();
-                row["Section"] = 1;
-                row["Interval"] = 0;
-                string[] columns = { "Sequence", "MaterialNo", "SetValue", "Speed", "Drop", "StopValue", "OverproofUp", "OverproofDown", "AreaNo", "BarrelNo", "ConduitNo", "ConduitNoSort" };
-                for (int i = 0; i < columns.Length; i++)
-                {
-                    row[columns[i]] = d[i];
-                }
-                ds.Tables["FormulaDetail"].Rows.Add(row);
+                DataFile.Add("FormulaDetail", new { WorkOrderNo = workOrderNo, FormulaType = formulaType.ToString(), Section = 1, Interval = 0,
+                    Sequence = d[0], MaterialNo = d[1], SetValue = d[2], Speed = d[3], Drop = d[4], StopValue = d[5], OverproofUp = d[6],
+                    OverproofDown = d[7], AreaNo = d[8], BarrelNo = d[9], ConduitNo = d[10], ConduitNoSort = d[11] });
             }
-            ds.WriteXml(DataFile, XmlWriteMode.WriteSchema);
         }
 
-        /// <summary>The rows of a table of the data file for one work order (none while the file is being written).</summary>
+        /// <summary>The rows of a table of the data file for one work order.</summary>
         private static DataRow[] Rows(string table, string workOrderNo)
         {
-            try
-            {
-                var ds = new DataSet();
-                ds.ReadXml(DataFile, XmlReadMode.ReadSchema);
-                return ds.Tables[table].Select("WorkOrderNo = '" + workOrderNo + "'");
-            }
-            catch (Exception)
-            {
-                return new DataRow[0];
-            }
+            return DataFile.Rows(table, r => r["WorkOrderNo"].ToString() == workOrderNo);
         }
     }
 }

@@ -3,6 +3,10 @@ using Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using System;
 using System.Linq;
 using System.Threading;
+using Xunit;
+
+// The tests share the simulated PLC and the data file: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Melvirix.AutoWeighingSystem.Tests
 {
