@@ -3,6 +3,7 @@ using SubVanEx;
 using System;
 using System.IO;
 using System.Linq;
+using System.Xml.Serialization;
 using Xunit;
 
 namespace Melvirix.AutoWeighingSystem.Tests
@@ -56,6 +57,19 @@ namespace Melvirix.AutoWeighingSystem.Tests
                 AppDomain.Unload(domain);
             }
             Assert.NotEmpty(Directory.GetFiles(Path.Combine(dir, "Log"), "*.log", SearchOption.AllDirectories));
+        }
+
+        [Fact]
+        public void TheLineSettingsReadAsTheStartReadsThem()
+        {
+            SystemSetting setting;
+            using (var reader = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SystemSetting.xml")))
+            {
+                setting = (SystemSetting)new XmlSerializer(typeof(SystemSetting)).Deserialize(reader);
+            }
+            Assert.Contains(Line.Channel, LoadDeviceXml.listVanDeviceServicesEx.SelectMany(s => s.ListItems).Where(c => c.LineNo == setting.MachineID));
+            Assert.True(setting.rubberCheckModel["Rubber"].IsCheck);
+            Assert.Equal(3, setting.ScaleType.Length);
         }
 
         private static void CountLoaded()
