@@ -195,7 +195,6 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
             this.Name = "frm_FactoryScrewConfig";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "螺旋参数设置";
-            this.Load += new System.EventHandler(this.frm_FactoryScrewConfig_Load);
             this.tabControl1.ResumeLayout(false);
             this.tabHostScrew.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.dgvHostScrew)).EndInit();

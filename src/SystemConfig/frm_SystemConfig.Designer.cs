@@ -399,7 +399,6 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
             this.Name = "frm_SystemConfig";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "系统参数设置";
-            this.Load += new System.EventHandler(this.frm_SystemConfig_Load);
             this.tabControl1.ResumeLayout(false);
             this.tabHostScale.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.dgvHostScale)).EndInit();
