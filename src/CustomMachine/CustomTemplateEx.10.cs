@@ -254,11 +254,11 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                 // 通道状态
                                 if (Convert.ToInt32(dr["ChannelType"].ToString()) == 1)
                                 {
-                                    if (SystemSetting.ScaleType.Length > 0 && SystemSetting.ScaleType[0].ToString().ToUpper() == "L") index = 3;
+                                    if (SystemSetting.ScaleType[0].ToString().ToUpper() == "L") index = 3;
                                 }
                                 else if (Convert.ToInt32(dr["ChannelType"].ToString()) == 2)
                                 {
-                                    if (SystemSetting.ScaleType.Length > 1 && SystemSetting.ScaleType[1].ToString().ToUpper() == "L") index = 3;
+                                    if (SystemSetting.ScaleType[1].ToString().ToUpper() == "L") index = 3;
                                 }
                                 Type obj = TanksRealTime.GetType();
                                 string tankName = string.Format("TankNotify_N{0:0}_{1:00}", index, Convert.ToInt32(dr["PlcBucketNo"].ToString()));
