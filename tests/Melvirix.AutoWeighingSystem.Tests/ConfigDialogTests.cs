@@ -129,6 +129,26 @@ namespace Melvirix.AutoWeighingSystem.Tests
             }
         }
 
+        [Fact]
+        public void AZeroCheckReadingOutsideTheToleranceIsShownAsAnError()
+        {
+            SystemSetting setting = Dialogs.Setting();
+            using (frm_SystemConfig2 dialog = new frm_SystemConfig2(setting, new ScaleRealTimeNotify(), new ScaleRealTimeNotify(), new ScaleRealTimeNotify()))
+            {
+                dialog.Show();
+                Dialogs.Field<CheckBox>(dialog, "cbAutoCalibrate1").Checked = true;
+                Dialogs.Call(dialog, "AutoCalibrateStart", 0);
+                // 20 kg set, 0.2 kg tolerance: the PLC weighs 20.21 kg. The machine hands the weight
+                // on (EPCCalibrationWeightComplete), and after the handshake asks for the next check.
+                dialog.RecordCalibrationData(20.21m);
+                dialog.NextAutoCalibrateJudge();
+
+                DataGridView results = Dialogs.Field<DataGridView>(dialog, "dgvAutoCalibrate");
+                Assert.True(Dialogs.Pump(() => results.Rows.Count == 1));
+                Assert.Equal(true, results.Rows[0].Cells["IsError"].Value);
+            }
+        }
+
         /// <summary>
         /// The PLC holds item 2 on and item 1 off; the dialog shows that when it opens. The operator
         /// ticks 1, unticks 2 and saves: both reach the PLC, and the read-back rebinds the grid.
