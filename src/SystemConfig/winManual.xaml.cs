@@ -44,11 +44,11 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                             // A scale is skipped when RealTimeValue has no entry at its index.
                             if (RealTimeValue.Count() > i)
                             {
-                                // Only the first BlankingWay character counts, and an empty
-                                // BlankingWay means no blanking scale. Blanking panels use mode
+                                // The scale's own BlankingWay character counts, and a missing
+                                // one means no blanking scale. Blanking panels use mode
                                 // i+4 and the others use i+1. For the scale at index 0 this is
                                 // mode 4 with blanking and mode 1 without.
-                                if (systemSetting.BlankingWay.Count() > 0 && systemSetting.BlankingWay[0] == 'Y')   //判断是否开启下料称
+                                if (systemSetting.BlankingWay.Count() > i && systemSetting.BlankingWay[i] == 'Y')   //判断是否开启下料称
                                 {
                                     ucBaseManual manualPSS = new ucManualPSS(systemSetting, RealTimeValue[i], (ManualModeType)(i + 4));
                                     manualPSS.WriteParam += ubm_WriteParam;
@@ -67,7 +67,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         {
                             if (RealTimeValue.Count() > i)
                             {
-                                if (systemSetting.BlankingWay.Count() > 0 && systemSetting.BlankingWay[0] == 'Y')   //判断是否开启下料称
+                                if (systemSetting.BlankingWay.Count() > i && systemSetting.BlankingWay[i] == 'Y')   //判断是否开启下料称
                                 {
                                     ucBaseManual manualPSS = new ucManualPSS(systemSetting, RealTimeValue[i], (ManualModeType)(i + 4));
                                     manualPSS.WriteParam += ubm_WriteParam;
@@ -86,7 +86,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         {
                             if (RealTimeValue.Count() > i)
                             {
-                                if (systemSetting.BlankingWay.Count() > 0 && systemSetting.BlankingWay[0] == 'Y')   //判断是否开启下料称
+                                if (systemSetting.BlankingWay.Count() > i && systemSetting.BlankingWay[i] == 'Y')   //判断是否开启下料称
                                 {
                                     // Machine types 2 and 3 use different panel classes from types
                                     // 0 and 1, but the same mode numbering.

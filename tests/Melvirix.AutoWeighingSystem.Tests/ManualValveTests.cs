@@ -59,16 +59,19 @@ namespace Melvirix.AutoWeighingSystem.Tests
         }
 
         [Fact]
-        public void AHelixIsSwitchedOnTheHelixGroupAndReportedByNumber()
+        public void AHelixPanelRequestWritesItsPointsAndLeavesTheOthers()
         {
             var op = new Operator(Line.Channel);
+            Server.PLCWrite("MS_HelixManualMode", 3, 1);
+            Server.PLCWrite("MS_HelixManualMode", 53, 1);
 
-            op.Valve.WriteParam(new Dictionary<int, object> { { 4, true } }, ValveCommand.Helix04, ManualModeType.HMS);
+            // What the helix panels (ucManualPSM/PSS) send for screw 7 and its vibration.
+            op.Valve.WriteParam(new Dictionary<int, object> { { 7, true }, { 31, true } }, ValveCommand.Helix, ManualModeType.HMS);
 
             Assert.True(Line.WaitFor(() => op.ReadBack != null));
-            Assert.Equal(1, Server.PLCRead("MS_HelixManualMode", 4));
-            Assert.Equal(true, op.ReadBack[4]);
-            Assert.Equal(new[] { "4/HMS" }, op.Written);
+            Assert.Equal(new double[] { 1, 1, 1, 1 }, new[] { 7, 31, 3, 53 }.Select(h => Server.PLCRead("MS_HelixManualMode", h)));
+            Assert.Equal(true, op.ReadBack[7]);
+            Assert.Equal(new[] { (int)ValveCommand.Helix + "/HMS" }, op.Written);
         }
 
         [Fact]

@@ -38,7 +38,7 @@ namespace Melvirix.AutoWeighingSystem.Business.Common.SystemManage
             P1121 = 17, P1123 = 18,
             Valve1106 = 19, Valve1107 = 20, Valve1108 = 21, Valve1109 = 22,
             ValveToA_P = 19, ValveToA_L = 20, ValveToB_P = 21, ValveToB_L = 22,
-            Helix = 0,
+            Helix = 200,
             Helix01 = 1, Helix02, Helix03, Helix04, Helix05, Helix06, Helix07, Helix08, Helix09, Helix10, Helix11, Helix12,
             HighLowSpeed = 13, ScaleDischarge = 14, MiddleScaleDischarge = 15,
             Vibration_01 = 25, Vibration_02, Vibration_03, Vibration_04, Vibration_05, Vibration_06, Vibration_07, Vibration_08, Vibration_09, Vibration_10, Vibration_11, Vibration_12,
