@@ -23,9 +23,10 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
         private SystemSetting systemSetting = null;
         private ISubGroup ISubGroupIOConfig_Factory = null;
         private ISubGroup ISubGroupIOConfig_BanburyFactory = null;
+        private ISubGroup ISubGroupIOConfig_HighLowMixerFactory = null;
 
         /// <summary>
-        /// Creates both groups up front. If either CreateGroup throws, that group stays null and
+        /// Creates the groups up front. If a CreateGroup throws, that group stays null and
         /// its reads and writes fail only into the log.
         /// </summary>
         public FactoryFormSetting(ISubServer ISubServer, Channel<Group<Item>> IDeviceChannel, SystemSetting systemSetting)
@@ -35,6 +36,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
             this.systemSetting = systemSetting;
             InitLoadIOConfig_Factory();
             InitLoadIOConfig_BanburyFactory();
+            InitLoadIOConfig_HighLowMixerFactory();
         }
 
 
@@ -49,7 +51,6 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
             try
             {
                 Dictionary<int, object> dic = new Dictionary<int, object>();
-                // A setting type with no case here sends nothing and raises no event.
                 switch (FSetting)
                 {
                     case FactorySettingEnum.FactorySetting:
@@ -88,6 +89,22 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         }
                         ISubGroupIOConfig_BanburyFactory.AsyncWrite(ISubGroupIOConfig_BanburyFactory.DeviceGroup.ListItems.ToArray(), ISubGroupIOConfig_BanburyFactory.DeviceGroup.TransactionID);
                         break;
+                    case FactorySettingEnum.HighMixerSetting:
+                        // Same steps as FactorySetting, applied to the high/low mixer group.
+                        ISubGroupIOConfig_HighLowMixerFactory.ResetDeviceGroupValue();
+                        foreach (int k in dicValue.Keys)
+                        {
+                            foreach (Item item in ISubGroupIOConfig_HighLowMixerFactory.DeviceGroup.ListItems)
+                            {
+                                if (k == item.ClientHandle)
+                                {
+                                    item.Value = dicValue[k];
+                                    break;
+                                }
+                            }
+                        }
+                        ISubGroupIOConfig_HighLowMixerFactory.AsyncWrite(ISubGroupIOConfig_HighLowMixerFactory.DeviceGroup.ListItems.ToArray(), ISubGroupIOConfig_HighLowMixerFactory.DeviceGroup.TransactionID);
+                        break;
 
                 }
 
@@ -114,6 +131,9 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         break;
                     case FactorySettingEnum.MixerSetting:
                         ISubGroupIOConfig_BanburyFactory.AsyncRead(null, ISubGroupIOConfig_BanburyFactory.DeviceGroup.TransactionID);
+                        break;
+                    case FactorySettingEnum.HighMixerSetting:
+                        ISubGroupIOConfig_HighLowMixerFactory.AsyncRead(null, ISubGroupIOConfig_HighLowMixerFactory.DeviceGroup.TransactionID);
                         break;
 
                 }
@@ -185,6 +205,58 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
         }
 
         /// <summary>
+        /// 初始化加载 高低速上投机工厂设定项
+        /// </summary>
+        private void InitLoadIOConfig_HighLowMixerFactory()
+        {
+            try
+            {
+                ISubGroupIOConfig_HighLowMixerFactory = ISubServer.CreateGroup(IDeviceChannel, "IOConfig_HighLowMixerFactory");
+                ISubGroupIOConfig_HighLowMixerFactory.AsyncWriteComplete += new DriverServiceEx.ReceiveEvent.AsyncWriteCompleteEventHandler(ISubGroupIOConfig_HighLowMixerFactory_AsyncWriteComplete);
+                ISubGroupIOConfig_HighLowMixerFactory.AsyncReadComplete += new DriverServiceEx.ReceiveEvent.AsyncReadCompleteEventHandler(ISubGroupIOConfig_HighLowMixerFactory_AsyncReadComplete);
+            }
+            catch (Exception ex)
+            {
+                global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.Business);
+            }
+        }
+
+        private void ISubGroupIOConfig_HighLowMixerFactory_AsyncReadComplete(Item[] ItemValues, object requestHandle)
+        {
+            try
+            {
+                if (ItemValues != null && ReadParamComplete != null)
+                {
+                    Dictionary<int, object> dicValue = new Dictionary<int, object>();
+                    foreach (Item item in ItemValues)
+                    {
+                        dicValue.Add(item.ClientHandle, item.BooleanValue);
+                    }
+                    ReadParamComplete(dicValue, FactorySettingEnum.HighMixerSetting);
+                }
+            }
+            catch (Exception ex)
+            {
+                global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.Business);
+            }
+        }
+
+        private void ISubGroupIOConfig_HighLowMixerFactory_AsyncWriteComplete(Item[] ItemValues, object requestHandle)
+        {
+            try
+            {
+                if (WriteParamComplete != null)
+                {
+                    WriteParamComplete(FactorySettingEnum.HighMixerSetting);
+                }
+            }
+            catch (Exception ex)
+            {
+                global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.Business);
+            }
+        }
+
+        /// <summary>
         /// 初始化  工厂设定设定项
         /// </summary>
         private void InitLoadIOConfig_Factory()
@@ -240,7 +312,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
         }
 
         /// <summary>
-        /// The setting type lets one handler serve both groups, since both read handlers raise this
+        /// The setting type lets one handler serve every group, since all read handlers raise this
         /// event.
         /// </summary>
         public delegate void ReadParamCompleteHandler(Dictionary<int, object> dicValue, FactorySettingEnum FSetting);

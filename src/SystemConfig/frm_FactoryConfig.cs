@@ -410,8 +410,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
         {
             try
             {
-                // Only FactorySetting and MixerSetting are applied here. Any other setting reaches
-                // default and changes nothing.
+                // Each setting type refreshes its own group's list and grid.
                 switch (FSetting)
                 {
 
@@ -461,6 +460,30 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                                     }
                                 }
                                 SetDgvDataSource(this.listIOConfigBanburyFactory, "IOConfig_BanburyFactory");
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.GetIns().WriteErrorLog(ex, Log.LogType.MachineInfo);
+                        }
+                        break;
+                    case FactorySettingEnum.HighMixerSetting:
+                        try
+                        {
+                            if (dicValue != null)
+                            {
+                                foreach (SystemConfig item in listIOConfigHighMixerFactory)
+                                {
+                                    foreach (int key in dicValue.Keys)
+                                    {
+                                        if (item.ClientHandle == key)
+                                        {
+                                            item.Value = dicValue[key];
+                                            break;
+                                        }
+                                    }
+                                }
+                                SetDgvDataSource(this.listIOConfigHighMixerFactory, "IOConfig_HighLowMixerFactory");
                             }
                         }
                         catch (Exception ex)

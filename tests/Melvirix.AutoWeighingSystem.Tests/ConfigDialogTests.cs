@@ -54,9 +54,10 @@ namespace Melvirix.AutoWeighingSystem.Tests
         }
 
         [Fact]
-        public void FactoryConfigWritesTheFactorySettingsAndShowsTheReadBack()
+        public void FactoryConfigWritesTheFactoryAndHighLowMixerSettingsAndShowsTheReadBack()
         {
             SystemSetting setting = Dialogs.Setting();
+            setting.UseHighMixerControl = true;
             FactoryFormSetting service = new FactoryFormSetting(SubsystemSetting.ISubServer, Line.Channel, setting);
             using (frm_FactoryConfig dialog = new frm_FactoryConfig(setting))
             {
@@ -66,6 +67,7 @@ namespace Melvirix.AutoWeighingSystem.Tests
                 service.WriteParamComplete += service.ReadParam;
                 service.ReadParamComplete += dialog.RefreshValue;
                 SaveAndReadBack(dialog, Dialogs.Field<DataGridView>(dialog, "dgvConfig"), "IOConfig_Factory");
+                SaveAndReadBack(dialog, Dialogs.Field<DataGridView>(dialog, "dgvHLMixer"), "IOConfig_HighLowMixerFactory", "tabHighLowMixer");
             }
         }
 
@@ -152,12 +154,15 @@ namespace Melvirix.AutoWeighingSystem.Tests
         /// <summary>
         /// The PLC holds item 2 on and item 1 off; the dialog shows that when it opens. The operator
         /// ticks 1, unticks 2 and saves: both reach the PLC, and the read-back rebinds the grid.
+        /// A tab other than the first is selected, which reads its group.
         /// </summary>
-        private static void SaveAndReadBack(Form dialog, DataGridView grid, string group)
+        private static void SaveAndReadBack(Form dialog, DataGridView grid, string group, string tab = null)
         {
             Server.PLCWrite(group, 1, false);
             Server.PLCWrite(group, 2, true);
             dialog.Show();
+            if (tab != null)
+                Dialogs.Field<TabControl>(dialog, "tabControl1").SelectedTab = Dialogs.Field<TabPage>(dialog, tab);
             Assert.True(Dialogs.Pump(() => grid.Rows.Count == 2 && Dialogs.Ticked(grid, 2) && !Dialogs.Ticked(grid, 1)));
 
             Dialogs.Tick(grid, 1, true);
