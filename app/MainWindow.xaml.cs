@@ -33,6 +33,12 @@ namespace Melvirix.AutoWeighingSystem
             machine = new SP_ML_RMachine(systemSetting);
             machine.listAuthModel = new List<AuthModel>();
             ccMachine.Content = machine;
+            tbAlarm.DataContext = machine.AlarmNotify;
+            tbHostWeight.DataContext = machine.HostRealTimeValue;
+            tbDeputyWeight.DataContext = machine.DeputyRealTimeValue;
+            tbLiquidWeight.DataContext = machine.LiquidRealTimeValue;
+            spProcess.DataContext = machine.MixerRealTimeValueNotify;
+            spStock.DataContext = machine.MaterialStockNotify;
             if (systemSetting.BlankingWay != null && systemSetting.BlankingWay.Contains('Y'))
             {
                 tiHelix.Content = new HelixFillRun(systemSetting);
@@ -59,6 +65,16 @@ namespace Melvirix.AutoWeighingSystem
         private void Manual_Click(object sender, RoutedEventArgs e)
         {
             machine.AutoManual(false);
+        }
+
+        private void MixerReset_Click(object sender, RoutedEventArgs e)
+        {
+            machine.OnMixerReset();
+        }
+
+        private void UpdateFormulaDetail_Click(object sender, RoutedEventArgs e)
+        {
+            machine.OnUpdateFormulaDetail(tbWorkOrderNo.Text);
         }
 
         private void cbLanguage_SelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -167,15 +167,9 @@ namespace SubVanEx
         /// </summary>
         internal static void Know(Channel<Group<Item>> channel)
         {
-            lock (sync)
+            foreach (Group<Item> group in channel.ListItems ?? new List<Group<Item>>())
             {
-                foreach (Group<Item> group in channel.ListItems ?? new List<Group<Item>>())
-                {
-                    if (group.Name != null && !groups.ContainsKey(group.Name))
-                    {
-                        groups.Add(group.Name, group);
-                    }
-                }
+                Know(group);
             }
         }
 
@@ -186,6 +180,11 @@ namespace SubVanEx
                 if (group.Name != null && !groups.ContainsKey(group.Name))
                 {
                     groups.Add(group.Name, group);
+                    // The simulated PLC is connected (Server.Connect answers true): it reports so.
+                    foreach (Item item in group.Name == "DeviceState" ? group.ListItems.Where(i => i.Name == "PLCConnected") : new Item[0])
+                    {
+                        points[Address(group, item)] = 1;
+                    }
                 }
             }
         }

@@ -7,7 +7,8 @@
 //       subscribed to that point (DataChange="true") gets DataChanged with the changed items.
 //       value: bool, number or numeric/true/false text; bits store 1/0, words whole numbers.
 //   Server.PLCRead(groupName, clientHandle)  the point's value (bits 1/0, words the raw scaled
-//       integer); points never written read 0. This is how a test sees what the PC wrote.
+//       integer); points never written read 0, but for DeviceState.PLCConnected, which reads 1
+//       (the PLC is connected). This is how a test sees what the PC wrote.
 //   groupName is a group of VanDeviceSettings.xml, known once any Create* call has been given
 //   its channel (else create one first, e.g. ISubServer.CreateGroup(channel, groupName)), or a
 //   group the caller built and passed to CreateGroup(group).
