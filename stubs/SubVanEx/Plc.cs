@@ -181,9 +181,12 @@ namespace SubVanEx
                 {
                     groups.Add(group.Name, group);
                     // The simulated PLC is connected (Server.Connect answers true): it reports so.
-                    foreach (Item item in group.Name == "DeviceState" ? group.ListItems.Where(i => i.Name == "PLCConnected") : new Item[0])
+                    if (group.Name == "DeviceState")
                     {
-                        points[Address(group, item)] = 1;
+                        foreach (Item item in group.ListItems.Where(i => i.Name == "PLCConnected"))
+                        {
+                            points[Address(group, item)] = 1;
+                        }
                     }
                 }
             }
