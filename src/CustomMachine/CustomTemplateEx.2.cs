@@ -155,11 +155,12 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         break;
                     case ScaleType.HostScale:
                         HostRealTimeValue.isSuction = false;
+                        ScaleMeteringFlag( false );
                         break;
                     case ScaleType.DeputyScale:
                         DeputyRealTimeValue.isSuction = false;
-                        // The metering flag is cleared only when the second or liquid scale
-                        // completes. A main-scale or rubber completion leaves it as
+                        // The metering flag is cleared when the main, second or liquid scale
+                        // completes. A rubber completion leaves it as
                         // Scale_MeteringStart set it, even though start sets it for every scale
                         // type.
                         ScaleMeteringFlag( false );
