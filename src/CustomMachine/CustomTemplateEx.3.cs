@@ -86,7 +86,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                             FormulaDetailModel.AreaNo = FormulaDetail.AreaNo;
                                             FormulaDetailModel.BarrelNo = FormulaDetail.BarrelNo;
                                             FormulaDetailModel.Batch = FormulaDetail.Batch;
-                                            FormulaDetailModel.CurrentBatch = CurrentWorkOrder.CurrentBatch;
+                                            FormulaDetailModel.CurrentBatch = CurrentWorkOrderModel.CurrentBatch;
                                             FormulaDetailModel.FormulaType = FormulaDetail.FormulaType;
                                             FormulaDetailModel.LineNo = FormulaDetail.LineNo;
                                             FormulaDetailModel.MaterialNo = FormulaDetail.MaterialNo;
@@ -140,7 +140,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                     MFormulaDetail.AreaNo = FormulaDetail.AreaNo;
                                     MFormulaDetail.BarrelNo = FormulaDetail.BarrelNo;
                                     MFormulaDetail.Batch = FormulaDetail.Batch;
-                                    MFormulaDetail.CurrentBatch = CurrentWorkOrder.CurrentBatch;
+                                    MFormulaDetail.CurrentBatch = CurrentWorkOrderModel.CurrentBatch;
                                     MFormulaDetail.FormulaType = FormulaDetail.FormulaType;
                                     MFormulaDetail.LineNo = FormulaDetail.LineNo;
                                     MFormulaDetail.MaterialNo = FormulaDetail.MaterialNo;
@@ -164,7 +164,8 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                     MFormulaDetail.LowSpeedTime = 0;
                                     MScale.ListFormulaDetails.Add(MFormulaDetail);
                                 }
-                                SmallWorkOrder.ListScales.Add(MScale);
+                                if (SectionFormula == SECF)
+                                    SmallWorkOrder.ListScales.Add(MScale);
                             }
                             #endregion
                             scaleFormulaModel.listSectionFormulas.Add(sectionFormulaModel);
