@@ -532,6 +532,10 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         arrLog.Add(@"开始复归初始化所有点位");
                         Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PCControlReset);
 
+                        // The flag is cleared before the write is issued, so a completion that
+                        // arrives early raises it again. If anything below throws, the catch
+                        // raises it again so later resets are not locked out.
+                        isPCControlReset = false;
                         //启动复归超时时间
                         DountdownPCControlReset.Start(value);
 
@@ -547,9 +551,6 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         ISubGroupPCControlReset.AsyncWrite(ISubGroupPCControlReset.DeviceGroup.ListItems.ToArray(),
                             value ? ISubGroupPCControlReset.DeviceGroup.TransactionID : ISubGroupPCControlReset.DeviceGroup.TransactionID + 1);
 
-                        // The flag is cleared only after AsyncWrite returns. If anything above
-                        // throws, the catch raises it again so later resets are not locked out.
-                        isPCControlReset = false;
                         arrLog = new ArrayList();
                         arrLog.Add(@"复归初始化所有点位结束");
                         Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PCControlReset);
@@ -876,7 +877,8 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PCControlReset);
 
                         // The flag is cleared before the write. No countdown is armed for this
-                        // write, so the write-complete handler is what sets isPause back to true.
+                        // write, so the write-complete handler, or the catch below on an
+                        // exception, is what sets isPause back to true.
                         isPause = false;
                         // All points get "1" for pause and "0" for resume. The handle is
                         // TransactionID for true and TransactionID + 1 for false, which the
@@ -893,6 +895,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                     }
                     catch (Exception er)
                     {
+                        isPause = true;
                         Log.GetIns().WriteErrorLog(er, Log.LogType.WriteScreenLog);
                     }
                 });
