@@ -177,8 +177,8 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         arrLog = new ArrayList();
                         arrLog.Add(string.Format("PC 开始写入PCReady值{0}", value));
                         Log.GetIns().WriteReadmeLog(arrLog);
-                        // isPCReady is set back to true only by
-                        // ISubGroupPCReady_AsyncWriteComplete.
+                        // isPCReady is set back to true by ISubGroupPCReady_AsyncWriteComplete,
+                        // or in the catch below if the write throws.
                         isPCReady = false;
                         ISubGroupPCReady.DeviceGroup.ListItems.ForEach(v => v.Value = value ? "1" : "0");
                         // The value is recoverable from the handle: TransactionID means true and
@@ -191,6 +191,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                     }
                     catch (Exception ex)
                     {
+                        isPCReady = true;
                         Log.GetIns().WriteErrorLog(ex);
                     }
                 });
