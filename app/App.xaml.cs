@@ -7,13 +7,5 @@ namespace Melvirix.AutoWeighingSystem
     /// </summary>
     public partial class App : Application
     {
-        /// <summary>
-        /// The machine control runs foreground threads that never end: the process ends with the application.
-        /// </summary>
-        protected override void OnExit(ExitEventArgs e)
-        {
-            base.OnExit(e);
-            System.Environment.Exit(e.ApplicationExitCode);
-        }
     }
 }

@@ -105,9 +105,11 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
             // Both loops start at construction. They read CurrentWorkOrder, Line and the handshake
             // objects, which must already be assigned.
             this.threadwrite = new Thread(WriteThread);
+            this.threadwrite.IsBackground = true;
             this.threadwrite.Start();
 
             this.threadControl = new Thread(ControlThread);
+            this.threadControl.IsBackground = true;
             this.threadControl.Start();
         }
         protected override void InitLoadPlC()
@@ -119,10 +121,10 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
 
         private void ControlThread(object obj)
         {
-            try
+            // This loop polls every 4 s and drives the six lights from the section states.
+            while (true)
             {
-                // This loop polls every 4 s and drives the six lights from the section states.
-                while (true)
+                try
                 {
                     // Without a work order or scale formulas, all six lights are switched off.
                     if (CurrentWorkOrder != null && CurrentWorkOrder.listScaleFormulas != null && CurrentWorkOrder.listScaleFormulas.Count > 0)
@@ -158,13 +160,13 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         ScaleDischargeFlag(false);
                         BScaleDischargeFlag(false);
                     }
-                    // A light can lag up to 4 s behind a state change.
-                    Thread.Sleep(4000);
                 }
-            }
-            catch (Exception ex)
-            {
-                global::Common.Log.GetIns().WriteErrorLog(ex, LogType.Exception);
+                catch (Exception ex)
+                {
+                    global::Common.Log.GetIns().WriteErrorLog(ex, LogType.Exception);
+                }
+                // A light can lag up to 4 s behind a state change.
+                Thread.Sleep(4000);
             }
         }
 
@@ -2293,9 +2295,9 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
 
         private void WriteThread(object obj)
         {
-            try
+            while (true)
             {
-                while (true)
+                try
                 {
                     // Each pass builds a message of the form { Line.Name: { key: "0"/"1" } }. It
                     // holds only the keys whose local HandshakeState value differs from the value
@@ -2410,15 +2412,14 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         // does not match.
                         icmqttHashTableW.Publish("HashtableW", topic, MqttQualityOfServiceLevel.AtMostOnce);
                     }
-
-                    // The sleep sets the resend interval for handshake bits and for the small
-                    // order.
-                    Thread.Sleep(500);
                 }
-            }
-            catch (Exception ex)
-            {
-                global::Common.Log.GetIns().WriteErrorLog(ex, LogType.Exception);
+                catch (Exception ex)
+                {
+                    global::Common.Log.GetIns().WriteErrorLog(ex, LogType.Exception);
+                }
+                // The sleep sets the resend interval for handshake bits and for the small
+                // order.
+                Thread.Sleep(500);
             }
         }
 
