@@ -219,7 +219,14 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
             {
                 while (true)
                 {
-                    ISubGroupVanPointMonitoring.AsyncRead(null, ISubGroupVanPointMonitoring.DeviceGroup.TransactionID);
+                    try
+                    {
+                        ISubGroupVanPointMonitoring.AsyncRead(null, ISubGroupVanPointMonitoring.DeviceGroup.TransactionID);
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.GetIns().WriteErrorLog(ex, Log.LogType.Error);
+                    }
                     // The 100 ms pause sets the polling rate at roughly ten read requests per
                     // second.
                     Thread.Sleep(100);
