@@ -188,8 +188,8 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
             try
             {
                 // Only one bucket weight write may be in flight. While the flag is false the call
-                // is logged and dropped, not queued. Only the write-complete handler sets it back
-                // to true.
+                // is logged and dropped, not queued. The write-complete handler sets it back to
+                // true, or the catch below if the write throws.
                 if (!isBucketWeight)
                 {
                     arrLog = new ArrayList();
@@ -233,6 +233,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                     }
                     catch (Exception ex)
                     {
+                        isBucketWeight = true;
                         global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.PLCLOG);
                     }
                 });
@@ -324,6 +325,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                     }
                     catch (Exception ex)
                     {
+                        isCalibration = true;
                         global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.PLCLOG);
                     }
                 });
@@ -419,8 +421,8 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
         {
             try
             {
-                // Only one read at a time. The flag returns to true only in the read-complete
-                // handler, so if no completion arrives every later call is only logged.
+                // Only one read at a time. The flag returns to true in the read-complete handler,
+                // or in the catch below if the read throws.
                 if (!isReadScaleWeight)
                 {
                     arrLog = new ArrayList();
@@ -436,8 +438,16 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                 isReadScaleWeight = false;
                 Task tst = new Task(() =>
                 {
-                    //自動較秤グループ同期する
-                    CalibrationScaleReceiveGroup.AsyncRead(null, CalibrationScaleReceiveGroup.DeviceGroup.TransactionID);
+                    try
+                    {
+                        //自動較秤グループ同期する
+                        CalibrationScaleReceiveGroup.AsyncRead(null, CalibrationScaleReceiveGroup.DeviceGroup.TransactionID);
+                    }
+                    catch (Exception ex)
+                    {
+                        isReadScaleWeight = true;
+                        global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.PLCLOG);
+                    }
                 });
                 tst.Start();
             }
