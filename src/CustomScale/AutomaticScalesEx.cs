@@ -551,6 +551,11 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                             // Only the first section in DownloadFormula state is written. The
                             // write-complete handler moves that same first section on to Metering.
                             SectionFormulaModel SectionFormulaModel = ScaleFormulaModel.listSectionFormulas.Where(sms => sms.sectionFormulaState == SectionFormulaEnum.DownloadFormula).FirstOrDefault();
+                            if (SectionFormulaModel == null)
+                            {
+                                IPLCRepuestHandshakeFormula.GetRequestOFF();
+                                return;
+                            }
 
                             arrLog = new ArrayList();
 

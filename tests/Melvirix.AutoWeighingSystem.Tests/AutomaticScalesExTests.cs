@@ -98,7 +98,7 @@ namespace Melvirix.AutoWeighingSystem.Tests
         }
 
         [Fact]
-        public void AFormulaRequestForAScaleWithoutRecipeIsAnsweredWithoutWriting()
+        public void AFormulaRequestWithNothingToDownloadIsAnsweredWithoutWriting()
         {
             var order = new WorkOrderModel();
             var scale = NewScale(ScaleType.LiquidScale, Setting("NNN"), order, new ScaleRealTimeNotify());
@@ -109,6 +109,12 @@ namespace Melvirix.AutoWeighingSystem.Tests
             // The handshake still runs to its end (receive ON, then OFF once the PLC drops its bits).
             PlcRequest(scale.IPLCRepuestHandshakeFormula, "LiquidFormulaDownLoad", () => true);
 
+            Assert.Equal(4321, Server.PLCRead("LiquidFormula", 2));
+
+            // Its own recipe with no section waiting for the download is answered the same way.
+            order.listScaleFormulas.Add(Formula(ScaleType.LiquidScale, SectionFormulaEnum.Metering,
+                new FormulaDetailModel { Sequence = 1, ConduitNoSort = 1, SetValue = 8m }));
+            PlcRequest(scale.IPLCRepuestHandshakeFormula, "LiquidFormulaDownLoad", () => true);
             Assert.Equal(4321, Server.PLCRead("LiquidFormula", 2));
         }
 
