@@ -67,8 +67,8 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
             else
                 ProcessLogName = "LowMixerProcess_Station";
             // ProcessLogName is set first because both monitors are created with it. The first
-            // monitor always reports HighProcess and the second LowProcess, whatever this
-            // station's type.
+            // monitor reports HighProcess only on a HighProcess station and the second reports
+            // LowProcess only on a LowProcess station.
             IMonitorDevicePause = ISubServer.CreateMonitor(ProcessLogName);
             IMonitorDevicePause.DeviceActionComplete += IMonitorDevicePause_DeviceActionComplete;
 
@@ -797,7 +797,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
         private void IMonitorDevicePause_DeviceActionComplete(object ActionEventArgs)
         {
             // Only "1" raises the pause event; every other value is ignored.
-            if (ActionEventArgs.ToString() == "1")
+            if (ActionEventArgs.ToString() == "1" && MixerGroupParamModel.HighProcessTypeEnum == SystemEnum.HighProcessTypeEnum.HighProcess)
             {
                 if (MixerProcessPauseComplete != null)
                 {
@@ -813,7 +813,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
 
         private void IMonitorDeviceLowPause_DeviceActionComplete(object ActionEventArgs)
         {
-            if (ActionEventArgs.ToString() == "1")
+            if (ActionEventArgs.ToString() == "1" && MixerGroupParamModel.HighProcessTypeEnum == SystemEnum.HighProcessTypeEnum.LowProcess)
             {
                 if (MixerProcessPauseComplete != null)
                 {
