@@ -1637,6 +1637,8 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                                         catch
                                         {
                                             RubberBarcodeCheckException(fdm.BarcodeState, data);
+                                            FormulaDetailModel promptedFdm;
+                                            if (GetMeteringFormulaDetail(out promptedFdm) && promptedFdm.BarcodeState == BarcodeScanEnum.ScanComplete) return;
                                         }
 
                                         // 正常料，验证条码
@@ -1696,6 +1698,8 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                                     catch
                                     {
                                         RubberBarcodeCheckException(fdm.BarcodeState, data);
+                                        FormulaDetailModel promptedFdm;
+                                        if (GetMeteringFormulaDetail(out promptedFdm) && promptedFdm.BarcodeState == BarcodeScanEnum.ScanComplete) return;
                                     }
 
                                     // 正常料，验证条码
@@ -1801,6 +1805,8 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                                         catch
                                         {
                                             RubberBarcodeCheckException(fdm.BarcodeState, data);
+                                            FormulaDetailModel promptedFdm;
+                                            if (GetMeteringFormulaDetail(out promptedFdm) && promptedFdm.BarcodeState == BarcodeScanEnum.ScanComplete) return;
                                         }
 
                                         // 正常料，验证条码
@@ -1860,6 +1866,8 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                                     catch
                                     {
                                         RubberBarcodeCheckException(fdm.BarcodeState, data);
+                                        FormulaDetailModel promptedFdm;
+                                        if (GetMeteringFormulaDetail(out promptedFdm) && promptedFdm.BarcodeState == BarcodeScanEnum.ScanComplete) return;
                                     }
 
                                     // 正常料，验证条码
