@@ -43,6 +43,11 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
         /// </summary>
         private Group<Item> OPCGroupLightsSignal = null;
 
+        /// <summary>
+        /// 初始加载完成
+        /// </summary>
+        private System.Threading.ManualResetEvent initDone = new System.Threading.ManualResetEvent(false);
+
         #endregion
 
         #region 属性
@@ -152,6 +157,10 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         {
                             Log.GetIns().WriteErrorLog(ex, Log.LogType.Error);
                         }
+                        finally
+                        {
+                            initDone.Set();
+                        }
                     };
                     bgWorker.RunWorkerCompleted += (send, args) =>
                     {
@@ -185,6 +194,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
 
                         // The countdown starts before the write is sent, so a write that never
                         // completes still leads to a retry.
+                        initDone.WaitOne();
                         DountdownlightEnum.Start();
                         ISubGroupLightsSignal.AsyncWrite(ISubGroupLightsSignal.DeviceGroup.ListItems.ToArray(), OPCGroupLightsSignal.TransactionID);
 
