@@ -400,7 +400,7 @@ namespace Melvirix.AutoWeighingSystem.Business.PropertyUI
 
                     if (ScaleAlarmEvent != null)
                     {
-                        ScaleAlarmEvent(AlarmEnum.OtherAlarm, 0, 1, value, "A565", null);
+                        ScaleAlarmEvent(AlarmEnum.Overload, 0, 1, value, "A565", null);
                     }
                     _HostStorageBucketVibrationMotorOverload = value;
                 }
@@ -472,7 +472,7 @@ namespace Melvirix.AutoWeighingSystem.Business.PropertyUI
                     AlarmChange();
                     if (ScaleAlarmEvent != null)
                     {
-                        ScaleAlarmEvent(AlarmEnum.TimeOut, 0, 2, value, "A120", null);
+                        ScaleAlarmEvent(AlarmEnum.Overload, 0, 2, value, "A120", null);
                     }
                     _DeputyBlowerOverload = value;
 
