@@ -101,10 +101,18 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 {
                     ISubGroupSuctionSetting = ISubServer.CreateGroup(IDeviceChannel, "HelixSuctionSetting");
                 }
-                // ShowBucektMS matches database rows on BucketNo, so hoppers must already carry
-                // their numbers when it runs. Rows with no matching hopper are skipped.
-                DataSet ds = btc.GetMachineChannels(systemSetting.MachineID);
-                ShowBucektMS(ds);
+                // ShowBucektMS matches database rows on BucketNo, so it runs once the read has given
+                // the hoppers their numbers. Rows with no matching hopper are skipped.
+                if (ISubGroupSuctionSetting != null)
+                {
+                    ISubGroupSuctionSetting.AsyncReadComplete += (ItemValues, requestHandle) =>
+                    {
+                        ISubGroupSuctionSettingSyncReadComplete(ItemValues);
+                        DataSet ds = btc.GetMachineChannels(systemSetting.MachineID);
+                        ShowBucektMS(ds);
+                    };
+                    ISubGroupSuctionSetting.AsyncRead(null, ISubGroupSuctionSetting.DeviceGroup.TransactionID);
+                }
 
                 // The same remove-and-recreate rule applies here. Handlers are attached only to a
                 // newly created group. If RemoveGroup returns false, ISubGroupManualP is not
