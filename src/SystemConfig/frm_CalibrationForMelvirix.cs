@@ -292,7 +292,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                             // most 32767). With DecimalDigit 2, any weight above 327.67 makes
                             // Int16.Parse throw. The catch below then shows and logs the error,
                             // and no command is sent.
-                            var Value = Int16.Parse((Math.Floor((double)nudWeight1.Value * Math.Pow(10, mitem.DecimalDigit))).ToString());
+                            var Value = Int16.Parse((Math.Floor(nudWeight1.Value * (decimal)Math.Pow(10, mitem.DecimalDigit))).ToString());
 
                             SaveValue(Value, CalibrationEnum.HCalibrate);
                         }
@@ -303,7 +303,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         deputyitem = mGroup.ListItems.Where(n => n.ClientHandle == 4).FirstOrDefault();
                         if (deputyitem != null)
                         {
-                            var Value = Int16.Parse((Math.Floor((double)nudWeight2.Value * Math.Pow(10, deputyitem.DecimalDigit))).ToString());
+                            var Value = Int16.Parse((Math.Floor(nudWeight2.Value * (decimal)Math.Pow(10, deputyitem.DecimalDigit))).ToString());
 
                             SaveValue(Value, CalibrationEnum.DCalibrate);
                         }
@@ -313,7 +313,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         liquiditem = mGroup.ListItems.Where(n => n.ClientHandle == 7).FirstOrDefault();
                         if (liquiditem != null)
                         {
-                            var Value = Int16.Parse((Math.Floor((double)nudWeight3.Value * Math.Pow(10, liquiditem.DecimalDigit))).ToString());
+                            var Value = Int16.Parse((Math.Floor(nudWeight3.Value * (decimal)Math.Pow(10, liquiditem.DecimalDigit))).ToString());
                             SaveValue(Value, CalibrationEnum.LCalibrate);
                         }
                         break;
