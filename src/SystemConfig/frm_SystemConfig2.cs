@@ -606,6 +606,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
             {
                 MessageBox.Show(ex.Message);
                 Log.GetIns().WriteErrorLog(ex, Log.LogType.ERR);
+                return false;
             }
             return true;
         }
@@ -878,6 +879,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         dgvAutoCalibrate.AutoGenerateColumns = false;
                         // The grid is bound to the List itself, which does not raise change
                         // notices, so the results only show because of this rebinding.
+                        dgvAutoCalibrate.DataSource = null;
                         dgvAutoCalibrate.DataSource = listAutoCalibrateScaleModel;
                         for (int i = 0; i < dgvAutoCalibrate.Rows.Count; i++)
                         {
