@@ -466,6 +466,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     writeItem.Value = "0";
                     listItems.Add(writeItem);
                 }
+                ISubGroupManualP.AsyncWrite(listItems.ToArray(), ISubGroupManualP.DeviceGroup.TransactionID);
             }
             catch (Exception ex)
             {
