@@ -914,7 +914,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         // nothing.
                         if (WriteParam != null)
                         {
-                            dic.Add((int)ManualValve.HighLowSpeed, !OtherValveNotify.AirMachine);
+                            dic.Add((int)ManualValve.AirMachine, !LowSpeedFlagState.Value);
                             WriteParam(dic, ManualValve.AirMachine, ScaleType);
                         }
                         break;
