@@ -53,8 +53,6 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
             // are created by it.
             InitializeComponent();
 
-            // The AirMachine branch of imgOtherValve reads OtherValveNotify.AirMachine, so the
-            // object must exist before any click.
             OtherValveNotify = new OtherValveNotify();
 
             BucketRealValue = new BucketRealValueNotify();
@@ -994,8 +992,8 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         {
                             // Key 13 is also the low-speed key, which the low-speed grid sends
                             // with ManualValve.Helix. Here it goes out with ManualValve.AirMachine
-                            // and the inverse of OtherValveNotify.AirMachine.
-                            dic.Add(13, !OtherValveNotify.AirMachine);
+                            // and the inverse of the key-13 state that RefreshValue keeps.
+                            dic.Add(13, !LowSpeedFlagState.Value);
                             WriteParam(dic, ManualValve.AirMachine, ScaleType);
                         }
                         break;
