@@ -371,6 +371,8 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         arrLog.Add("开始写PC报警点位");
                         Log.GetIns().WriteReadmeLog(arrLog, LogType.FunLog);
 
+                        // 设置为false
+                        isPCAlarm = false;
                         // 启动新定时器
                         DountdownPCAlarm.Start(value);
 
@@ -382,9 +384,6 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
 
                         // 异步写入监听组
                         ISubGroupPCAlarm.AsyncWrite(ISubGroupPCAlarm.DeviceGroup.ListItems.ToArray(), value ? ISubGroupPCAlarm.DeviceGroup.TransactionID : (ISubGroupPCAlarm.DeviceGroup.TransactionID + 1));
-
-                        // 设置为false
-                        isPCAlarm = false;
 
                         arrLog = new ArrayList();
                         arrLog.Add("开始写PC报警点位结束");
