@@ -200,7 +200,7 @@ namespace Melvirix.AutoWeighingSystem.Tests
             var live = new ScaleRealTimeNotify();
             var scale = NewScale(ScaleType.LiquidScale, Setting("NNL"), order, live);
             var events = new List<string>();
-            // The machine's handlers (CustomTemplateEx.2.cs): the recheck record into the live total and the
+            // The machine's handlers (CustomTemplateEx.ScaleEvents.cs): the recheck record into the live total and the
             // data layer (AddWeighingRecheckRecord), the middle-discharge flag on and off.
             scale.MiddleCheckWeighingRecord += (t, record) =>
             {
@@ -266,7 +266,7 @@ namespace Melvirix.AutoWeighingSystem.Tests
         }
 
         /// <summary>
-        /// The machine's discharge handlers (CustomTemplateEx.2.cs): Scale_OnDischargeFlagComplete runs the
+        /// The machine's discharge handlers (CustomTemplateEx.ScaleEvents.cs): Scale_OnDischargeFlagComplete runs the
         /// scale's discharge, Scale_DischargeStart lets it go only when the scale is not discharging yet,
         /// Scale_DischargeComplete clears the flag and the batch display.
         /// </summary>
@@ -359,7 +359,7 @@ namespace Melvirix.AutoWeighingSystem.Tests
         }
 
         /// <summary>
-        /// The machine's GetWorkOrderFormula and OnUpdateCurrentBatchFormula (CustomTemplateEx.8.cs, .3.cs),
+        /// The machine's GetWorkOrderFormula and OnUpdateCurrentBatchFormula (CustomTemplateEx.WorkOrders.cs, .BatchAndMixer.cs),
         /// shortened: the order's rows from the data layer become the next batch of the current work order,
         /// each scale's section waiting for its formula download, thresholds as SetValue minus the offsets
         /// (floored at 0) and OverproofUp added.

@@ -85,7 +85,7 @@ namespace Melvirix.AutoWeighingSystem.Tests
             using (frm_SystemConfig2 dialog = new frm_SystemConfig2(setting, new ScaleRealTimeNotify(), new ScaleRealTimeNotify(), new ScaleRealTimeNotify()))
             {
                 // ShowDialogForm, case SystemConfig2, InitLoad, and InitLoadCalibrationScale
-                // (CustomTemplateEx.6.cs) for the PLC's weight-upload handshake.
+                // (CustomTemplateEx.ReadyAndCalibration.cs) for the PLC's weight-upload handshake.
                 dialog.WriteParam += service.WriteParam;
                 dialog.ReadParam += service.ReadParam;
                 dialog.BucketWeightWrite += autoCalibration.BucketWeightWrite;
