@@ -166,8 +166,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                     ptype = oType.GetProperties().FirstOrDefault(x => x.Name == string.Format("TankNotify_N{0:0}_{1:00}", Convert.ToInt32(item.Type), Convert.ToInt32(item.Type) == 1 ? item.ClientHandle - 100 : item.ClientHandle - 300));
                                     if (ptype != null && ptype.PropertyType.Name == "TankNotify")
                                     {
-                                        object value = ptype.GetValue(TanksRealTime, null);
-                                        TankNotify TankNotify = (TankNotify)value;
+                                        TankNotify TankNotify = (TankNotify)ptype.GetValue(TanksRealTime, null);
                                         // Only tanks whose BucketLock is false are cleared. Locked
                                         // tanks keep the value they already had.
                                         if (!TankNotify.BucketLock)

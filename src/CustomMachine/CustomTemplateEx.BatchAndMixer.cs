@@ -133,8 +133,8 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
 
                                 // Only the first section of this scale formula is copied into the
                                 // message scale.
-                                SectionFormulaModel SECF = ScaleFormula.listSectionFormulas.FirstOrDefault();
-                                foreach (FormulaDetailModel FormulaDetail in SECF.listFormulaDetails)
+                                SectionFormulaModel FirstSectionFormula = ScaleFormula.listSectionFormulas.FirstOrDefault();
+                                foreach (FormulaDetailModel FormulaDetail in FirstSectionFormula.listFormulaDetails)
                                 {
                                     MQTTClass.MFormulaDetail MFormulaDetail = new MQTTClass.MFormulaDetail();
                                     MFormulaDetail.AreaNo = FormulaDetail.AreaNo;
@@ -164,7 +164,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                     MFormulaDetail.LowSpeedTime = 0;
                                     MScale.ListFormulaDetails.Add(MFormulaDetail);
                                 }
-                                if (SectionFormula == SECF)
+                                if (SectionFormula == FirstSectionFormula)
                                     SmallWorkOrder.ListScales.Add(MScale);
                             }
                             #endregion

@@ -34,11 +34,12 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
         protected bool MiddleDischargeJudge(out int Step)
         {
             var StepResult = true;
-            var MaxSection = 0;
+            var LowestPendingSection = 0;
             try
             {
                 // IsFirst stays true until some formula has a pending section, so the first
-                // pending minimum seeds MaxSection instead of being compared with the starting 0.
+                // pending minimum seeds LowestPendingSection instead of being compared with the
+                // starting 0.
                 var IsFirst = true;
                 foreach (var fos in CurrentWorkOrder.listScaleFormulas.Where(fts => fts.ScaleFormulaType == FormulaType.AutoDischarge))
                 {
@@ -48,9 +49,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         {
                             if (fos.listSectionFormulas.Where(sms => sms.sectionFormulaState != SectionFormulaEnum.MiddleDischargeComplete).Count() > 0)
                             {
-                                // Despite its name, MaxSection holds the smallest pending section
-                                // number over all formulas.
-                                MaxSection = fos.listSectionFormulas.Where(sms => sms.sectionFormulaState != SectionFormulaEnum.MiddleDischargeComplete).Min(s => s.Section);
+                                LowestPendingSection = fos.listSectionFormulas.Where(sms => sms.sectionFormulaState != SectionFormulaEnum.MiddleDischargeComplete).Min(s => s.Section);
                                 IsFirst = false;
                             }
                         }
@@ -59,23 +58,23 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                             if (fos.listSectionFormulas.Where(sms => sms.sectionFormulaState != SectionFormulaEnum.MiddleDischargeComplete).Count() > 0)
                             {
                                 var minSection = fos.listSectionFormulas.Where(sms => sms.sectionFormulaState != SectionFormulaEnum.MiddleDischargeComplete).Min(s => s.Section);
-                                if (minSection < MaxSection)
+                                if (minSection < LowestPendingSection)
                                 {
-                                    MaxSection = minSection;
+                                    LowestPendingSection = minSection;
                                 }
                             }
                         }
                     }
                 }
-                // When no formula has a pending section, the state check is skipped and MaxSection
-                // stays 0.
+                // When no formula has a pending section, the state check is skipped and
+                // LowestPendingSection stays 0.
                 if (IsFirst == false)
                 {
                     foreach (var fos in CurrentWorkOrder.listScaleFormulas.Where(fts => fts.ScaleFormulaType == FormulaType.AutoDischarge))
                     {
                         if (fos.listSectionFormulas != null)
                         {
-                            var sfo = fos.listSectionFormulas.FirstOrDefault(sec => sec.Section == MaxSection);
+                            var sfo = fos.listSectionFormulas.FirstOrDefault(sec => sec.Section == LowestPendingSection);
                             if (sfo != null)
                             {
                                 if (sfo.sectionFormulaState != SectionFormulaEnum.MiddleDischarge)
@@ -86,10 +85,10 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         }
                     }
                 }
-                Step = MaxSection;
+                Step = LowestPendingSection;
                 // Zero means no pending section was found, or the lowest pending one is numbered
                 // 0; either way the discharge is not allowed.
-                if (MaxSection == 0)
+                if (LowestPendingSection == 0)
                 {
                     StepResult = false;
                 }
@@ -100,7 +99,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                 global::Common.Log.GetIns().WriteErrorLog(MidErr, global::Common.Log.LogType.SoftRun);
                 // On any failure Step carries whatever minimum had been reached so far, and the
                 // answer is false.
-                Step = MaxSection;
+                Step = LowestPendingSection;
                 return false;
             }
         }
@@ -170,17 +169,17 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                             switch (ScaleType)
                             {
                                 case ScaleType.HostScale:
-                                    HostRealTimeValue.SetValue = modelFormulaDetail != null ? (decimal)modelFormulaDetail.SetValue : 0;
+                                    HostRealTimeValue.SetValue = modelFormulaDetail != null ? modelFormulaDetail.SetValue : 0;
                                     HostRealTimeValue.BucketNo = modelFormulaDetail != null ? modelFormulaDetail.BucketNo : "";
                                     HostRealTimeValue.MaterialNo = modelFormulaDetail != null ? modelFormulaDetail.MaterialNo : "";
                                     break;
                                 case ScaleType.DeputyScale:
-                                    DeputyRealTimeValue.SetValue = modelFormulaDetail != null ? (decimal)modelFormulaDetail.SetValue : 0;
+                                    DeputyRealTimeValue.SetValue = modelFormulaDetail != null ? modelFormulaDetail.SetValue : 0;
                                     DeputyRealTimeValue.BucketNo = modelFormulaDetail != null ? modelFormulaDetail.BucketNo : "";
                                     DeputyRealTimeValue.MaterialNo = modelFormulaDetail != null ? modelFormulaDetail.MaterialNo : "";
                                     break;
                                 case ScaleType.LiquidScale:
-                                    LiquidRealTimeValue.SetValue = modelFormulaDetail != null ? (decimal)modelFormulaDetail.SetValue : 0;
+                                    LiquidRealTimeValue.SetValue = modelFormulaDetail != null ? modelFormulaDetail.SetValue : 0;
                                     LiquidRealTimeValue.BucketNo = modelFormulaDetail != null ? modelFormulaDetail.BucketNo : "";
                                     LiquidRealTimeValue.MaterialNo = modelFormulaDetail != null ? modelFormulaDetail.MaterialNo : "";
                                     break;
@@ -188,11 +187,11 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                             args.Result = 0;
                             HostMaterialChange?.Invoke(modelFormulaDetail.MaterialNo, modelFormulaDetail.SetValue, CurrentWorkOrder.CurrentBatch);
                         }
-                        catch (Exception ercace)
+                        catch (Exception ex)
                         {
                             // Failures inside the worker are only logged; RunWorkerCompleted then
                             // just disposes the worker.
-                            global::Common.Log.GetIns().WriteErrorLog(ercace, global::Common.Log.LogType.SoftRun);
+                            global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.SoftRun);
                         }
                     };
                     bw.RunWorkerCompleted += (send, args) =>
@@ -202,9 +201,9 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                     bw.RunWorkerAsync();
                 }
             }
-            catch (Exception oner)
+            catch (Exception ex)
             {
-                global::Common.Log.GetIns().WriteErrorLog(oner, global::Common.Log.LogType.SoftRun);
+                global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.SoftRun);
             }
         }
 
@@ -276,9 +275,9 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                             }
                             args.Result = 0;
                         }
-                        catch (Exception ercace)
+                        catch (Exception ex)
                         {
-                            global::Common.Log.GetIns().WriteErrorLog(ercace, global::Common.Log.LogType.SoftRun);
+                            global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.SoftRun);
                         }
                     };
                     bw.RunWorkerCompleted += (send, args) =>
@@ -288,9 +287,9 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                     bw.RunWorkerAsync();
                 }
             }
-            catch (Exception oner)
+            catch (Exception ex)
             {
-                global::Common.Log.GetIns().WriteErrorLog(oner, global::Common.Log.LogType.SoftRun);
+                global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.SoftRun);
             }
         }
 
@@ -393,9 +392,9 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                             }
                             args.Result = 0;
                         }
-                        catch (Exception ercace)
+                        catch (Exception ex)
                         {
-                            global::Common.Log.GetIns().WriteErrorLog(ercace, global::Common.Log.LogType.SoftRun);
+                            global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.SoftRun);
                         }
                     };
                     bw.RunWorkerCompleted += (send, args) =>
@@ -405,9 +404,9 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                     bw.RunWorkerAsync();
                 }
             }
-            catch (Exception oner)
+            catch (Exception ex)
             {
-                global::Common.Log.GetIns().WriteErrorLog(oner, global::Common.Log.LogType.SoftRun);
+                global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.SoftRun);
             }
         }
         #endregion

@@ -653,8 +653,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                 if (ActionEventArgs != null && ActionEventArgs.Count() > 0)
                 {
                     //重新发起复归请求
-                    bool value = (bool)ActionEventArgs[0];
-                    PCControlReset(value);
+                    PCControlReset((bool)ActionEventArgs[0]);
                 }
             }
             catch (Exception er)

@@ -260,16 +260,15 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                 {
                                     if (SystemSetting.ScaleType[1].ToString().ToUpper() == "L") index = 3;
                                 }
-                                Type obj = TanksRealTime.GetType();
+                                Type tanksType = TanksRealTime.GetType();
                                 string tankName = string.Format("TankNotify_N{0:0}_{1:00}", index, Convert.ToInt32(dr["PlcBucketNo"].ToString()));
 
-                                var propertyInfo = obj.GetProperties().FirstOrDefault(x => x.Name == tankName);
+                                var propertyInfo = tanksType.GetProperties().FirstOrDefault(x => x.Name == tankName);
                                 // Rows with no matching TankNotify property are skipped without
                                 // logging.
                                 if (propertyInfo != null && propertyInfo.PropertyType.Name == "TankNotify")
                                 {
-                                    var pyValue = propertyInfo.GetValue(TanksRealTime, null);
-                                    TankNotify tankNotify = (TankNotify)pyValue;
+                                    TankNotify tankNotify = (TankNotify)propertyInfo.GetValue(TanksRealTime, null);
                                     // Qty is parsed and formatted again, so the text shown follows
                                     // double formatting. For example, "12.50" becomes "12.5".
                                     tankNotify.BucketStock = Double.Parse(dr["Qty"].ToString()).ToString();
@@ -414,8 +413,8 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                 DountdownPCAlarm.Stop();
                 // 启动完成
                 isPCAlarm = true;
-                int clientHandle;
-                int.TryParse(requestHandle.ToString(), out clientHandle);
+                int transaction;
+                int.TryParse(requestHandle.ToString(), out transaction);
                 // The write counts as successful only if every item reports ResultID true. A null
                 // item array counts as failure.
                 if (ItemValues != null && ItemValues.Where(v => !(v.ResultID)).Count() == 0)
@@ -434,7 +433,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                     // including a handle that does not parse and so becomes 0, retries with false.
                     // There is no retry limit, so a write that keeps failing is sent again on
                     // every failure.
-                    if (clientHandle == ISubGroupPCAlarm.DeviceGroup.TransactionID)
+                    if (transaction == ISubGroupPCAlarm.DeviceGroup.TransactionID)
                     {
                         OnS_WritePCAlarm(true);
                     }
@@ -466,8 +465,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                 // the gate stays open.
                 if (ActionEventArgs != null && ActionEventArgs.Count() > 0)
                 {
-                    bool value = (bool)ActionEventArgs[0];
-                    OnS_WritePCAlarm(value);
+                    OnS_WritePCAlarm((bool)ActionEventArgs[0]);
                 }
 
             }
@@ -540,7 +538,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                     TankNotify tankNotify = OnS_GetTankRealTime(1, item.ClientHandle - 100);
                                     if (tankNotify != null)
                                     {
-                                        tankNotify.BucketLock = (bool)item.BooleanValue;
+                                        tankNotify.BucketLock = item.BooleanValue;
                                     }
                                 }
                                 break;
@@ -549,7 +547,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                     TankNotify tankNotify = OnS_GetTankRealTime(3, item.ClientHandle - 300);
                                     if (tankNotify != null)
                                     {
-                                        tankNotify.BucketLock = (bool)item.BooleanValue;
+                                        tankNotify.BucketLock = item.BooleanValue;
                                     }
                                 }
                                 break;
@@ -627,15 +625,14 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
             TankNotify tankNotify = null;
             try
             {
-                Type obj = TanksRealTime.GetType();
+                Type tanksType = TanksRealTime.GetType();
                 // Tanks are found by property name. For example, (1, 7) looks up
                 // "TankNotify_N1_07". It returns null when no property matches or the property is
                 // not a TankNotify.
-                var propertyInfo = obj.GetProperties().FirstOrDefault(x => x.Name == string.Format("TankNotify_N{0:0}_{1:00}", ChannelType, Index));
+                var propertyInfo = tanksType.GetProperties().FirstOrDefault(x => x.Name == string.Format("TankNotify_N{0:0}_{1:00}", ChannelType, Index));
                 if (propertyInfo != null && propertyInfo.PropertyType.Name == "TankNotify")
                 {
-                    var pyValue = propertyInfo.GetValue(TanksRealTime, null);
-                    tankNotify = (TankNotify)pyValue;
+                    tankNotify = (TankNotify)propertyInfo.GetValue(TanksRealTime, null);
                 }
             }
             catch (Exception ex)

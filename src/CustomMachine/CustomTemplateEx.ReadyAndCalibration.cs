@@ -264,7 +264,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                Task PCReadyTask = new Task(() =>
+                Task serverStateTask = new Task(() =>
                 {
                     try
                     {
@@ -278,7 +278,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         Log.GetIns().WriteErrorLog(ex);
                     }
                 });
-                PCReadyTask.Start();
+                serverStateTask.Start();
             }
             catch (Exception ex)
             {
@@ -543,10 +543,10 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         {
                             if (scaleFormulaModel.listSectionFormulas.Where(sms => sms.sectionFormulaState != SystemEnum.SectionFormulaEnum.DischargeComplete).Count() > 0)
                             {
-                                int mSection1 = scaleFormulaModel.listSectionFormulas.Where(sms => sms.sectionFormulaState != SystemEnum.SectionFormulaEnum.DischargeComplete).Min(s => s.Section);
-                                if (mSection1 < mSection)
+                                int minSection = scaleFormulaModel.listSectionFormulas.Where(sms => sms.sectionFormulaState != SystemEnum.SectionFormulaEnum.DischargeComplete).Min(s => s.Section);
+                                if (minSection < mSection)
                                 {
-                                    mSection = mSection1;
+                                    mSection = minSection;
                                 }
                             }
                         }

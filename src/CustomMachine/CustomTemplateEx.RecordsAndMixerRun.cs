@@ -826,7 +826,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
             // Returns true only when a pending step was found and copied into
             // CurrentProcessConfig. A null or empty step list returns false, and so does any
             // exception, including one from a null CurrentProcessWorkOrder.
-            bool b = false;
+            bool stepFound = false;
             try
             {
                 ProcessConfigModel processConfigModel;
@@ -866,16 +866,16 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         MixerRealTimeValueNotify.CurrentProcessConfig.Type = processConfigModel.Type;
                         MixerRealTimeValueNotify.CurrentProcessConfig.UpTime = processConfigModel.UpTime;
                         MixerRealTimeValueNotify.CurrentProcessConfig.WorkOrderNo = processConfigModel.WorkOrderNo;
-                        b = true;
+                        stepFound = true;
                     }
                     else
                     {
-                        b = false;
+                        stepFound = false;
                     }
                 }
                 else
                 {
-                    b = false;
+                    stepFound = false;
                 }
                 // Runs whether or not a step was found, so the display also refreshes when the
                 // list is finished or empty.
@@ -883,10 +883,10 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
             }
             catch (Exception ex)
             {
-                b = false;
+                stepFound = false;
                 Log.GetIns().WriteErrorLog(ex, LogType.错误日志);
             }
-            return b;
+            return stepFound;
         }
 
         /// <summary>
@@ -907,11 +907,11 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                 if (CurrentProcessWorkOrder.listProcessConfigModels != null && CurrentProcessWorkOrder.listProcessConfigModels.Count > 0)
                 {
                     int i = 1;
-                    // Steps in the enum's zero state or in Running are shown in list order, not
+                    // Steps in Default or in Running are shown in list order, not
                     // sorted by SN. Example: with SN 1 to 5, where step 1 has left both states and
                     // step 2 is running, the slots show 2, 3 and 4, and step 5 is not shown. With
                     // fewer than three such steps, the later slots stay cleared.
-                    foreach (var model in CurrentProcessWorkOrder.listProcessConfigModels.Where(ps => ps.ProcessStepState == 0 || ps.ProcessStepState == SystemEnum.ProcessStepStateEnum.Running))
+                    foreach (var model in CurrentProcessWorkOrder.listProcessConfigModels.Where(ps => ps.ProcessStepState == SystemEnum.ProcessStepStateEnum.Default || ps.ProcessStepState == SystemEnum.ProcessStepStateEnum.Running))
                     {
                         switch (i)
                         {

@@ -159,12 +159,12 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                 {
                     List<FormulaDetailModel> listFormuladetailModels = chFormulaDetailModel.ConvertToList(dataset.Tables[0]);
                     //Group by work order no and line no
-                    var item1 = listFormuladetailModels.GroupBy(lw => new { lw.LineNo, lw.BU_Code, lw.WorkOrderNo, lw.Batch, lw.CurrentBatch, lw.StartBatch, lw.FormulaNo,lw.FormulaName });
+                    var workOrderGroups = listFormuladetailModels.GroupBy(lw => new { lw.LineNo, lw.BU_Code, lw.WorkOrderNo, lw.Batch, lw.CurrentBatch, lw.StartBatch, lw.FormulaNo,lw.FormulaName });
                     WorkOrderModel itemWorkOrder;
                     ScaleFormulaModel itemScaleFormula;
                     SectionFormulaModel itemSectionFormula;
                     FormulaDetailModel itemFormulaDetail;
-                    foreach (var itemFormulaDetails in item1)
+                    foreach (var itemFormulaDetails in workOrderGroups)
                     {
                         itemWorkOrder = new WorkOrderModel();
                         itemWorkOrder.listScaleFormulas = new List<ScaleFormulaModel>();
@@ -186,55 +186,55 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         itemWorkOrder.FormulaNo = itemFormulaDetails.Key.FormulaNo;
 
                         //Group by formula type.
-                        var item2 = itemFormulaDetails.ToList().GroupBy(ft => new { ft.FormulaType });
-                        foreach (var itemFormulaTypes in item2)
+                        var formulaTypeGroups = itemFormulaDetails.ToList().GroupBy(ft => new { ft.FormulaType });
+                        foreach (var itemFormulaTypes in formulaTypeGroups)
                         {
                             itemScaleFormula = new ScaleFormulaModel();
                             itemScaleFormula.FormulaType = itemFormulaTypes.Key.FormulaType;
-                            // FormulaType "1" or "2" maps to formula type 0, and any other value
-                            // maps to 1.
-                            itemScaleFormula.ScaleFormulaType = (SystemEnum.FormulaType)(itemFormulaTypes.Key.FormulaType == "1" || itemFormulaTypes.Key.FormulaType == "2" ? 0 : 1);
+                            // FormulaType "1" or "2" maps to AutoDischarge, and any other value
+                            // maps to ManualDischarge.
+                            itemScaleFormula.ScaleFormulaType = itemFormulaTypes.Key.FormulaType == "1" || itemFormulaTypes.Key.FormulaType == "2" ? SystemEnum.FormulaType.AutoDischarge : SystemEnum.FormulaType.ManualDischarge;
                             // FormulaType must parse as an integer. Otherwise the exception is
                             // logged and listWorkOrders keeps only the orders built before it.
                             itemScaleFormula.ScaleType = (SystemEnum.ScaleType)int.Parse(itemFormulaTypes.Key.FormulaType);
                             itemScaleFormula.listSectionFormulas = new List<SectionFormulaModel>();
                             // Sections are split by both Section and Interval, so one section with
                             // two intervals yields two section formulas.
-                            var item3 = itemFormulaTypes.ToList().GroupBy(se => new { se.Section, se.Interval });
-                            foreach (var itemSections in item3)
+                            var sectionGroups = itemFormulaTypes.ToList().GroupBy(se => new { se.Section, se.Interval });
+                            foreach (var itemSections in sectionGroups)
                             {
                                 itemSectionFormula = new SectionFormulaModel();
                                 itemSectionFormula.Section = itemSections.Key.Section;
                                 itemSectionFormula.Interval = itemSections.Key.Interval;
                                 itemSectionFormula.listFormulaDetails = new List<FormulaDetailModel>();
 
-                                foreach (var itemFormulaDetail1 in itemSections.ToList())
+                                foreach (var sourceFormulaDetail in itemSections.ToList())
                                 {
                                     // Each detail is a new object, so later edits through the work
                                     // order do not change the converted rows.
                                     itemFormulaDetail = new FormulaDetailModel();
-                                    itemFormulaDetail.MaterialNo = itemFormulaDetail1.MaterialNo;
-                                    itemFormulaDetail.MaterialType = itemFormulaDetail1.MaterialType;
-                                    itemFormulaDetail.SetValue = itemFormulaDetail1.SetValue;
-                                    itemFormulaDetail.AreaNo = itemFormulaDetail1.AreaNo;
-                                    itemFormulaDetail.BarrelNo = itemFormulaDetail1.BarrelNo;
-                                    itemFormulaDetail.Batch = itemFormulaDetail1.Batch;
-                                    itemFormulaDetail.ConduitNo = itemFormulaDetail1.ConduitNo;
-                                    itemFormulaDetail.ConduitNoSort = itemFormulaDetail1.ConduitNoSort;
-                                    itemFormulaDetail.CurrentBatch = itemFormulaDetail1.CurrentBatch;
-                                    itemFormulaDetail.Drop = itemFormulaDetail1.Drop;
-                                    itemFormulaDetail.FormulaType = itemFormulaDetail1.FormulaType;
-                                    itemFormulaDetail.LineNo = itemFormulaDetail1.LineNo;
-                                    itemFormulaDetail.OverproofDown = itemFormulaDetail1.OverproofDown;
-                                    itemFormulaDetail.OverproofUp = itemFormulaDetail1.OverproofUp;
-                                    itemFormulaDetail.Section = itemFormulaDetail1.Section;
-                                    itemFormulaDetail.Speed = itemFormulaDetail1.Speed;
-                                    itemFormulaDetail.StopValue = itemFormulaDetail1.StopValue;
-                                    itemFormulaDetail.Inch = itemFormulaDetail1.Inch;
-                                    itemFormulaDetail.WorkOrderNo = itemFormulaDetail1.WorkOrderNo;
-                                    itemFormulaDetail.Sequence = itemFormulaDetail1.Sequence;
-                                    itemFormulaDetail.BucketNo = itemFormulaDetail1.BucketNo;
-                                    itemFormulaDetail.BucketGroupNo = itemFormulaDetail1.BucketGroupNo;
+                                    itemFormulaDetail.MaterialNo = sourceFormulaDetail.MaterialNo;
+                                    itemFormulaDetail.MaterialType = sourceFormulaDetail.MaterialType;
+                                    itemFormulaDetail.SetValue = sourceFormulaDetail.SetValue;
+                                    itemFormulaDetail.AreaNo = sourceFormulaDetail.AreaNo;
+                                    itemFormulaDetail.BarrelNo = sourceFormulaDetail.BarrelNo;
+                                    itemFormulaDetail.Batch = sourceFormulaDetail.Batch;
+                                    itemFormulaDetail.ConduitNo = sourceFormulaDetail.ConduitNo;
+                                    itemFormulaDetail.ConduitNoSort = sourceFormulaDetail.ConduitNoSort;
+                                    itemFormulaDetail.CurrentBatch = sourceFormulaDetail.CurrentBatch;
+                                    itemFormulaDetail.Drop = sourceFormulaDetail.Drop;
+                                    itemFormulaDetail.FormulaType = sourceFormulaDetail.FormulaType;
+                                    itemFormulaDetail.LineNo = sourceFormulaDetail.LineNo;
+                                    itemFormulaDetail.OverproofDown = sourceFormulaDetail.OverproofDown;
+                                    itemFormulaDetail.OverproofUp = sourceFormulaDetail.OverproofUp;
+                                    itemFormulaDetail.Section = sourceFormulaDetail.Section;
+                                    itemFormulaDetail.Speed = sourceFormulaDetail.Speed;
+                                    itemFormulaDetail.StopValue = sourceFormulaDetail.StopValue;
+                                    itemFormulaDetail.Inch = sourceFormulaDetail.Inch;
+                                    itemFormulaDetail.WorkOrderNo = sourceFormulaDetail.WorkOrderNo;
+                                    itemFormulaDetail.Sequence = sourceFormulaDetail.Sequence;
+                                    itemFormulaDetail.BucketNo = sourceFormulaDetail.BucketNo;
+                                    itemFormulaDetail.BucketGroupNo = sourceFormulaDetail.BucketGroupNo;
 
                                     itemSectionFormula.listFormulaDetails.Add(itemFormulaDetail);
                                 }
@@ -273,12 +273,12 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                 {
                     List<FormulaDetailModel> listFormulaDetailModels = chFormulaDetailModel.ConvertToList(dataset.Tables[0]);
                     //Group by work order no and line no
-                    var item1 = listFormulaDetailModels.GroupBy(lw => new { lw.LineNo, lw.WorkOrderNo, lw.Batch, lw.CurrentBatch });
+                    var workOrderGroups = listFormulaDetailModels.GroupBy(lw => new { lw.LineNo, lw.WorkOrderNo, lw.Batch, lw.CurrentBatch });
                     WorkOrderModel itemWorkOrder;
                     ScaleFormulaModel itemScaleFormula;
                     SectionFormulaModel itemSectionFormula;
                     FormulaDetailModel itemFormulaDetail;
-                    foreach (var itemFormulaDetails in item1)
+                    foreach (var itemFormulaDetails in workOrderGroups)
                     {
                         itemWorkOrder = listWorkOrders.Where(wo => wo.WorkOrderNo == strWorkOrderNO).FirstOrDefault();
                         if (itemWorkOrder != null)
@@ -291,50 +291,51 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                             itemWorkOrder.WorkOrderNo = itemFormulaDetails.Key.WorkOrderNo;
                             itemWorkOrder.Batch = itemFormulaDetails.Key.Batch;
                             //Group by formula type.
-                            var item2 = itemFormulaDetails.ToList().GroupBy(ft => new { ft.FormulaType });
-                            foreach (var itemFormulaTypes in item2)
+                            var formulaTypeGroups = itemFormulaDetails.ToList().GroupBy(ft => new { ft.FormulaType });
+                            foreach (var itemFormulaTypes in formulaTypeGroups)
                             {
                                 itemScaleFormula = new ScaleFormulaModel();
                                 itemScaleFormula.FormulaType = itemFormulaTypes.Key.FormulaType;
                                 // This mapping differs from the one used when loading: FormulaType
-                                // "0" gives formula type 1, and any other value gives 0.
-                                itemScaleFormula.ScaleFormulaType = (SystemEnum.FormulaType)(itemFormulaTypes.Key.FormulaType == "0" ? 1 : 0);
+                                // "0" gives ManualDischarge, and any other value gives
+                                // AutoDischarge.
+                                itemScaleFormula.ScaleFormulaType = itemFormulaTypes.Key.FormulaType == "0" ? SystemEnum.FormulaType.ManualDischarge : SystemEnum.FormulaType.AutoDischarge;
                                 itemScaleFormula.ScaleType = (SystemEnum.ScaleType)int.Parse(itemFormulaTypes.Key.FormulaType);
                                 itemScaleFormula.listSectionFormulas = new List<SectionFormulaModel>();
-                                var item3 = itemFormulaTypes.ToList().GroupBy(se => new { se.Section, se.Interval });
-                                foreach (var itemSections in item3)
+                                var sectionGroups = itemFormulaTypes.ToList().GroupBy(se => new { se.Section, se.Interval });
+                                foreach (var itemSections in sectionGroups)
                                 {
                                     itemSectionFormula = new SectionFormulaModel();
                                     itemSectionFormula.Section = itemSections.Key.Section;
                                     itemSectionFormula.Interval = itemSections.Key.Interval;
                                     itemSectionFormula.listFormulaDetails = new List<FormulaDetailModel>();
 
-                                    foreach (var itemFormulaDetail1 in itemSections.ToList())
+                                    foreach (var sourceFormulaDetail in itemSections.ToList())
                                     {
                                         itemFormulaDetail = new FormulaDetailModel();
-                                        itemFormulaDetail.MaterialNo = itemFormulaDetail1.MaterialNo;
+                                        itemFormulaDetail.MaterialNo = sourceFormulaDetail.MaterialNo;
 
-                                        itemFormulaDetail.MaterialType = itemFormulaDetail1.MaterialType;
-                                        itemFormulaDetail.SetValue = itemFormulaDetail1.SetValue;
-                                        itemFormulaDetail.AreaNo = itemFormulaDetail1.AreaNo;
-                                        itemFormulaDetail.BarrelNo = itemFormulaDetail1.BarrelNo;
-                                        itemFormulaDetail.Batch = itemFormulaDetail1.Batch;
-                                        itemFormulaDetail.ConduitNo = itemFormulaDetail1.ConduitNo;
-                                        itemFormulaDetail.ConduitNoSort = itemFormulaDetail1.ConduitNoSort;
-                                        itemFormulaDetail.CurrentBatch = itemFormulaDetail1.CurrentBatch;
-                                        itemFormulaDetail.Drop = itemFormulaDetail1.Drop;
-                                        itemFormulaDetail.FormulaType = itemFormulaDetail1.FormulaType;
-                                        itemFormulaDetail.LineNo = itemFormulaDetail1.LineNo;
-                                        itemFormulaDetail.OverproofDown = itemFormulaDetail1.OverproofDown;
-                                        itemFormulaDetail.OverproofUp = itemFormulaDetail1.OverproofUp;
-                                        itemFormulaDetail.Section = itemFormulaDetail1.Section;
-                                        itemFormulaDetail.Speed = itemFormulaDetail1.Speed;
-                                        itemFormulaDetail.StopValue = itemFormulaDetail1.StopValue;
-                                        itemFormulaDetail.Inch = itemFormulaDetail1.Inch;
-                                        itemFormulaDetail.WorkOrderNo = itemFormulaDetail1.WorkOrderNo;
-                                        itemFormulaDetail.Sequence = itemFormulaDetail1.Sequence;
-                                        itemFormulaDetail.BucketNo = itemFormulaDetail1.BucketNo;
-                                        itemFormulaDetail.BucketGroupNo = itemFormulaDetail1.BucketGroupNo;
+                                        itemFormulaDetail.MaterialType = sourceFormulaDetail.MaterialType;
+                                        itemFormulaDetail.SetValue = sourceFormulaDetail.SetValue;
+                                        itemFormulaDetail.AreaNo = sourceFormulaDetail.AreaNo;
+                                        itemFormulaDetail.BarrelNo = sourceFormulaDetail.BarrelNo;
+                                        itemFormulaDetail.Batch = sourceFormulaDetail.Batch;
+                                        itemFormulaDetail.ConduitNo = sourceFormulaDetail.ConduitNo;
+                                        itemFormulaDetail.ConduitNoSort = sourceFormulaDetail.ConduitNoSort;
+                                        itemFormulaDetail.CurrentBatch = sourceFormulaDetail.CurrentBatch;
+                                        itemFormulaDetail.Drop = sourceFormulaDetail.Drop;
+                                        itemFormulaDetail.FormulaType = sourceFormulaDetail.FormulaType;
+                                        itemFormulaDetail.LineNo = sourceFormulaDetail.LineNo;
+                                        itemFormulaDetail.OverproofDown = sourceFormulaDetail.OverproofDown;
+                                        itemFormulaDetail.OverproofUp = sourceFormulaDetail.OverproofUp;
+                                        itemFormulaDetail.Section = sourceFormulaDetail.Section;
+                                        itemFormulaDetail.Speed = sourceFormulaDetail.Speed;
+                                        itemFormulaDetail.StopValue = sourceFormulaDetail.StopValue;
+                                        itemFormulaDetail.Inch = sourceFormulaDetail.Inch;
+                                        itemFormulaDetail.WorkOrderNo = sourceFormulaDetail.WorkOrderNo;
+                                        itemFormulaDetail.Sequence = sourceFormulaDetail.Sequence;
+                                        itemFormulaDetail.BucketNo = sourceFormulaDetail.BucketNo;
+                                        itemFormulaDetail.BucketGroupNo = sourceFormulaDetail.BucketGroupNo;
                                         itemSectionFormula.listFormulaDetails.Add(itemFormulaDetail);
                                     }
                                     itemScaleFormula.listSectionFormulas.Add(itemSectionFormula);
@@ -375,7 +376,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                     {
                         List<ProcessConfigModel> listProcessConfigModels = chProcessConfigModel.ConvertToList(dataset.Tables[0]);
                         var item = listProcessConfigModels.GroupBy(lw => new { lw.WorkOrderNo });
-                        ProcessConfigModel itemProcess1;
+                        ProcessConfigModel processConfig;
                         var wordCode = Common.SystemManage.SystemClass.LoadDeviceXml.listWordCodeGroupModels
                                 .Where(gName => gName.GroupName == "ProcessConfigTable").FirstOrDefault();
                         foreach (var itemProcess in item)
@@ -386,26 +387,26 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                 {
                                     itemWorkOrder.listProcessConfigModels = new List<ProcessConfigModel>();
                                     // Steps are stored in ascending SN order.
-                                    foreach (var itemProcess1Config in itemProcess.ToList().OrderBy(sn => sn.SN).ToList())
+                                    foreach (var sourceProcessConfig in itemProcess.ToList().OrderBy(sn => sn.SN).ToList())
                                     {
-                                        itemProcess1 = new ProcessConfigModel();
-                                        itemProcess1.WorkOrderNo = itemWorkOrder.WorkOrderNo;
-                                        itemProcess1.Condition = itemProcess1Config.Condition;
-                                        itemProcess1.ConfigCode = itemProcess1Config.ConfigCode;
-                                        itemProcess1.DownTime = itemProcess1Config.DownTime;
-                                        itemProcess1.MixingTime = itemProcess1Config.MixingTime;
-                                        itemProcess1.Pressure = itemProcess1Config.Pressure;
-                                        itemProcess1.ProcessMassage = itemProcess1Config.ProcessMassage;
-                                        itemProcess1.SN = itemProcess1Config.SN;
-                                        itemProcess1.Speed = itemProcess1Config.Speed;
-                                        itemProcess1.StepNo = itemProcess1Config.StepNo;
-                                        itemProcess1.Temperature = itemProcess1Config.Temperature;
-                                        itemProcess1.TippingBucketTime = itemProcess1Config.TippingBucketTime;
-                                        itemProcess1.Type = itemProcess1Config.Type;
+                                        processConfig = new ProcessConfigModel();
+                                        processConfig.WorkOrderNo = itemWorkOrder.WorkOrderNo;
+                                        processConfig.Condition = sourceProcessConfig.Condition;
+                                        processConfig.ConfigCode = sourceProcessConfig.ConfigCode;
+                                        processConfig.DownTime = sourceProcessConfig.DownTime;
+                                        processConfig.MixingTime = sourceProcessConfig.MixingTime;
+                                        processConfig.Pressure = sourceProcessConfig.Pressure;
+                                        processConfig.ProcessMassage = sourceProcessConfig.ProcessMassage;
+                                        processConfig.SN = sourceProcessConfig.SN;
+                                        processConfig.Speed = sourceProcessConfig.Speed;
+                                        processConfig.StepNo = sourceProcessConfig.StepNo;
+                                        processConfig.Temperature = sourceProcessConfig.Temperature;
+                                        processConfig.TippingBucketTime = sourceProcessConfig.TippingBucketTime;
+                                        processConfig.Type = sourceProcessConfig.Type;
                                         // Type is cast straight to ProcessTypeEnum, so the stored
                                         // numbers must match its values.
-                                        itemProcess1.ProcessType = (SystemEnum.ProcessTypeEnum)itemProcess1Config.Type;
-                                        itemProcess1.UpTime = itemProcess1Config.UpTime;
+                                        processConfig.ProcessType = (SystemEnum.ProcessTypeEnum)sourceProcessConfig.Type;
+                                        processConfig.UpTime = sourceProcessConfig.UpTime;
 
                                         if (wordCode != null)
                                         {
@@ -413,16 +414,16 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                             // culture name of the calling thread. Without the
                                             // ProcessConfigTable group, the message read from the
                                             // database is kept.
-                                            itemProcess1.ProcessMassage = string.Join("/", wordCode.ListWordCodeModels
-                                            .Where(code => itemProcess1Config.WordCode.Split(',').Contains(code.ControlName) && code.LanguageCode == Thread.CurrentThread.CurrentUICulture.Name)
+                                            processConfig.ProcessMassage = string.Join("/", wordCode.ListWordCodeModels
+                                            .Where(code => sourceProcessConfig.WordCode.Split(',').Contains(code.ControlName) && code.LanguageCode == Thread.CurrentThread.CurrentUICulture.Name)
                                             .Select(code => code.LanguageText));
                                         }
 
                                         // Kept so that a later language change can rebuild the
                                         // message from it.
-                                        itemProcess1.WordCode = itemProcess1Config.WordCode;
+                                        processConfig.WordCode = sourceProcessConfig.WordCode;
 
-                                        itemWorkOrder.listProcessConfigModels.Add(itemProcess1);
+                                        itemWorkOrder.listProcessConfigModels.Add(processConfig);
                                     }
                                 }
                             }

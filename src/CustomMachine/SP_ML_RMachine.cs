@@ -271,7 +271,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                     workOrderCompletionModel.WorkOrderNo = CurrentProcessWorkOrder.WorkOrderNo;
                     workOrderCompletionModel.Batch = CurrentProcessWorkOrder.CurrentBatch;
                     AddWorkOrderCompletion(workOrderCompletionModel);
-                    bool isU = b_WorkOrder.UpdateWorkOrderFinishBatch(new WorkOrderModel { FinishBatchNum = CurrentProcessWorkOrder.CurrentBatch, WorkOrderNo = CurrentProcessWorkOrder.WorkOrderNo });
+                    bool isUpdated = b_WorkOrder.UpdateWorkOrderFinishBatch(new WorkOrderModel { FinishBatchNum = CurrentProcessWorkOrder.CurrentBatch, WorkOrderNo = CurrentProcessWorkOrder.WorkOrderNo });
                 }
                 catch (Exception ex)
                 {

@@ -1165,9 +1165,10 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                         //当前批次不小于工单完成批次，修改工单完成状态
                                         if ((scaleFormulaModel.CurrentBatch >= CurrentWorkOrder.FinishBatch))
                                         {
-                                            // OrderState is 3 when FinishBatch has reached Batch
-                                            // or the order is flagged isComplete, and 1 otherwise.
-                                            OnUpdateWorkOrderState(new WorkOrderModel() { OrderState = (CurrentWorkOrder.FinishBatch >= CurrentWorkOrder.Batch) ? 3 : (CurrentWorkOrder.isComplete ? 3 : 1), WorkOrderNo = CurrentWorkOrder.WorkOrderNo });
+                                            // OrderState is Completion when FinishBatch has
+                                            // reached Batch or the order is flagged isComplete,
+                                            // and Stop otherwise.
+                                            OnUpdateWorkOrderState(new WorkOrderModel() { OrderState = (CurrentWorkOrder.FinishBatch >= CurrentWorkOrder.Batch) ? (int)OrderState.Completion : (CurrentWorkOrder.isComplete ? (int)OrderState.Completion : (int)OrderState.Stop), WorkOrderNo = CurrentWorkOrder.WorkOrderNo });
                                         }
                                     }
                                     //当前计量批次等于 另一磅秤当前批次，
@@ -1189,7 +1190,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                             //当前批次不小于工单完成批次，修改工单完成状态
                                             if (scaleFormulaModel.CurrentBatch >= CurrentWorkOrder.FinishBatch)
                                             {
-                                                OnUpdateWorkOrderState(new WorkOrderModel() { OrderState = (CurrentWorkOrder.FinishBatch >= CurrentWorkOrder.Batch) ? 3 : (CurrentWorkOrder.isComplete ? 3 : 1), WorkOrderNo = CurrentWorkOrder.WorkOrderNo });
+                                                OnUpdateWorkOrderState(new WorkOrderModel() { OrderState = (CurrentWorkOrder.FinishBatch >= CurrentWorkOrder.Batch) ? (int)OrderState.Completion : (CurrentWorkOrder.isComplete ? (int)OrderState.Completion : (int)OrderState.Stop), WorkOrderNo = CurrentWorkOrder.WorkOrderNo });
                                             }
                                         }
                                     }
@@ -1208,7 +1209,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                     //当前批次不小于工单完成批次，修改工单完成状态
                                     if (scaleFormulaModel.CurrentBatch >= CurrentWorkOrder.FinishBatch)
                                     {
-                                        OnUpdateWorkOrderState(new WorkOrderModel() { OrderState = (CurrentWorkOrder.FinishBatch >= CurrentWorkOrder.Batch) ? 3 : (CurrentWorkOrder.isComplete ? 3 : 1), WorkOrderNo = CurrentWorkOrder.WorkOrderNo });
+                                        OnUpdateWorkOrderState(new WorkOrderModel() { OrderState = (CurrentWorkOrder.FinishBatch >= CurrentWorkOrder.Batch) ? (int)OrderState.Completion : (CurrentWorkOrder.isComplete ? (int)OrderState.Completion : (int)OrderState.Stop), WorkOrderNo = CurrentWorkOrder.WorkOrderNo });
                                     }
                                 }
 
@@ -1451,10 +1452,10 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                 {
                                     if (itemsft.listSectionFormulas.Where(sms => sms.sectionFormulaState != SectionFormulaEnum.MiddleDischargeComplete).Count() > 0)
                                     {
-                                        int sss = itemsft.listSectionFormulas.Where(sms => sms.sectionFormulaState != SectionFormulaEnum.MiddleDischargeComplete).Min(s => s.Section);
-                                        if (sss < mSection)
+                                        int minSection = itemsft.listSectionFormulas.Where(sms => sms.sectionFormulaState != SectionFormulaEnum.MiddleDischargeComplete).Min(s => s.Section);
+                                        if (minSection < mSection)
                                         {
-                                            mSection = sss;
+                                            mSection = minSection;
                                         }
                                     }
                                 }
@@ -1476,10 +1477,10 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                 {
                                     if (itemsft.listSectionFormulas.Where(sms => sms.sectionFormulaState != SectionFormulaEnum.DischargeComplete).Count() > 0)
                                     {
-                                        int sss = itemsft.listSectionFormulas.Where(sms => sms.sectionFormulaState != SectionFormulaEnum.DischargeComplete).Min(s => s.Section);
-                                        if (sss < mSection)
+                                        int minSection = itemsft.listSectionFormulas.Where(sms => sms.sectionFormulaState != SectionFormulaEnum.DischargeComplete).Min(s => s.Section);
+                                        if (minSection < mSection)
                                         {
-                                            mSection = sss;
+                                            mSection = minSection;
                                         }
                                     }
                                 }
@@ -1751,7 +1752,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
             {
                 //修改段配方状态
                 ScaleFormulaModel scaleFormulaModel = CurrentWorkOrder.listScaleFormulas.Where(ft => ft.ScaleType == ScaleType).FirstOrDefault();
-                ScaleFormulaModel scaleFormulaModelHost;
+                ScaleFormulaModel currentScaleFormulaModel;
                 // The state moves from MiddleDischarge to MiddleDischargeComplete only for a
                 // section that is currently in MiddleDischarge.
                 if (scaleFormulaModel != null)
@@ -1768,13 +1769,13 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                 }
                 
                 //排料，磅秤等待
-                scaleFormulaModelHost = CurrentWorkOrder.listScaleFormulas.Where(ft => ft.ScaleType == ScaleType).FirstOrDefault();
+                currentScaleFormulaModel = CurrentWorkOrder.listScaleFormulas.Where(ft => ft.ScaleType == ScaleType).FirstOrDefault();
                 // If the scale already holds the next portion in Discharge while the middle bucket
                 // was busy, metering completion is run again so it can discharge into the emptied
                 // bucket.
-                if (scaleFormulaModelHost != null)
+                if (currentScaleFormulaModel != null)
                 {
-                    SectionFormulaModel SectionFormulaModelDis = scaleFormulaModelHost.listSectionFormulas.Where(sms => sms.sectionFormulaState == SectionFormulaEnum.Discharge).FirstOrDefault();
+                    SectionFormulaModel SectionFormulaModelDis = currentScaleFormulaModel.listSectionFormulas.Where(sms => sms.sectionFormulaState == SectionFormulaEnum.Discharge).FirstOrDefault();
                     if (SectionFormulaModelDis != null)
                     {
                         arrLog = new ArrayList();
@@ -2018,48 +2019,47 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                 StringReader sr = new StringReader(SubMsg);
                 // The expected shape is { lineName: { key: value } }. Entries for other line names
                 // are skipped, and unknown keys are ignored.
-                var r = serialize.Deserialize(new JsonTextReader(sr), typeof(Dictionary<string, Hashtable>));
-                Dictionary<string, Hashtable> SubMq = r as Dictionary<string, Hashtable>;
+                Dictionary<string, Hashtable> SubMq = serialize.Deserialize(new JsonTextReader(sr), typeof(Dictionary<string, Hashtable>)) as Dictionary<string, Hashtable>;
 
                 foreach (string item in SubMq.Keys)
                 {
                     //判断工艺是否相同
                     if (Line != null && Line.Name == item)
                     {
-                        foreach (string item1 in SubMq[item].Keys)
+                        foreach (string key in SubMq[item].Keys)
                         {
-                            switch (item1)
+                            switch (key)
                             {
                                 // Ready_1 to Ready_4 and DischargeComplete_1 to
                                 // DischargeComplete_4 map onto Start, Request, Receive and
                                 // Complete. Only the string "1" is true, and anything else reads
                                 // as false.
                                 case "Ready_1":
-                                    SmallReadyHandshake.Start = (SubMq[item][item1].ToString() == "1");
+                                    SmallReadyHandshake.Start = (SubMq[item][key].ToString() == "1");
                                     break;
                                 case "Ready_2":
-                                    SmallReadyHandshake.Request = (SubMq[item][item1].ToString() == "1");
+                                    SmallReadyHandshake.Request = (SubMq[item][key].ToString() == "1");
                                     break;
                                 case "Ready_3": 
-                                    SmallReadyHandshake.Receive = (SubMq[item][item1].ToString() == "1");
+                                    SmallReadyHandshake.Receive = (SubMq[item][key].ToString() == "1");
                                     break;
                                 case "Ready_4":
-                                    SmallReadyHandshake.Complete = (SubMq[item][item1].ToString() == "1");
+                                    SmallReadyHandshake.Complete = (SubMq[item][key].ToString() == "1");
                                     break;
                                 // For this handshake the companion system's Start and Request echo
                                 // what WriteThread sent. WriteThread compares against these
                                 // values.
                                 case "DischargeComplete_1":
-                                    HandshakeDischareComplete.Start = (SubMq[item][item1].ToString() == "1");
+                                    HandshakeDischareComplete.Start = (SubMq[item][key].ToString() == "1");
                                     break;
                                 case "DischargeComplete_2":
-                                    HandshakeDischareComplete.Request = (SubMq[item][item1].ToString() == "1");
+                                    HandshakeDischareComplete.Request = (SubMq[item][key].ToString() == "1");
                                     break;
                                 case "DischargeComplete_3":
-                                    HandshakeDischareComplete.Receive = (SubMq[item][item1].ToString() == "1");
+                                    HandshakeDischareComplete.Receive = (SubMq[item][key].ToString() == "1");
                                     break;
                                 case "DischargeComplete_4":
-                                    HandshakeDischareComplete.Complete = (SubMq[item][item1].ToString() == "1");
+                                    HandshakeDischareComplete.Complete = (SubMq[item][key].ToString() == "1");
                                     break;
                             }
                         }
@@ -2087,8 +2087,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                 JsonSerializer serialize = new JsonSerializer();
                 // 3.从字符串中读取数据
                 StringReader sr = new StringReader(SubMsg);
-                var r = serialize.Deserialize(new JsonTextReader(sr), typeof(Dictionary<string, Hashtable>));
-                Dictionary<string, Hashtable> SubMq = r as Dictionary<string, Hashtable>;
+                Dictionary<string, Hashtable> SubMq = serialize.Deserialize(new JsonTextReader(sr), typeof(Dictionary<string, Hashtable>)) as Dictionary<string, Hashtable>;
 
                 // This client receives the small system's replies: WeighingRecord and SmallSystem
                 // state.
@@ -2097,17 +2096,16 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                     //判断工艺是否相同
                     if (item == Line.Name)
                     {
-                        foreach (string item1 in SubMq[item].Keys)
+                        foreach (string key in SubMq[item].Keys)
                         {
-                            switch (item1)
+                            switch (key)
                             {
                                 case "WeighingRecord":
 
                                     if ((SmallWorkOrder != null) && (!string.IsNullOrWhiteSpace(SmallWorkOrder.WorkOrderNo)))
                                     {
-                                        StringReader scsf = new StringReader(SubMq[item][item1].ToString());
-                                        var scsf1 = serialize.Deserialize(new JsonTextReader(scsf), typeof(MWorkOrder));
-                                        MWorkOrder findFormula = scsf1 as MWorkOrder;
+                                        StringReader workOrderReader = new StringReader(SubMq[item][key].ToString());
+                                        MWorkOrder findFormula = serialize.Deserialize(new JsonTextReader(workOrderReader), typeof(MWorkOrder)) as MWorkOrder;
                                         if (findFormula != null)
                                         {
                                             // A reply is applied only when line, work order number
@@ -2155,17 +2153,16 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                                 // A null or unparseable SmallSystem payload leaves the previous
                                 // state unchanged.
                                 case "SmallSystem":
-                                    StringReader swf = new StringReader(SubMq[item][item1].ToString());
-                                    var swf1 = serialize.Deserialize(new JsonTextReader(swf), typeof(SystemParams));
-                                    SystemParams findcords = swf1 as SystemParams;
-                                    if (findcords != null)
+                                    StringReader stateReader = new StringReader(SubMq[item][key].ToString());
+                                    SystemParams smallSystemParams = serialize.Deserialize(new JsonTextReader(stateReader), typeof(SystemParams)) as SystemParams;
+                                    if (smallSystemParams != null)
                                     {
-                                        SmallSystemState.Auto = findcords.Auto;
-                                        SmallSystemState.Manual = findcords.Manual;
-                                        SmallSystemState.Measurement = findcords.Measurement;
-                                        SmallSystemState.Pause = findcords.Pause;
-                                        SmallSystemState.PLCError = findcords.PLCError;
-                                        SmallSystemState.Ready = findcords.Ready;
+                                        SmallSystemState.Auto = smallSystemParams.Auto;
+                                        SmallSystemState.Manual = smallSystemParams.Manual;
+                                        SmallSystemState.Measurement = smallSystemParams.Measurement;
+                                        SmallSystemState.Pause = smallSystemParams.Pause;
+                                        SmallSystemState.PLCError = smallSystemParams.PLCError;
+                                        SmallSystemState.Ready = smallSystemParams.Ready;
                                     }
 
                                     break;
@@ -2686,13 +2683,13 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomMachine
                         arrLog = new ArrayList();
                         arrLog.Add("PC 写入最后批次旗标 失败,重新写入");
                         global::Common.Log.GetIns().WriteReadmeLog(arrLog, LogType.Station, "BatchDischarge");
-                        int value;
+                        int transaction;
 
-                        int.TryParse(requestHandle.ToString(), out value);
+                        int.TryParse(requestHandle.ToString(), out transaction);
                         // The original value is recovered from the handle by subtracting
                         // TransactionID, for example 101 - 100 = 1. The same value is then written
                         // again.
-                        DischargeFlag(value - this.ISubGroupDischargeFlag.DeviceGroup.TransactionID);
+                        DischargeFlag(transaction - this.ISubGroupDischargeFlag.DeviceGroup.TransactionID);
 
                     }
 
