@@ -349,13 +349,14 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                 // 写入完成标记
                 isCalibration = true;
                 // The request handle carries the tag given to AsyncWrite. If it does not parse,
-                // note stays 0 and the write is handled as a reset unless TransactionID is 0.
-                int note = 0;
-                int.TryParse(requestHandle.ToString(), out note);
+                // requestHandleValue stays 0 and the write is handled as a reset unless
+                // TransactionID is 0.
+                int requestHandleValue = 0;
+                int.TryParse(requestHandle.ToString(), out requestHandleValue);
                 if (ItemValues != null)
                 {
                     // 0开始 1复位
-                    if (note == ISubGroupCalibrationStart.DeviceGroup.TransactionID)
+                    if (requestHandleValue == ISubGroupCalibrationStart.DeviceGroup.TransactionID)
                     {
                         // 如果是校秤启动
                         arrLog = new ArrayList();

@@ -531,7 +531,6 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                 {
                     try
                     {
-                        Dictionary<int, object> dDic = new Dictionary<int, object>();
                         List<FormulaDetailModel> listFormulaDetails = new List<FormulaDetailModel>();
                         //为空执行处理
                         listFormulaDetails = listEmptyFormulaDetails;
@@ -574,7 +573,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                                     // the group is not sent at all, and no error is logged.
                                     if (string.Format("NO.{0:00}", iNo) == wi.Name)
                                     {
-                                        wi.Value = (object)item.ConduitNoSort;
+                                        wi.Value = item.ConduitNoSort;
 
                                         listFormulaItem.Add(new Item
                                         {
@@ -1124,12 +1123,6 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                 {
                     try
                     {
-                        // These refer to the same dictionaries as the parameters; nothing is
-                        // copied.
-                        Dictionary<int, double> dWeighingValuesTemp = dWeighingValues;
-                        Dictionary<int, double> dHighSpeedValuesTemp = dHighSpeedValues;
-                        Dictionary<int, double> dLowSpeedValuesTemp = dLowSpeedValues;
-
                         ScaleFormulaModel ScaleFormulaModel = CurrentWorkOrder.listScaleFormulas.Where(ft =>
                         ft.ScaleType == ScaleGroupParamModel.ScaleType).FirstOrDefault();
 
@@ -1179,7 +1172,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                                         wghRecordModel.OperatorID = systemSetting.OperatorID;
 
                                         //重新计算计量完成的重量
-                                        foreach (var item in dWeighingValuesTemp.Keys)
+                                        foreach (var item in dWeighingValues.Keys)
                                         {
                                             // Key i + 1 is the step's 1-based position in Sequence
                                             // order. This is the same number FormulaWrite used for
@@ -1194,7 +1187,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                                             }
                                         }
                                         //获取高速加料时间
-                                        foreach (var item in dHighSpeedValuesTemp.Keys)
+                                        foreach (var item in dHighSpeedValues.Keys)
                                         {
                                             if (item == i + 1)
                                             {
@@ -1208,7 +1201,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                                         }
 
                                         //获取低速加料时间
-                                        foreach (var item in dLowSpeedValuesTemp.Keys)
+                                        foreach (var item in dLowSpeedValues.Keys)
                                         {
                                             if (item == i + 1)
                                             {

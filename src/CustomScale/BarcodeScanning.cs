@@ -220,8 +220,8 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                 }
                 else
                 {
-                    var data1 = BarcodeScanningModelList.Where(w => w.ChannelType == ChannelType && w.BucketNo == BucketNo).FirstOrDefault();
-                    if (data1 != null)
+                    var matchedModel = BarcodeScanningModelList.Where(w => w.ChannelType == ChannelType && w.BucketNo == BucketNo).FirstOrDefault();
+                    if (matchedModel != null)
                     {
                         ErrorNo = 100 + BucketNo;
                         // The barcode is saved before AddBarcodeComplete is raised. A failed save
@@ -229,7 +229,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         AddBarcodeToBucket(data, BucketNo);
                         if (AddBarcodeComplete != null)
                         {
-                            AddBarcodeComplete(data1.ChannelType, data1.BucketNo, null);
+                            AddBarcodeComplete(matchedModel.ChannelType, matchedModel.BucketNo, null);
                         }
                     }
                     else
@@ -292,8 +292,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                     {
                         if (property.PropertyType.Name == "TankNotify")
                         {
-                            object value = property.GetValue(TanksRealTime, null);
-                            TankNotify Tank = (TankNotify)value;
+                            TankNotify Tank = (TankNotify)property.GetValue(TanksRealTime, null);
                             if (Tank.BucketLock)
                             {
                                 BucketLockCount++;
@@ -349,8 +348,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                     {
                         if (property.PropertyType.Name == "TankNotify")
                         {
-                            object value = property.GetValue(TanksRealTime, null);
-                            TankNotify Tank = (TankNotify)value;
+                            TankNotify Tank = (TankNotify)property.GetValue(TanksRealTime, null);
                             if (Tank.BucketLock)
                             {
                                 var data = BarcodeScanningModelList.Where(w => w.ChannelType == Tank.ChannelType && w.BucketNo == Tank.BucketNo).FirstOrDefault();

@@ -50,7 +50,6 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
         {
             try
             {
-                Dictionary<int, object> dic = new Dictionary<int, object>();
                 switch (FSetting)
                 {
                     case FactorySettingEnum.FactorySetting:

@@ -340,7 +340,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                 {
                     // DeviceAction runs on its own task, so the caller returns at once. The
                     // outcome arrives only through MixerProcessStartComplete.
-                    Task tInitialize = new Task(() =>
+                    Task tStart = new Task(() =>
                     {
                         try
                         {
@@ -357,7 +357,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                             Log.GetIns().WriteErrorLog(ex);
                         }
                     });
-                    tInitialize.Start();
+                    tStart.Start();
                 }
             }
             catch (Exception ex)
@@ -861,7 +861,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Warn, ProcessLogName);
                     return;
                 }
-                Task tWrite = new Task(() =>
+                Task tRead = new Task(() =>
                 {
                     try
                     {
@@ -882,7 +882,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         Log.GetIns().WriteErrorLog(ex);
                     }
                 });
-                tWrite.Start();
+                tRead.Start();
             }
             catch (Exception ex)
             {
@@ -948,27 +948,27 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         // Keys follow the group's ClientHandle values: 1 Type, 2 MixingTime, 3
                         // Temperature, 4 Current, 5 HighLowSpeed, 6 Condition. Other keys are
                         // ignored. The int casts truncate, so 2.9 becomes 2.
-                        foreach (int index in dItemValues.Keys)
+                        foreach (int key in dItemValues.Keys)
                         {
-                            switch (index)
+                            switch (key)
                             {
                                 case 1:
-                                    pModel.Type = (int)(dItemValues[index]);
+                                    pModel.Type = (int)(dItemValues[key]);
                                     break;
                                 case 2:
-                                    pModel.MixingTime = (decimal)(dItemValues[index]);
+                                    pModel.MixingTime = (decimal)(dItemValues[key]);
                                     break;
                                 case 3:
-                                    pModel.Temperature = (decimal)(dItemValues[index]);
+                                    pModel.Temperature = (decimal)(dItemValues[key]);
                                     break;
                                 case 4:
-                                    pModel.Current = (decimal)(dItemValues[index]);
+                                    pModel.Current = (decimal)(dItemValues[key]);
                                     break;
                                 case 5:
-                                    pModel.HighLowSpeed = (int)(dItemValues[index]);
+                                    pModel.HighLowSpeed = (int)(dItemValues[key]);
                                     break;
                                 case 6:
-                                    pModel.Condition = (int)(dItemValues[index]);
+                                    pModel.Condition = (int)(dItemValues[key]);
                                     break;
                             }
                         }
@@ -1028,49 +1028,49 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
             {
                 if (ItemValues != null)
                 {
-                    foreach (Item index in ItemValues)
+                    foreach (Item item in ItemValues)
                     {
                         // Odd handles update the high mixer and even handles the low one: 1/2
                         // temperature, 3/4 current, 5/6 time. An item with ResultID false leaves
                         // the previous value in place.
-                        switch (index.ClientHandle)
+                        switch (item.ClientHandle)
                         {
                             case 1:
-                                if (index.ResultID)
+                                if (item.ResultID)
                                 {
                                     // DecimalValue 853 with DecimalDigit 1 becomes 85.3. The
                                     // double reaches decimal through its string form.
-                                    CurrentMixerRealTimeValueNotify.mixerRealTimeParameterNotify.Temperature = Decimal.Parse((index.DecimalValue / (Math.Pow(10, index.DecimalDigit))).ToString());
+                                    CurrentMixerRealTimeValueNotify.mixerRealTimeParameterNotify.Temperature = Decimal.Parse((item.DecimalValue / (Math.Pow(10, item.DecimalDigit))).ToString());
                                 }
                                 break;
                             case 2:
-                                if (index.ResultID)
+                                if (item.ResultID)
                                 {
-                                    CurrentMixerRealTimeValueNotify.mixerLowRealTimeParameterNotify.Temperature = Decimal.Parse((index.DecimalValue / (Math.Pow(10, index.DecimalDigit))).ToString());
+                                    CurrentMixerRealTimeValueNotify.mixerLowRealTimeParameterNotify.Temperature = Decimal.Parse((item.DecimalValue / (Math.Pow(10, item.DecimalDigit))).ToString());
                                 }
                                 break;
                             case 3:
-                                if (index.ResultID)
+                                if (item.ResultID)
                                 {
-                                    CurrentMixerRealTimeValueNotify.mixerRealTimeParameterNotify.Current = Decimal.Parse((index.DecimalValue / (Math.Pow(10, index.DecimalDigit))).ToString());
+                                    CurrentMixerRealTimeValueNotify.mixerRealTimeParameterNotify.Current = Decimal.Parse((item.DecimalValue / (Math.Pow(10, item.DecimalDigit))).ToString());
                                 }
                                 break;
                             case 4:
-                                if (index.ResultID)
+                                if (item.ResultID)
                                 {
-                                    CurrentMixerRealTimeValueNotify.mixerLowRealTimeParameterNotify.Current = Decimal.Parse((index.DecimalValue / (Math.Pow(10, index.DecimalDigit))).ToString());
+                                    CurrentMixerRealTimeValueNotify.mixerLowRealTimeParameterNotify.Current = Decimal.Parse((item.DecimalValue / (Math.Pow(10, item.DecimalDigit))).ToString());
                                 }
                                 break;
                             case 5:
-                                if (index.ResultID)
+                                if (item.ResultID)
                                 {
-                                    CurrentMixerRealTimeValueNotify.mixerRealTimeParameterNotify.Time = Decimal.Parse((index.DecimalValue / (Math.Pow(10, index.DecimalDigit))).ToString());
+                                    CurrentMixerRealTimeValueNotify.mixerRealTimeParameterNotify.Time = Decimal.Parse((item.DecimalValue / (Math.Pow(10, item.DecimalDigit))).ToString());
                                 }
                                 break;
                             case 6:
-                                if (index.ResultID)
+                                if (item.ResultID)
                                 {
-                                    CurrentMixerRealTimeValueNotify.mixerLowRealTimeParameterNotify.Time = Decimal.Parse((index.DecimalValue / (Math.Pow(10, index.DecimalDigit))).ToString());
+                                    CurrentMixerRealTimeValueNotify.mixerLowRealTimeParameterNotify.Time = Decimal.Parse((item.DecimalValue / (Math.Pow(10, item.DecimalDigit))).ToString());
                                 }
                                 break;
                         }

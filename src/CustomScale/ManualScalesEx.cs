@@ -276,9 +276,9 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                 {
                     // The key is arbitrary; UpdateScaleActualValue only reads the value under the
                     // first key.
-                    Dictionary<int, double> ss = new Dictionary<int, double>();
-                    ss.Add(1, fd.ActualValue);
-                    UpdateScaleActualValue(ss);
+                    Dictionary<int, double> dItemValues = new Dictionary<int, double>();
+                    dItemValues.Add(1, fd.ActualValue);
+                    UpdateScaleActualValue(dItemValues);
                 }
             }
             catch (Exception ex)
@@ -314,8 +314,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
 
         private bool pcManualScale_ECheckScaleBarcode(string MaterialNo, string Barcode)
         {
-            bool result = false;
-            return result;
+            return false;
         }
 
         private void pcManualScale_EUpdateScaleBarcode(string MaterialNo, string Barcode)
@@ -373,8 +372,8 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
 
                 // RubberMaterialMetering chooses and marks the next material. The scale is loaded
                 // only when one was found.
-                bool self = RubberMaterialMetering();
-                if (self)
+                bool isMetering = RubberMaterialMetering();
+                if (isMetering)
                 {
                     MaterialWeighingStart();
                 }
@@ -773,8 +772,8 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                     arrLog = new ArrayList();
                     arrLog.Add("修改原料的计量状态，开始执行计量过程");
                     Log.GetIns().WriteReadmeLog(arrLog, LogType.ConsoleAppLog, ScaleGroupParamModel.ScaleType.ToString());
-                    bool self = RubberMaterialMetering();
-                    if (self)
+                    bool isMetering = RubberMaterialMetering();
+                    if (isMetering)
                     {
                         MaterialWeighingStart();
                     }
@@ -904,22 +903,22 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
             try
             {
                 isMeteringFlag = true;
-                int value = 0;
-                int.TryParse(requestHandle.ToString(), out value);
+                int requestHandleValue = 0;
+                int.TryParse(requestHandle.ToString(), out requestHandleValue);
                 // A null result only reopens the gate; no event is raised and nothing is retried.
                 if (ItemValues != null)
                 {
                     if (ItemValues.Where(b => b.ResultID == false).Count() == 0)
                     {
                         arrLog = new ArrayList();
-                        arrLog.Add(string.Format("PC 写入计量完成旗标值-{0} 成功", value - ISubGroupMeteringFlag.DeviceGroup.TransactionID));
+                        arrLog.Add(string.Format("PC 写入计量完成旗标值-{0} 成功", requestHandleValue - ISubGroupMeteringFlag.DeviceGroup.TransactionID));
                         Log.GetIns().WriteReadmeLog(arrLog, LogType.ConsoleAppLog, ScaleGroupParamModel.ScaleType.ToString());
 
                         #region                                         2.手工排料
                         // A recovered value of 0 is the discharge flag written at the end of the
                         // handshake. Only this value raises OnMiddleDischargeComplete and asks the
                         // controller to drop its request.
-                        if (value - ISubGroupMeteringFlag.DeviceGroup.TransactionID == 0)
+                        if (requestHandleValue - ISubGroupMeteringFlag.DeviceGroup.TransactionID == 0)
                         {
                             if (OnMiddleDischargeComplete != null)
                             {
@@ -940,7 +939,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
 
                         // Listeners receive the recovered flag value as a boxed int.
                         if (OnMeteringFlagComplete != null)
-                            OnMeteringFlagComplete((value - ISubGroupMeteringFlag.DeviceGroup.TransactionID));
+                            OnMeteringFlagComplete((requestHandleValue - ISubGroupMeteringFlag.DeviceGroup.TransactionID));
                     }
                     else
                     {
@@ -949,7 +948,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         Log.GetIns().WriteReadmeLog(arrLog, LogType.ConsoleAppLog, ScaleGroupParamModel.ScaleType.ToString());
                         // Any item with ResultID false causes the same value to be written again.
                         // Each failed completion starts a new write, with no retry limit.
-                        MeteringFlagStart(value - ISubGroupMeteringFlag.DeviceGroup.TransactionID);
+                        MeteringFlagStart(requestHandleValue - ISubGroupMeteringFlag.DeviceGroup.TransactionID);
                     }
                 }
             }

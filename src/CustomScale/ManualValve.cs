@@ -73,7 +73,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         //--先清除缓存 
                         ISubGroupMS_ManualMode.ResetDeviceGroupValue();
                         //执行协议写入.操作前清理上一次的缓存
-                        List<DriverServiceEx.Device.Item> listItemRead = new List<DriverServiceEx.Device.Item>();
+                        List<DriverServiceEx.Device.Item> listItemWrite = new List<DriverServiceEx.Device.Item>();
                         foreach (DriverServiceEx.Device.Item item in this.ISubGroupMS_ManualMode.DeviceGroup.ListItems)
                         {
                             // ALLoff writes 0 to every item in the group and never reads dicValue.
@@ -81,7 +81,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                             // command, a null dicValue throws in the key loop.
                             if (ManualValve == SystemEnum.ManualValve.ALLoff)
                             {
-                                listItemRead.Add(new DriverServiceEx.Device.Item() { ClientHandle = item.ClientHandle, Value = 0 });
+                                listItemWrite.Add(new DriverServiceEx.Device.Item() { ClientHandle = item.ClientHandle, Value = 0 });
                             }
                             else
                             {
@@ -94,7 +94,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                                     // dicValue sends an empty array.
                                     if (item.ClientHandle == key)
                                     {
-                                        listItemRead.Add(new DriverServiceEx.Device.Item() { ClientHandle = item.ClientHandle, Value = dicValue[key] });
+                                        listItemWrite.Add(new DriverServiceEx.Device.Item() { ClientHandle = item.ClientHandle, Value = dicValue[key] });
                                         // ClientHandle equals at most one key, so the search stops
                                         // at the first match.
                                         break;
@@ -108,7 +108,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         // TransactionID of 100 and a ManualValve value of 3 give a handle of 103.
                         // This only decodes correctly if the group's TransactionID is the same
                         // when the completion arrives as when the write was sent.
-                        this.ISubGroupMS_ManualMode.AsyncWrite(listItemRead.ToArray(), this.ISubGroupMS_ManualMode.DeviceGroup.TransactionID + (int)ManualValve);
+                        this.ISubGroupMS_ManualMode.AsyncWrite(listItemWrite.ToArray(), this.ISubGroupMS_ManualMode.DeviceGroup.TransactionID + (int)ManualValve);
                     }
                     break;
                 case ManualModeType.HMS:
@@ -116,12 +116,12 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         //--先清除缓存 
                         ISubGroupHMS_ManualMode.ResetDeviceGroupValue();
                         //执行协议写入.操作前清理上一次的缓存
-                        List<DriverServiceEx.Device.Item> listItemRead = new List<DriverServiceEx.Device.Item>();
+                        List<DriverServiceEx.Device.Item> listItemWrite = new List<DriverServiceEx.Device.Item>();
                         foreach (DriverServiceEx.Device.Item item in this.ISubGroupHMS_ManualMode.DeviceGroup.ListItems)
                         {
                             if (ManualValve == SystemEnum.ManualValve.ALLoff)
                             {
-                                listItemRead.Add(new DriverServiceEx.Device.Item() { ClientHandle = item.ClientHandle, Value = 0 });
+                                listItemWrite.Add(new DriverServiceEx.Device.Item() { ClientHandle = item.ClientHandle, Value = 0 });
                             }
                             else
                             {
@@ -130,7 +130,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                                 {
                                     if (item.ClientHandle == key)
                                     {
-                                        listItemRead.Add(new DriverServiceEx.Device.Item() { ClientHandle = item.ClientHandle, Value = dicValue[key] });
+                                        listItemWrite.Add(new DriverServiceEx.Device.Item() { ClientHandle = item.ClientHandle, Value = dicValue[key] });
                                         break;
                                     }
                                 }
@@ -138,7 +138,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         }
                         // Same handle encoding as the MS case, decoded in the HMS write-complete
                         // handler.
-                        this.ISubGroupHMS_ManualMode.AsyncWrite(listItemRead.ToArray(), this.ISubGroupHMS_ManualMode.DeviceGroup.TransactionID + (int)ManualValve);
+                        this.ISubGroupHMS_ManualMode.AsyncWrite(listItemWrite.ToArray(), this.ISubGroupHMS_ManualMode.DeviceGroup.TransactionID + (int)ManualValve);
                     }
                     break;
                 // The DS scale type is served by the AS device group.
@@ -147,12 +147,12 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         //--先清除缓存 
                         ISubGroupAS_ManualMode.ResetDeviceGroupValue();
                         //执行协议写入.操作前清理上一次的缓存
-                        List<DriverServiceEx.Device.Item> listItemRead = new List<DriverServiceEx.Device.Item>();
+                        List<DriverServiceEx.Device.Item> listItemWrite = new List<DriverServiceEx.Device.Item>();
                         foreach (DriverServiceEx.Device.Item item in this.ISubGroupAS_ManualMode.DeviceGroup.ListItems)
                         {
                             if (ManualValve == SystemEnum.ManualValve.ALLoff)
                             {
-                                listItemRead.Add(new DriverServiceEx.Device.Item() { ClientHandle = item.ClientHandle, Value = 0 });
+                                listItemWrite.Add(new DriverServiceEx.Device.Item() { ClientHandle = item.ClientHandle, Value = 0 });
                             }
                             else
                             {
@@ -161,7 +161,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                                 {
                                     if (item.ClientHandle == key)
                                     {
-                                        listItemRead.Add(new DriverServiceEx.Device.Item() { ClientHandle = item.ClientHandle, Value = dicValue[key] });
+                                        listItemWrite.Add(new DriverServiceEx.Device.Item() { ClientHandle = item.ClientHandle, Value = dicValue[key] });
                                         break;
                                     }
                                 }
@@ -169,7 +169,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         }
                         // Same handle encoding as the MS case, decoded against the AS group's
                         // TransactionID.
-                        this.ISubGroupAS_ManualMode.AsyncWrite(listItemRead.ToArray(), this.ISubGroupAS_ManualMode.DeviceGroup.TransactionID + (int)ManualValve);
+                        this.ISubGroupAS_ManualMode.AsyncWrite(listItemWrite.ToArray(), this.ISubGroupAS_ManualMode.DeviceGroup.TransactionID + (int)ManualValve);
                     }
                     break;
                 case ManualModeType.LS:
@@ -177,12 +177,12 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         //--先清除缓存 
                         ISubGroupLS_ManualMode.ResetDeviceGroupValue();
                         //执行协议写入.操作前清理上一次的缓存
-                        List<DriverServiceEx.Device.Item> listItemRead = new List<DriverServiceEx.Device.Item>();
+                        List<DriverServiceEx.Device.Item> listItemWrite = new List<DriverServiceEx.Device.Item>();
                         foreach (DriverServiceEx.Device.Item item in this.ISubGroupLS_ManualMode.DeviceGroup.ListItems)
                         {
                             if (ManualValve == SystemEnum.ManualValve.ALLoff)
                             {
-                                listItemRead.Add(new DriverServiceEx.Device.Item() { ClientHandle = item.ClientHandle, Value = 0 });
+                                listItemWrite.Add(new DriverServiceEx.Device.Item() { ClientHandle = item.ClientHandle, Value = 0 });
                             }
                             else
                             {
@@ -191,7 +191,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                                 {
                                     if (item.ClientHandle == key)
                                     {
-                                        listItemRead.Add(new DriverServiceEx.Device.Item() { ClientHandle = item.ClientHandle, Value = dicValue[key] });
+                                        listItemWrite.Add(new DriverServiceEx.Device.Item() { ClientHandle = item.ClientHandle, Value = dicValue[key] });
                                         break;
                                     }
                                 }
@@ -199,7 +199,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         }
                         // Same handle encoding as the MS case, decoded against the LS group's
                         // TransactionID.
-                        this.ISubGroupLS_ManualMode.AsyncWrite(listItemRead.ToArray(), this.ISubGroupLS_ManualMode.DeviceGroup.TransactionID + (int)ManualValve);
+                        this.ISubGroupLS_ManualMode.AsyncWrite(listItemWrite.ToArray(), this.ISubGroupLS_ManualMode.DeviceGroup.TransactionID + (int)ManualValve);
                     }
                     break;
                 // Unknown scale types send nothing, and no completion event follows.
@@ -395,11 +395,11 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
         {
             try
             {
-                int iManualValveType = 0;
-                // If the handle does not parse as an int, iManualValveType stays 0 and the
+                int requestHandleValue = 0;
+                // If the handle does not parse as an int, requestHandleValue stays 0 and the
                 // reported valve becomes the negative of TransactionID. A null handle throws here
                 // instead, which is logged, and no event is raised.
-                int.TryParse(requestHandle.ToString(), out iManualValveType);
+                int.TryParse(requestHandle.ToString(), out requestHandleValue);
 
                 // The completed item values are not inspected; only the handle is used to report
                 // which command finished.
@@ -409,7 +409,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                     // minus a TransactionID of 100 gives back valve value 3. The result is cast
                     // without checking, so a value that is not a defined ManualValve member is
                     // passed on as it is.
-                    WriteParamComplete.Invoke((SystemEnum.ManualValve)(iManualValveType - ISubGroupMS_ManualMode.DeviceGroup.TransactionID), ManualModeType.MS);
+                    WriteParamComplete.Invoke((SystemEnum.ManualValve)(requestHandleValue - ISubGroupMS_ManualMode.DeviceGroup.TransactionID), ManualModeType.MS);
                 }
             }
             catch (Exception err)
@@ -480,14 +480,14 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
         {
             try
             {
-                int iManualValveType = 0;
-                int.TryParse(requestHandle.ToString(), out iManualValveType);
+                int requestHandleValue = 0;
+                int.TryParse(requestHandle.ToString(), out requestHandleValue);
 
                 if (WriteParamComplete != null)
                 {
                     // Decodes the handle against the HMS group's TransactionID, as in the MS
                     // handler.
-                    WriteParamComplete.Invoke((SystemEnum.ManualValve)(iManualValveType - ISubGroupHMS_ManualMode.DeviceGroup.TransactionID), ManualModeType.HMS);
+                    WriteParamComplete.Invoke((SystemEnum.ManualValve)(requestHandleValue - ISubGroupHMS_ManualMode.DeviceGroup.TransactionID), ManualModeType.HMS);
                 }
             }
             catch (Exception err)
@@ -559,14 +559,14 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
         {
             try
             {
-                int iManualValveType = 0;
-                int.TryParse(requestHandle.ToString(), out iManualValveType);
+                int requestHandleValue = 0;
+                int.TryParse(requestHandle.ToString(), out requestHandleValue);
 
                 if (WriteParamComplete != null)
                 {
                     // Decodes against the AS group's TransactionID but reports the result as scale
                     // type DS.
-                    WriteParamComplete.Invoke((SystemEnum.ManualValve)(iManualValveType - ISubGroupAS_ManualMode.DeviceGroup.TransactionID), ManualModeType.DS);
+                    WriteParamComplete.Invoke((SystemEnum.ManualValve)(requestHandleValue - ISubGroupAS_ManualMode.DeviceGroup.TransactionID), ManualModeType.DS);
                 }
             }
             catch (Exception err)
@@ -636,13 +636,13 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
         {
             try
             {
-                int iManualValveType = 0;
-                int.TryParse(requestHandle.ToString(), out iManualValveType);
+                int requestHandleValue = 0;
+                int.TryParse(requestHandle.ToString(), out requestHandleValue);
 
                 if (WriteParamComplete != null)
                 {
                     // Decodes against the LS group's TransactionID, as in the MS handler.
-                    WriteParamComplete.Invoke((SystemEnum.ManualValve)(iManualValveType - ISubGroupLS_ManualMode.DeviceGroup.TransactionID), ManualModeType.LS);
+                    WriteParamComplete.Invoke((SystemEnum.ManualValve)(requestHandleValue - ISubGroupLS_ManualMode.DeviceGroup.TransactionID), ManualModeType.LS);
                 }
             }
             catch (Exception err)

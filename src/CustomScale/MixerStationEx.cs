@@ -283,8 +283,8 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                 // The countdown is stopped first so that a late timeout cannot start a second
                 // write after this completion.
                 DountdownProcessParameter.Stop();
-                int TransactionID = 0;
-                int.TryParse(requestHandle.ToString(), out TransactionID);
+                int requestHandleValue = 0;
+                int.TryParse(requestHandle.ToString(), out requestHandleValue);
                 // The busy flag is cleared before the result is checked, so the retry call below
                 // is not turned away by the in-progress guard. Write failures keep retrying until
                 // every item reports success.
@@ -574,9 +574,9 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
             {
                 DountdownPCControlReset.Stop();
 
-                int TransactionID = 0;
-                // A handle that is not numeric leaves TransactionID at 0.
-                int.TryParse(requestHandle.ToString(), out TransactionID);
+                int requestHandleValue = 0;
+                // A handle that is not numeric leaves requestHandleValue at 0.
+                int.TryParse(requestHandle.ToString(), out requestHandleValue);
 
                 isPCControlReset = true;
 
@@ -588,7 +588,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
 
                     // Only an exact match with TransactionID starts the system reset. Every other
                     // handle, including the 0 left by a failed parse, starts the process reset.
-                    if (TransactionID == ISubGroupPCControlReset.DeviceGroup.TransactionID)
+                    if (requestHandleValue == ISubGroupPCControlReset.DeviceGroup.TransactionID)
                     {
                         arrLog = new ArrayList();
                         arrLog.Add($"启动系统复归");
@@ -611,7 +611,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
 
                     // A failed write retries the same kind of reset, chosen from the returned
                     // handle. Retries repeat on every failure until all items report success.
-                    if (TransactionID == ISubGroupPCControlReset.DeviceGroup.TransactionID)
+                    if (requestHandleValue == ISubGroupPCControlReset.DeviceGroup.TransactionID)
                     {
                         PCControlReset(true);
                     }

@@ -518,7 +518,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
 
                 // The write runs on a pool thread. FormulaWrite returns before anything has been
                 // sent to the controller.
-                Task ScannerTask = new Task(() =>
+                Task task = new Task(() =>
                 {
                     try
                     {
@@ -528,16 +528,16 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                             // 读写配方Items
                             Item[] Items = new Item[1];
                             // 筛选对应读写对象赋值
-                            foreach (Item i in this.ISubGroupFormula.DeviceGroup.ListItems)
+                            foreach (Item item in this.ISubGroupFormula.DeviceGroup.ListItems)
                             {
                                 // Only the item named "MeasurementFlag" is written on the
                                 // section-end path. If the group has no such item, Items[0] stays
                                 // null.
-                                switch (i.Name)
+                                switch (item.Name)
                                 {
                                     case "MeasurementFlag":
                                         Items[0] = new Item();
-                                        Items[0].ClientHandle = i.ClientHandle;
+                                        Items[0].ClientHandle = item.ClientHandle;
                                         Items[0].Value = MeasurementFlag;
                                         break;
                                 }
@@ -669,7 +669,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                     }
                 });
 
-                ScannerTask.Start();
+                task.Start();
             }
             catch (Exception ex)
             {
@@ -705,7 +705,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                 // retry or the next write would be dropped.
                 isFormulaWrite = true;
                 // 判断写入是否成功
-                if (ItemValues != null && ItemValues.Where(v => (bool)v.ResultID == false).Count() == 0)
+                if (ItemValues != null && ItemValues.Where(v => v.ResultID == false).Count() == 0)
                 {
                     arrLog = new ArrayList();
                     arrLog.Add("配方写入成功");
@@ -951,7 +951,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, ScaleGroupParamModel.ScaleType.ToString());
                     return;
                 }
-                Task ScannerTask = new Task(() =>
+                Task task = new Task(() =>
                 {
                     try
                     {
@@ -978,7 +978,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                     }
                 });
 
-                ScannerTask.Start();
+                task.Start();
 
 
             }
@@ -1004,28 +1004,28 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                 // Reopened before the retry below, which would otherwise be dropped.
                 isWeighingRead = true;
                 // 判断读取是否成功
-                if (ItemValues != null && ItemValues.Where(v => (bool)v.ResultID == false).Count() == 0)
+                if (ItemValues != null && ItemValues.Where(v => v.ResultID == false).Count() == 0)
                 {
-                    // ResultID is cast to bool for each item. One false value, or a null array,
-                    // sends the whole read again. There is no retry limit.
+                    // One false ResultID, or a null array, sends the whole read again. There is
+                    // no retry limit.
                     arrLog = new ArrayList();
                     arrLog.Add("获取重量成功，更新队列中相对应的桶的计量重量");
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, ScaleGroupParamModel.ScaleType.ToString());
 
                     // 取得格料物理槽重量
                     Dictionary<int, double> dItemValues = new Dictionary<int, double>();
-                    foreach (Item i in ISubGroupWeighing.DeviceGroup.ListItems)
+                    foreach (Item item in ISubGroupWeighing.DeviceGroup.ListItems)
                     {
-                        foreach (Item j in ItemValues)
+                        foreach (Item value in ItemValues)
                         {
-                            if (i.ClientHandle == j.ClientHandle)
+                            if (item.ClientHandle == value.ClientHandle)
                             {
                                 // If ClientHandle values repeat, only the first match is kept.
-                                if (!dItemValues.ContainsKey(i.ClientHandle))
+                                if (!dItemValues.ContainsKey(item.ClientHandle))
                                 {
                                     // Raw values are scaled back by DecimalDigit: 1234 with
                                     // DecimalDigit 2 gives 12.34.
-                                    dItemValues.Add(i.ClientHandle, j.DecimalValue / Math.Pow(10, j.DecimalDigit));
+                                    dItemValues.Add(item.ClientHandle, value.DecimalValue / Math.Pow(10, value.DecimalDigit));
                                 }
                             }
                         }
@@ -1077,7 +1077,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
         {
             try
             {
-                Task ScannerTask = new Task(() =>
+                Task task = new Task(() =>
                 {
                     try
                     {
@@ -1255,7 +1255,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
 
                 });
 
-                ScannerTask.Start();
+                task.Start();
             }
             catch (Exception ex)
             {
@@ -1346,7 +1346,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
             {
                 if (this.IPCRequestHandshakeMeasurementRun != null)
                 {
-                    Task ScannerTask = new Task(() =>
+                    Task task = new Task(() =>
                     {
                         try
                         {
@@ -1361,7 +1361,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         }
                     });
 
-                    ScannerTask.Start();
+                    task.Start();
                 }
             }
             catch (Exception ex)
@@ -2043,7 +2043,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Debug, ScaleGroupParamModel.ScaleType.ToString());
                     return;
                 }
-                Task ScannerTask = new Task(() =>
+                Task task = new Task(() =>
                 {
                     try
                     {
@@ -2070,7 +2070,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                     }
                 });
 
-                ScannerTask.Start();
+                task.Start();
             }
             catch (Exception ex)
             {
@@ -2098,7 +2098,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                 // A null result array is ignored: no retry and no handshake.
                 if (ItemValues != null)
                 {
-                    if (ItemValues.Where(v => (bool)v.ResultID == false).Count() == 0)
+                    if (ItemValues.Where(v => v.ResultID == false).Count() == 0)
                     {
                         // After the flag is written, the scan handshake tells the controller a
                         // scan was handled.
@@ -2136,7 +2136,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
             {
                 if (this.IPCRequestHandshakeScanBarcode != null)
                 {
-                    Task ScannerTask = new Task(() =>
+                    Task task = new Task(() =>
                     {
                         try
                         {
@@ -2151,7 +2151,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         }
                     });
 
-                    ScannerTask.Start();
+                    task.Start();
                 }
             }
             catch (Exception ex)
@@ -2249,7 +2249,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
         {
             try
             {
-                Task ScannerTask = new Task(() =>
+                Task task = new Task(() =>
                 {
                     try
                     {
@@ -2270,7 +2270,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                     }
                 });
 
-                ScannerTask.Start();
+                task.Start();
             }
             catch (Exception ex)
             {
@@ -2386,7 +2386,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
 
                 if (this.IPCRequestHandshakeMiddleDischargeRun != null)
                 {
-                    Task ScannerTask = new Task(() =>
+                    Task task = new Task(() =>
                     {
 
                         try
@@ -2413,7 +2413,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         }
                     });
 
-                    ScannerTask.Start();
+                    task.Start();
                 }
             }
             catch (Exception ex)
@@ -2556,7 +2556,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Debug, ScaleGroupParamModel.ScaleType.ToString());
                     return;
                 }
-                Task ScannerTask = new Task(() =>
+                Task task = new Task(() =>
                 {
                     try
                     {
@@ -2580,7 +2580,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                     }
                 });
 
-                ScannerTask.Start();
+                task.Start();
 
             }
             catch (Exception ex)
@@ -2601,7 +2601,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                 int.TryParse(requestHandle.ToString(), out requestHandleValue);
                 if (ItemValues != null)
                 {
-                    if (ItemValues.Where(v => (bool)v.ResultID == false).Count() == 0)
+                    if (ItemValues.Where(v => v.ResultID == false).Count() == 0)
                     {
                         arrLog = new ArrayList();
                         arrLog.Add("PC复归初始化所有点位 成功");
@@ -2635,7 +2635,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
             {
                 if (this.IPCRequestHandshakeSystemReset != null)
                 {
-                    Task ScannerTask = new Task(() =>
+                    Task task = new Task(() =>
                     {
                         try
                         {
@@ -2650,7 +2650,7 @@ namespace Melvirix.AutoWeighingSystem.Business.CustomScale
                         }
                     });
 
-                    ScannerTask.Start();
+                    task.Start();
                 }
             }
             catch (Exception ex)

@@ -25,7 +25,7 @@ namespace Melvirix.AutoWeighingSystem.Business.Common.SystemManage.SystemClass
                 IDeviceService.RemoteIP = "192.168.99.11";
                 IDeviceService.RemotePort = 1280;
                 ISubServer = new Server();
-                var iConnect = ISubServer.Connect("127.0.0.1");
+                ISubServer.Connect("127.0.0.1");
             }
             catch (System.Exception ex)
             {
