@@ -82,7 +82,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 {
                     // Keys up to 12 map by name to ValveNotify properties. For example, key 3
                     // becomes "Valve_03" and key 12 becomes "Valve_12".
-                    if (itemKey <= 12)
+                    if (itemKey <= (int)ManualValve.Valve_12)
                     {
                         propertyInfo = listInfo.FirstOrDefault(x => x.Name == string.Format("Valve_{0:00}",itemKey));
                         // A key with no matching property, such as 0 or a negative key, leaves
@@ -95,19 +95,19 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     {
                         switch (itemKey)
                         {
-                            case 13://空气机
+                            case (int)ManualValve.AirMachine://空气机
                                 // Keys 13 to 16 need a boxed bool. Any other type throws
                                 // InvalidCastException, with the same effect as a failing key
                                 // above.
                                 if (OtherValveNotify != null) OtherValveNotify.AirMachine = (bool)dicValue[itemKey];
                                 break;
-                            case 14://排水阀
+                            case (int)ManualValve.BlowdownValve://排水阀
                                 if (OtherValveNotify != null) OtherValveNotify.BlowdownValve = (bool)dicValue[itemKey];
                                 break;
-                            case 15://接力料槽排污阀
+                            case (int)ManualValve.RelayTankBlowdownValve://接力料槽排污阀
                                 if (OtherValveNotify != null) OtherValveNotify.RelayTankBlowdownValve = (bool)dicValue[itemKey];
                                 break;
-                            case 16://液体吹气阀
+                            case (int)ManualValve.AirBlowingValveForLiquid://液体吹气阀
                                 if (OtherValveNotify != null) OtherValveNotify.AirBlowingValveForLiquid = (bool)dicValue[itemKey];
                                 break;
                             // Keys 17 to 19, and any key above 19, are read but change nothing.

@@ -117,40 +117,40 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     // uses 17 to 20 and scale 3 uses 21 to 24.
                     switch (ClientHandle)
                     {
-                        case 13:
+                        case (int)CalibrationEnum.HReadZeroValue:
                             this.btnReadZeroValue1.BackColor = Value ? Color.LightGreen : SystemColors.Control;
                             break;
-                        case 14:
+                        case (int)CalibrationEnum.HReadCalibrationValue:
                             this.btnReadCalibrationValue1.BackColor = Value ? Color.LightGreen : SystemColors.Control;
                             break;
-                        case 15:
+                        case (int)CalibrationEnum.HCalibrate:
                             this.btnCalibrate1.BackColor = Value ? Color.LightGreen : SystemColors.Control;
                             break;
-                        case 16:
+                        case (int)CalibrationEnum.HZeroSetting:
                             this.btnZeroSetting1.BackColor = Value ? Color.LightGreen : SystemColors.Control;
                             break;
-                        case 17:
+                        case (int)CalibrationEnum.DReadZeroValue:
                             this.btnReadZeroValue2.BackColor = Value ? Color.LightGreen : SystemColors.Control;
                             break;
-                        case 18:
+                        case (int)CalibrationEnum.DReadCalibrationValue:
                             this.btnReadCalibrationValue2.BackColor = Value ? Color.LightGreen : SystemColors.Control;
                             break;
-                        case 19:
+                        case (int)CalibrationEnum.DCalibrate:
                             this.btnCalibrate2.BackColor = Value ? Color.LightGreen : SystemColors.Control;
                             break;
-                        case 20:
+                        case (int)CalibrationEnum.DZeroSetting:
                             this.btnZeroSetting2.BackColor = Value ? Color.LightGreen : SystemColors.Control;
                             break;
-                        case 21:
+                        case (int)CalibrationEnum.LReadZeroValue:
                             this.btnReadZeroValue3.BackColor = Value ? Color.LightGreen : SystemColors.Control;
                             break;
-                        case 22:
+                        case (int)CalibrationEnum.LReadCalibrationValue:
                             this.btnReadCalibrationValue3.BackColor = Value ? Color.LightGreen : SystemColors.Control;
                             break;
-                        case 23:
+                        case (int)CalibrationEnum.LCalibrate:
                             this.btnCalibrate3.BackColor = Value ? Color.LightGreen : SystemColors.Control;
                             break;
-                        case 24:
+                        case (int)CalibrationEnum.LZeroSetting:
                             this.btnZeroSetting3.BackColor = Value ? Color.LightGreen : SystemColors.Control;
                             break;
                         // These handles are accepted but have no button on this form.
@@ -255,31 +255,31 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     case "MS_ReadZeroValue":
                         // The highlight is set locally before the command goes out. It is cleared
                         // only when RefreshValue later delivers false for the same handle.
-                        bindLableUI(13, true);
+                        bindLableUI((int)CalibrationEnum.HReadZeroValue, true);
                         SaveValue(0, CalibrationEnum.HReadZeroValue);
                         break;
                     case "AS_ReadZeroValue":
-                        bindLableUI(17, true);
+                        bindLableUI((int)CalibrationEnum.DReadZeroValue, true);
                         SaveValue(0, CalibrationEnum.DReadZeroValue);
                         break;
                     case "LS_ReadZeroValue":
-                        bindLableUI(21, true);
+                        bindLableUI((int)CalibrationEnum.LReadZeroValue, true);
                         SaveValue(0, CalibrationEnum.LReadZeroValue);
                         break;
                     case "MS_ReadCalibrationValue":
-                        bindLableUI(14, true);
+                        bindLableUI((int)CalibrationEnum.HReadCalibrationValue, true);
                         SaveValue(0, CalibrationEnum.HReadCalibrationValue);
                         break;
                     case "AS_ReadCalibrationValue":
-                        bindLableUI(18, true);
+                        bindLableUI((int)CalibrationEnum.DReadCalibrationValue, true);
                         SaveValue(0, CalibrationEnum.DReadCalibrationValue);
                         break;
                     case "LS_ReadCalibrationValue":
-                        bindLableUI(22, true);
+                        bindLableUI((int)CalibrationEnum.LReadCalibrationValue, true);
                         SaveValue(0, CalibrationEnum.LReadCalibrationValue);
                         break;
                     case "MS_Calibrate":
-                        bindLableUI(15, true);
+                        bindLableUI((int)CalibrationEnum.HCalibrate, true);
                         // Weight item handles are 1, 4 and 7 for scales 1, 2 and 3. If the item is
                         // missing, the button is still highlighted but no calibrate command goes
                         // out.
@@ -299,7 +299,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
 
                         break;
                     case "AS_Calibrate":
-                        bindLableUI(19, true);
+                        bindLableUI((int)CalibrationEnum.DCalibrate, true);
                         deputyitem = mGroup.ListItems.Where(n => n.ClientHandle == 4).FirstOrDefault();
                         if (deputyitem != null)
                         {
@@ -309,7 +309,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         }
                         break;
                     case "LS_Calibrate":
-                        bindLableUI(23, true);
+                        bindLableUI((int)CalibrationEnum.LCalibrate, true);
                         liquiditem = mGroup.ListItems.Where(n => n.ClientHandle == 7).FirstOrDefault();
                         if (liquiditem != null)
                         {
@@ -318,15 +318,15 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         }
                         break;
                     case "MS_ZeroSetting":
-                        bindLableUI(16, true);
+                        bindLableUI((int)CalibrationEnum.HZeroSetting, true);
                         SaveValue(0, CalibrationEnum.HZeroSetting);
                         break;
                     case "AS_ZeroSetting":
-                        bindLableUI(20, true);
+                        bindLableUI((int)CalibrationEnum.DZeroSetting, true);
                         SaveValue(0, CalibrationEnum.DZeroSetting);
                         break;
                     case "LS_ZeroSetting":
-                        bindLableUI(24, true);
+                        bindLableUI((int)CalibrationEnum.LZeroSetting, true);
                         SaveValue(0, CalibrationEnum.LZeroSetting);
                         break;
                     default:
@@ -452,7 +452,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
             System.Reflection.FieldInfo[] M_FieldsInfo = this.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
             for (int k = 0; k < M_FieldsInfo.Length; k++)
             {
-                switch (M_FieldsInfo[k].FieldType.Name.ToString())
+                switch (M_FieldsInfo[k].FieldType.Name)
                 {
                     case "ContextMenuStrip":
                         ContextMenuStrip ContextMenuStrip1 = (ContextMenuStrip)M_FieldsInfo[k].GetValue(this);

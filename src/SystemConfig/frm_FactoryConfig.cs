@@ -309,12 +309,12 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         dicValue.Clear();
                         foreach (DataGridViewRow item in dgvConfig.Rows)
                         {
-                            foreach (SystemConfig dic in listIOConfigFactory)
+                            foreach (SystemConfig config in listIOConfigFactory)
                             {
                                 // The hidden ClientHandle column links a grid row to its list
                                 // item. The cell must hold a boxed int, or the cast throws and the
                                 // save is abandoned.
-                                if ((int)item.Cells["ClientHandle"].Value == dic.ClientHandle)
+                                if ((int)item.Cells["ClientHandle"].Value == config.ClientHandle)
                                 {
                                     // Each row becomes ClientHandle -> "1" or "0" as a string.
                                     // Example: rows with handles 3 and 7, only 3 ticked, give
@@ -322,7 +322,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                                     // render as "True" or "False", so a value such as "1" makes
                                     // bool.Parse throw. A duplicate handle makes Add throw. Either
                                     // way the whole group is logged and nothing is written.
-                                    dicValue.Add(dic.ClientHandle, (item.Cells["IOValue"].Value == null ? "0" : bool.Parse(item.Cells["IOValue"].Value.ToString()) ? "1" : "0"));
+                                    dicValue.Add(config.ClientHandle, (item.Cells["IOValue"].Value == null ? "0" : bool.Parse(item.Cells["IOValue"].Value.ToString()) ? "1" : "0"));
                                     break;
                                 }
                             }
@@ -335,11 +335,11 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
 
                         foreach (DataGridViewRow item in dgvAC.Rows)
                         {
-                            foreach (SystemConfig dic in listIOConfigBanburyFactory)
+                            foreach (SystemConfig config in listIOConfigBanburyFactory)
                             {
-                                if ((int)item.Cells["ClientHandleB"].Value == dic.ClientHandle)
+                                if ((int)item.Cells["ClientHandleB"].Value == config.ClientHandle)
                                 {
-                                    dicValue.Add(dic.ClientHandle, (item.Cells["IOValueB"].Value == null ? "0" : bool.Parse(item.Cells["IOValueB"].Value.ToString()) ? "1" : "0"));
+                                    dicValue.Add(config.ClientHandle, (item.Cells["IOValueB"].Value == null ? "0" : bool.Parse(item.Cells["IOValueB"].Value.ToString()) ? "1" : "0"));
                                     break;
                                 }
                             }
@@ -352,11 +352,11 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
 
                         foreach (DataGridViewRow item in dgvHLMixer.Rows)
                         {
-                            foreach (SystemConfig dic in listIOConfigHighMixerFactory)
+                            foreach (SystemConfig config in listIOConfigHighMixerFactory)
                             {
-                                if ((int)item.Cells["ClientHandleC"].Value == dic.ClientHandle)
+                                if ((int)item.Cells["ClientHandleC"].Value == config.ClientHandle)
                                 {
-                                    dicValue.Add(dic.ClientHandle, (item.Cells["IOValueC"].Value == null ? "0" : bool.Parse(item.Cells["IOValueC"].Value.ToString()) ? "1" : "0"));
+                                    dicValue.Add(config.ClientHandle, (item.Cells["IOValueC"].Value == null ? "0" : bool.Parse(item.Cells["IOValueC"].Value.ToString()) ? "1" : "0"));
                                     break;
                                 }
                             }

@@ -415,11 +415,11 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                             {
                                 foreach (var item in listIOConfigDischarge)
                                 {
-                                    foreach (var one in dicValue.Keys)
+                                    foreach (var key in dicValue.Keys)
                                     {
-                                        if (item.ClientHandle == one)
+                                        if (item.ClientHandle == key)
                                         {
-                                            item.Value = dicValue[one].ToString();
+                                            item.Value = dicValue[key].ToString();
                                             break;
                                         }
                                     }

@@ -158,14 +158,14 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 DataGridView dgv = dicDgvConfig[SFSetting];
                 foreach (DataGridViewRow item in dgv.Rows)
                 {
-                    foreach (SystemConfig dic in dicListConfig[SFSetting])
+                    foreach (SystemConfig config in dicListConfig[SFSetting])
                     {
                         // The hidden ClientHandle column links a grid row to its list item. Each
                         // row becomes ClientHandle -> "1" or "0"; a null cell counts as unticked.
-                        if ((int)CellValue(item, "ClientHandle") == dic.ClientHandle)
+                        if ((int)CellValue(item, "ClientHandle") == config.ClientHandle)
                         {
                             object value = CellValue(item, "Value");
-                            dicValue.Add(dic.ClientHandle, (value == null ? "0" : bool.Parse(value.ToString()) ? "1" : "0"));
+                            dicValue.Add(config.ClientHandle, (value == null ? "0" : bool.Parse(value.ToString()) ? "1" : "0"));
                             break;
                         }
                     }

@@ -479,8 +479,8 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     // catch below shows in a message box.
                     System.Type bucketNotifyType = this.BucketFlagState.GetType();
                     System.Reflection.PropertyInfo[] pis = bucketNotifyType.GetProperties();
-                    int flagIndex = pis.Where(c => ((BucketNotify)(c.GetValue(this.BucketFlagState, null))).Value == true).Count();
-                    if (flagIndex > 0)
+                    int openCount = pis.Where(c => ((BucketNotify)(c.GetValue(this.BucketFlagState, null))).Value == true).Count();
+                    if (openCount > 0)
                     {
                         #region 多语言改造
                         string str = Application.Current.FindResource("A591") == null ? "请先关闭其他打开的吸风阀" : Application.Current.FindResource("A591").ToString();

@@ -456,8 +456,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 // Nothing to do until InitLoad has created the group.
                 if (ISubGroupManualP == null) return;
                 List<Item> listItems = new List<Item>();
-                var remove = ISubGroupManualP.DeviceGroup.ListItems.Where(n => n.Byte == 0);
-                foreach (Item item in remove)
+                foreach (Item item in ISubGroupManualP.DeviceGroup.ListItems.Where(n => n.Byte == 0))
                 {
                     Item writeItem = new Item();
                     writeItem.ClientHandle = item.ClientHandle;

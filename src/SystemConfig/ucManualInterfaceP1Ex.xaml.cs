@@ -263,8 +263,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 var sTag = img.Tag.ToString();
                 // The last two characters of the Tag are the valve number, e.g. "IntakeValve07"
                 // gives 7, so tags must keep a two-digit suffix.
-                var iAreaNo = int.Parse(sTag.Substring(sTag.Length - 2, 2)); //取后2位数字，即进料口号
-                WriteIntakeValveStatus(iAreaNo, sTag);
+                WriteIntakeValveStatus(int.Parse(sTag.Substring(sTag.Length - 2, 2)), sTag); //取后2位数字，即进料口号
             }
             catch (Exception ex)
             {

@@ -99,9 +99,9 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 }
 
             }
-            catch (Exception ms)
+            catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ms, Log.LogType.企业管理器日志);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.企业管理器日志);
             }
         }
 
@@ -130,9 +130,9 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 // just the items that changed.
                 bindUI(listManualP);
             }
-            catch (System.Exception ms)
+            catch (System.Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ms, Log.LogType.企业管理器日志);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.企业管理器日志);
             }
         }
         
@@ -194,9 +194,9 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
 
 
             }
-            catch (System.Exception ms)
+            catch (System.Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ms, Log.LogType.企业管理器日志);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.企业管理器日志);
             }
         }
 
@@ -227,9 +227,9 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     }
                 }
             }
-            catch (System.Exception ms)
+            catch (System.Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ms, Log.LogType.企业管理器日志);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.企业管理器日志);
             }
         }
 
@@ -270,9 +270,9 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     }
                 }
             }
-            catch (System.Exception ms)
+            catch (System.Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ms, Log.LogType.企业管理器日志);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.企业管理器日志);
             }
         }
         private void imgIntakeValve_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -452,9 +452,9 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
 
                 ISubGroupManualP.AsyncWrite(li.ToArray(), ISubGroupManualP.DeviceGroup.TransactionID);
             }
-            catch (System.Exception ms)
+            catch (System.Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ms, Log.LogType.企业管理器日志);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.企业管理器日志);
             }
         }
 
@@ -486,9 +486,9 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
 
 
             }
-            catch (System.Exception ms)
+            catch (System.Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ms, Log.LogType.企业管理器日志);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.企业管理器日志);
             }
         }
 
@@ -509,9 +509,9 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     ISubServer.RemoveGroup(IDeviceChannel.Name + "_" + DeviceGroupName);
                 }
             }
-            catch (System.Exception ms)
+            catch (System.Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ms, Log.LogType.企业管理器日志);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.企业管理器日志);
             }
         }
         #endregion

@@ -63,8 +63,8 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         ValveRequest.Add(VNum, false);
                         // Keys 17 and 18 carry the bucket and area numbers. Closing sends them as
                         // 0 with the valve off.
-                        ValveRequest.Add(17, 0);
-                        ValveRequest.Add(18, 0);
+                        ValveRequest.Add((int)PlcMemoryIndexZK.BucketNo, 0);
+                        ValveRequest.Add((int)PlcMemoryIndexZK.AreaNo, 0);
                         // The valve number is cast to ManualValve by value, so the enum values
                         // must equal the valve numbers.
                         WriteParam(ValveRequest, (ManualValve)VNum, ScaleType);
@@ -103,8 +103,8 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         #endregion
 
                         ValveRequest.Add(VNum, true);
-                        ValveRequest.Add(17, PLCBucketNo);
-                        ValveRequest.Add(18, AreaNo);
+                        ValveRequest.Add((int)PlcMemoryIndexZK.BucketNo, PLCBucketNo);
+                        ValveRequest.Add((int)PlcMemoryIndexZK.AreaNo, AreaNo);
 
                         if (WriteParam != null)
                         {
@@ -136,26 +136,26 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 string tag = img.Tag.ToString();
                 switch (int.Parse(tag))
                 {
-                    case 14:
+                    case (int)ManualValve.BlowdownValve:
                         if (WriteParam != null)
                         {
                             // The value sent is the inverse of the current state, so a click
                             // toggles the valve. The key equals the tag number.
-                            ValveRequest.Add(14, !OtherValveNotify.BlowdownValve);
+                            ValveRequest.Add((int)PlcMemoryIndexZK.BlowdownValve, !OtherValveNotify.BlowdownValve);
                             WriteParam(ValveRequest, ManualValve.BlowdownValve, ScaleType);
                         }
                         break;
-                    case 15:
+                    case (int)ManualValve.RelayTankBlowdownValve:
                         if (WriteParam != null)
                         {
-                            ValveRequest.Add(15, !OtherValveNotify.RelayTankBlowdownValve);
+                            ValveRequest.Add((int)PlcMemoryIndexZK.RelayTankBlowdownValve, !OtherValveNotify.RelayTankBlowdownValve);
                             WriteParam(ValveRequest, ManualValve.RelayTankBlowdownValve, ScaleType);
                         }
                         break;
-                    case 16:
+                    case (int)ManualValve.AirBlowingValveForLiquid:
                         if (WriteParam != null)
                         {
-                            ValveRequest.Add(16, !OtherValveNotify.AirBlowingValveForLiquid);
+                            ValveRequest.Add((int)PlcMemoryIndexZK.AirBlowingValveForLiquid, !OtherValveNotify.AirBlowingValveForLiquid);
                             WriteParam(ValveRequest, ManualValve.AirBlowingValveForLiquid, ScaleType);
                         }
                         break;
@@ -182,14 +182,14 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         {
                             // Routing valves use their own keys: 20 for ValveToA_L and 22 for
                             // ValveToB_L.
-                            ValveRequest.Add(20, !OtherValveNotify.ValveToA_L);
+                            ValveRequest.Add((int)ManualValve.ValveToA_L, !OtherValveNotify.ValveToA_L);
                             WriteParam(ValveRequest, ManualValve.ValveToA_L, ScaleType);
                         }
                         break;
                     case "ValveToB_L":
                         if (WriteParam != null)
                         {
-                            ValveRequest.Add(22, !OtherValveNotify.ValveToB_L);
+                            ValveRequest.Add((int)ManualValve.ValveToB_L, !OtherValveNotify.ValveToB_L);
                             WriteParam(ValveRequest, ManualValve.ValveToB_L, ScaleType);
                         }
                         break;

@@ -57,10 +57,10 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     {
                         writeList.Add(VNum, false);
                         // 不允许切料仓
-                        writeList.Add(17, 0);
+                        writeList.Add((int)PlcMemoryIndexZK.BucketNo, 0);
                         // Closing clears keys 17 and 18, which carry the bucket and area when a
                         // valve opens.
-                        writeList.Add(18, 0);
+                        writeList.Add((int)PlcMemoryIndexZK.AreaNo, 0);
                         WriteParam(writeList, (ManualValve)VNum, ScaleType);
                     }
                 }
@@ -97,8 +97,8 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         return;
                     }
                     writeList.Add(VNum, true);
-                    writeList.Add(17, PlcBucketNo);
-                    writeList.Add(18, AreaNo);
+                    writeList.Add((int)PlcMemoryIndexZK.BucketNo, PlcBucketNo);
+                    writeList.Add((int)PlcMemoryIndexZK.AreaNo, AreaNo);
                     if (this.WriteParam != null)
                     {
                         WriteParam(writeList, (ManualValve)VNum, ScaleType);
@@ -125,21 +125,21 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         {
                             // Sends the opposite of the displayed state, so the screen toggles the
                             // device. Keys 13, 14 and 15 map to these three devices.
-                            writeList.Add(13, !OtherValveNotify.AirMachine);
+                            writeList.Add((int)ManualValve.AirMachine, !OtherValveNotify.AirMachine);
                             WriteParam(writeList, ManualValve.AirMachine, ScaleType);
                         }
                         break;
                     case "BlowdownValve"://秤体排放阀控制
                         if (WriteParam != null)
                         {
-                            writeList.Add(14, !OtherValveNotify.BlowdownValve);
+                            writeList.Add((int)PlcMemoryIndexZK.BlowdownValve, !OtherValveNotify.BlowdownValve);
                             WriteParam(writeList, ManualValve.BlowdownValve, ScaleType);
                         }
                         break;
                     case "RelayTankBlowdownValve"://中间罐放料阀控制
                         if (WriteParam != null)
                         {
-                            writeList.Add(15, !OtherValveNotify.RelayTankBlowdownValve);
+                            writeList.Add((int)PlcMemoryIndexZK.RelayTankBlowdownValve, !OtherValveNotify.RelayTankBlowdownValve);
                             WriteParam(writeList, ManualValve.RelayTankBlowdownValve, ScaleType);
                         }
                         break;

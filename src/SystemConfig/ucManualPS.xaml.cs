@@ -64,8 +64,8 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     if (WriteParam != null)
                     {
                         ValveRequest.Add(VNum, false);
-                        ValveRequest.Add(17, 0);
-                        ValveRequest.Add(18, 0);
+                        ValveRequest.Add((int)PlcMemoryIndexZK.BucketNo, 0);
+                        ValveRequest.Add((int)PlcMemoryIndexZK.AreaNo, 0);
                         WriteParam(ValveRequest, (ManualValve)VNum, ScaleType);
                     }
                 }
@@ -104,8 +104,8 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         #endregion
 
                         ValveRequest.Add(VNum, true);
-                        ValveRequest.Add(17, PLCBucketNo);
-                        ValveRequest.Add(18, AreaNo);
+                        ValveRequest.Add((int)PlcMemoryIndexZK.BucketNo, PLCBucketNo);
+                        ValveRequest.Add((int)PlcMemoryIndexZK.AreaNo, AreaNo);
 
                         if (WriteParam != null)
                         {
@@ -144,21 +144,21 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         {
                             // The value sent is the inverse of the current state, so each click
                             // toggles the valve.
-                            ValveRequest.Add(13, !OtherValveNotify.AirMachine);
+                            ValveRequest.Add((int)ManualValve.AirMachine, !OtherValveNotify.AirMachine);
                             WriteParam(ValveRequest, ManualValve.AirMachine, ScaleType);
                         }
                         break;
                     case "BlowdownValve":
                         if (WriteParam != null)
                         {
-                            ValveRequest.Add(14, !OtherValveNotify.BlowdownValve);
+                            ValveRequest.Add((int)PlcMemoryIndexZK.BlowdownValve, !OtherValveNotify.BlowdownValve);
                             WriteParam(ValveRequest, ManualValve.BlowdownValve, ScaleType);
                         }
                         break;
                     case "RelayTankBlowdownValve":
                         if (WriteParam != null)
                         {
-                            ValveRequest.Add(15, !OtherValveNotify.RelayTankBlowdownValve);
+                            ValveRequest.Add((int)PlcMemoryIndexZK.RelayTankBlowdownValve, !OtherValveNotify.RelayTankBlowdownValve);
                             WriteParam(ValveRequest, ManualValve.RelayTankBlowdownValve, ScaleType);
                         }
                         break;

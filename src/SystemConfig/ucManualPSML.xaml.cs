@@ -78,15 +78,15 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         SendData.Add(VNum, false);
                         // On close, keys 17 and 18 are cleared to 0. On open, they carry the
                         // bucket position.
-                        SendData.Add(17, 0);
-                        SendData.Add(18, 0);
+                        SendData.Add((int)SystemEnum.PlcMemoryIndexZK.BucketNo, 0);
+                        SendData.Add((int)SystemEnum.PlcMemoryIndexZK.AreaNo, 0);
                         WriteParam(SendData, (SystemEnum.ManualValve)VNum, ScaleType);
                     }
                 }
                 else
                 {
-                    short byRow;
-                    short byColumn;
+                    short bucketNo;
+                    short areaNo;
                     // This counts every public property of ValveNotify that reads true. Every
                     // property must therefore be bool, or the cast throws. Any open feed valve
                     // blocks opening another, so only one is open at a time.
@@ -94,14 +94,14 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
 
                     if (count >= 1)
                     {
-                        string fitem = Application.Current.FindResource("A591") == null ? "请先关闭其他打开的进料阀" :
+                        string msg = Application.Current.FindResource("A591") == null ? "请先关闭其他打开的进料阀" :
                                Application.Current.FindResource("A591").ToString();
-                        MessageBox.Show(fitem);
+                        MessageBox.Show(msg);
                         return;
                     }
 
-                    byRow = 0;
-                    byColumn = 0;
+                    bucketNo = 0;
+                    areaNo = 0;
                     DataTable checkResult;
 
                     checkResult = bm.GetBucketNoForManualMode((int)ScaleType, VNum);
@@ -109,29 +109,29 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     // before anything is sent.
                     if (checkResult.Rows.Count != 1)
                     {
-                        string fitem = Application.Current.FindResource("A592") == null ? "进料管道与料桶匹配出错" :
+                        string msg = Application.Current.FindResource("A592") == null ? "进料管道与料桶匹配出错" :
                              Application.Current.FindResource("A592").ToString();
-                        MessageBox.Show(fitem);
+                        MessageBox.Show(msg);
                         return;
                     }
                     // short.Parse throws on a non-numeric or out-of-range value, and the catch
                     // reports it.
-                    byColumn = short.Parse(checkResult.Rows[0]["AreaNo"].ToString());
-                    byRow = short.Parse(checkResult.Rows[0]["PlcBucketNo"].ToString());
+                    areaNo = short.Parse(checkResult.Rows[0]["AreaNo"].ToString());
+                    bucketNo = short.Parse(checkResult.Rows[0]["PlcBucketNo"].ToString());
                     // AreaNo must be 0 or more and PlcBucketNo must be 1 or more.
-                    if (byColumn < 0 || byRow < 1)
+                    if (areaNo < 0 || bucketNo < 1)
                     {
-                        string fitem = Application.Current.FindResource("A592") == null ? "进料管道与料桶匹配出错" :
+                        string msg = Application.Current.FindResource("A592") == null ? "进料管道与料桶匹配出错" :
                              Application.Current.FindResource("A592").ToString();
-                        MessageBox.Show(fitem);
+                        MessageBox.Show(msg);
                         return;
                     }
 
                     SendData.Add(VNum, true);
                     // Key 17 gets PlcBucketNo and key 18 gets AreaNo, sent with the valve number
                     // set to true.
-                    SendData.Add(17, byRow);
-                    SendData.Add(18, byColumn);
+                    SendData.Add((int)SystemEnum.PlcMemoryIndexZK.BucketNo, bucketNo);
+                    SendData.Add((int)SystemEnum.PlcMemoryIndexZK.AreaNo, areaNo);
 
                     if (WriteParam != null)
                     {
@@ -167,7 +167,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         {
                             // This toggles by sending the negation of the currently shown state.
                             // If there is no WriteParam subscriber, nothing is sent.
-                            SendData.Add(13, !OtherValveNotify.AirMachine);
+                            SendData.Add((int)SystemEnum.ManualValve.AirMachine, !OtherValveNotify.AirMachine);
                             WriteParam(SendData, SystemEnum.ManualValve.AirMachine, ScaleType);
                         }
                         break;
@@ -175,7 +175,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     case "BlowdownValve":
                         if (WriteParam != null)
                         {
-                            SendData.Add(14, !OtherValveNotify.BlowdownValve);
+                            SendData.Add((int)SystemEnum.PlcMemoryIndexZK.BlowdownValve, !OtherValveNotify.BlowdownValve);
                             WriteParam(SendData, SystemEnum.ManualValve.BlowdownValve, ScaleType);
                         }
                         break;
@@ -183,7 +183,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     case "RelayTankBlowdownValve":
                         if (WriteParam != null)
                         {
-                            SendData.Add(15, !OtherValveNotify.RelayTankBlowdownValve);
+                            SendData.Add((int)SystemEnum.PlcMemoryIndexZK.RelayTankBlowdownValve, !OtherValveNotify.RelayTankBlowdownValve);
                             WriteParam(SendData, SystemEnum.ManualValve.RelayTankBlowdownValve, ScaleType);
                         }
                         break;
@@ -213,14 +213,14 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         if (WriteParam != null)
                         {
                             // ValveToA_P is written to key 19 and ValveToB_P to key 21.
-                            SendData.Add(19, !OtherValveNotify.ValveToA_P);
+                            SendData.Add((int)SystemEnum.ManualValve.ValveToA_P, !OtherValveNotify.ValveToA_P);
                             WriteParam(SendData, SystemEnum.ManualValve.ValveToA_P, ScaleType);
                         }
                         break;
                     case "ValveToB_P":
                         if (WriteParam != null)
                         {
-                            SendData.Add(21, !OtherValveNotify.ValveToB_P);
+                            SendData.Add((int)SystemEnum.ManualValve.ValveToB_P, !OtherValveNotify.ValveToB_P);
                             WriteParam(SendData, SystemEnum.ManualValve.ValveToB_P, ScaleType);
                         }
                         break;

@@ -112,238 +112,238 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 {
                     switch (index)
                     {
-                        case 1:
+                        case (int)ManualValve.Helix01:
                             BucketRealValue.BucketRealTimeValueNotify_NO_01.HighSpeed = (bool)dicValue[index];
                             break;
-                        case 2:
+                        case (int)ManualValve.Helix02:
                             BucketRealValue.BucketRealTimeValueNotify_NO_02.HighSpeed = (bool)dicValue[index];
                             break;
-                        case 3:
+                        case (int)ManualValve.Helix03:
                             BucketRealValue.BucketRealTimeValueNotify_NO_03.HighSpeed = (bool)dicValue[index];
                             break;
-                        case 4:
+                        case (int)ManualValve.Helix04:
                             BucketRealValue.BucketRealTimeValueNotify_NO_04.HighSpeed = (bool)dicValue[index];
                             break;
-                        case 5:
+                        case (int)ManualValve.Helix05:
                             BucketRealValue.BucketRealTimeValueNotify_NO_05.HighSpeed = (bool)dicValue[index];
                             break;
-                        case 6:
+                        case (int)ManualValve.Helix06:
                             BucketRealValue.BucketRealTimeValueNotify_NO_06.HighSpeed = (bool)dicValue[index];
                             break;
-                        case 7:
+                        case (int)ManualValve.Helix07:
                             BucketRealValue.BucketRealTimeValueNotify_NO_07.HighSpeed = (bool)dicValue[index];
                             break;
-                        case 8:
+                        case (int)ManualValve.Helix08:
                             BucketRealValue.BucketRealTimeValueNotify_NO_08.HighSpeed = (bool)dicValue[index];
                             break;
-                        case 9:
+                        case (int)ManualValve.Helix09:
                             BucketRealValue.BucketRealTimeValueNotify_NO_09.HighSpeed = (bool)dicValue[index];
                             break;
-                        case 10:
+                        case (int)ManualValve.Helix10:
                             BucketRealValue.BucketRealTimeValueNotify_NO_10.HighSpeed = (bool)dicValue[index];
                             break;
-                        case 11:
+                        case (int)ManualValve.Helix11:
                             BucketRealValue.BucketRealTimeValueNotify_NO_11.HighSpeed = (bool)dicValue[index];
                             break;
-                        case 12:
+                        case (int)ManualValve.Helix12:
                             BucketRealValue.BucketRealTimeValueNotify_NO_12.HighSpeed = (bool)dicValue[index];
                             break;
-                        case 13:
+                        case (int)ManualValve.HighLowSpeed:
                             LowSpeedFlagState.Value = (bool)dicValue[index];
                             break;
-                        case 25:
+                        case (int)ManualValve.Vibration_01:
                             BucketRealValue.BucketRealTimeValueNotify_NO_01.Vibration = (bool)dicValue[index];
                             break;
-                        case 26:
+                        case (int)ManualValve.Vibration_02:
                             BucketRealValue.BucketRealTimeValueNotify_NO_02.Vibration = (bool)dicValue[index];
                             break;
-                        case 27:
+                        case (int)ManualValve.Vibration_03:
                             BucketRealValue.BucketRealTimeValueNotify_NO_03.Vibration = (bool)dicValue[index];
                             break;
-                        case 28:
+                        case (int)ManualValve.Vibration_04:
                             BucketRealValue.BucketRealTimeValueNotify_NO_04.Vibration = (bool)dicValue[index];
                             break;
-                        case 29:
+                        case (int)ManualValve.Vibration_05:
                             BucketRealValue.BucketRealTimeValueNotify_NO_05.Vibration = (bool)dicValue[index];
                             break;
-                        case 30:
+                        case (int)ManualValve.Vibration_06:
                             BucketRealValue.BucketRealTimeValueNotify_NO_06.Vibration = (bool)dicValue[index];
                             break;
-                        case 31:
+                        case (int)ManualValve.Vibration_07:
                             BucketRealValue.BucketRealTimeValueNotify_NO_07.Vibration = (bool)dicValue[index];
                             break;
-                        case 32:
+                        case (int)ManualValve.Vibration_08:
                             BucketRealValue.BucketRealTimeValueNotify_NO_08.Vibration = (bool)dicValue[index];
                             break;
-                        case 33:
+                        case (int)ManualValve.Vibration_09:
                             BucketRealValue.BucketRealTimeValueNotify_NO_09.Vibration = (bool)dicValue[index];
                             break;
-                        case 34:
+                        case (int)ManualValve.Vibration_10:
                             BucketRealValue.BucketRealTimeValueNotify_NO_10.Vibration = (bool)dicValue[index];
                             break;
-                        case 35:
+                        case (int)ManualValve.Vibration_11:
                             BucketRealValue.BucketRealTimeValueNotify_NO_11.Vibration = (bool)dicValue[index];
                             break;
-                        case 36:
+                        case (int)ManualValve.Vibration_12:
                             BucketRealValue.BucketRealTimeValueNotify_NO_12.Vibration = (bool)dicValue[index];
                             break;
-                        case 37:
+                        case (int)ManualValve.ManualSuction_01:
                             ManualSuction_01_FlagState.Value = (bool)dicValue[index];
                             break;
-                        case 38:
+                        case (int)ManualValve.ManualSuction_02:
                             ManualSuction_02_FlagState.Value = (bool)dicValue[index];
                             break;
-                        case 39:
+                        case (int)ManualValve.ManualSuction_03:
                             ManualSuction_03_FlagState.Value = (bool)dicValue[index];
                             break;
-                        case 14:
+                        case (int)ManualValve.ScaleDischarge:
                             DischargeFlagState.Value = (bool)dicValue[index];
                             break;
-                        case 15:
+                        case (int)ManualValve.MiddleScaleDischarge:
                             MiddleScaleDischargeFlagState.Value = (bool)dicValue[index];
                             break;
-                        case 51:
+                        case (int)ManualValve.HelixAbsorbing_01:
                             BucketRealValue.BucketRealTimeValueNotify_NO_01.AbsorbingMaterialValve = (bool)dicValue[index];
                             break;
-                        case 52:
+                        case (int)ManualValve.HelixAbsorbing_02:
                             BucketRealValue.BucketRealTimeValueNotify_NO_02.AbsorbingMaterialValve = (bool)dicValue[index];
                             break;
-                        case 53:
+                        case (int)ManualValve.HelixAbsorbing_03:
                             BucketRealValue.BucketRealTimeValueNotify_NO_03.AbsorbingMaterialValve = (bool)dicValue[index];
                             break;
-                        case 54:
+                        case (int)ManualValve.HelixAbsorbing_04:
                             BucketRealValue.BucketRealTimeValueNotify_NO_04.AbsorbingMaterialValve = (bool)dicValue[index];
                             break;
-                        case 55:
+                        case (int)ManualValve.HelixAbsorbing_05:
                             BucketRealValue.BucketRealTimeValueNotify_NO_05.AbsorbingMaterialValve = (bool)dicValue[index];
                             break;
-                        case 56:
+                        case (int)ManualValve.HelixAbsorbing_06:
                             BucketRealValue.BucketRealTimeValueNotify_NO_06.AbsorbingMaterialValve = (bool)dicValue[index];
                             break;
-                        case 57:
+                        case (int)ManualValve.HelixAbsorbing_07:
                             BucketRealValue.BucketRealTimeValueNotify_NO_07.AbsorbingMaterialValve = (bool)dicValue[index];
                             break;
-                        case 58:
+                        case (int)ManualValve.HelixAbsorbing_08:
                             BucketRealValue.BucketRealTimeValueNotify_NO_08.AbsorbingMaterialValve = (bool)dicValue[index];
                             break;
-                        case 59:
+                        case (int)ManualValve.HelixAbsorbing_09:
                             BucketRealValue.BucketRealTimeValueNotify_NO_09.AbsorbingMaterialValve = (bool)dicValue[index];
                             break;
-                        case 60:
+                        case (int)ManualValve.HelixAbsorbing_10:
                             BucketRealValue.BucketRealTimeValueNotify_NO_10.AbsorbingMaterialValve = (bool)dicValue[index];
                             break;
-                        case 61:
+                        case (int)ManualValve.HelixAbsorbing_11:
                             BucketRealValue.BucketRealTimeValueNotify_NO_11.AbsorbingMaterialValve = (bool)dicValue[index];
                             break;
-                        case 62:
+                        case (int)ManualValve.HelixAbsorbing_12:
                             BucketRealValue.BucketRealTimeValueNotify_NO_12.AbsorbingMaterialValve = (bool)dicValue[index];
                             break;
-                        case 101:
+                        case (int)ManualValve.HelixAbsorbing01ManualStartValve01:
                             BucketRealValue.BucketRealTimeValueNotify_NO_01.AbsorbingMaterialValveSetting_01 = (bool)dicValue[index];
                             break;
-                        case 102:
+                        case (int)ManualValve.HelixAbsorbing02ManualStartValve01:
                             BucketRealValue.BucketRealTimeValueNotify_NO_02.AbsorbingMaterialValveSetting_01 = (bool)dicValue[index];
                             break;
-                        case 103:
+                        case (int)ManualValve.HelixAbsorbing03ManualStartValve01:
                             BucketRealValue.BucketRealTimeValueNotify_NO_03.AbsorbingMaterialValveSetting_01 = (bool)dicValue[index];
                             break;
-                        case 104:
+                        case (int)ManualValve.HelixAbsorbing04ManualStartValve01:
                             BucketRealValue.BucketRealTimeValueNotify_NO_04.AbsorbingMaterialValveSetting_01 = (bool)dicValue[index];
                             break;
-                        case 105:
+                        case (int)ManualValve.HelixAbsorbing05ManualStartValve01:
                             BucketRealValue.BucketRealTimeValueNotify_NO_05.AbsorbingMaterialValveSetting_01 = (bool)dicValue[index];
                             break;
-                        case 106:
+                        case (int)ManualValve.HelixAbsorbing06ManualStartValve01:
                             BucketRealValue.BucketRealTimeValueNotify_NO_06.AbsorbingMaterialValveSetting_01 = (bool)dicValue[index];
                             break;
-                        case 107:
+                        case (int)ManualValve.HelixAbsorbing07ManualStartValve01:
                             BucketRealValue.BucketRealTimeValueNotify_NO_07.AbsorbingMaterialValveSetting_01 = (bool)dicValue[index];
                             break;
-                        case 108:
+                        case (int)ManualValve.HelixAbsorbing08ManualStartValve01:
                             BucketRealValue.BucketRealTimeValueNotify_NO_08.AbsorbingMaterialValveSetting_01 = (bool)dicValue[index];
                             break;
-                        case 109:
+                        case (int)ManualValve.HelixAbsorbing09ManualStartValve01:
                             BucketRealValue.BucketRealTimeValueNotify_NO_09.AbsorbingMaterialValveSetting_01 = (bool)dicValue[index];
                             break;
-                        case 110:
+                        case (int)ManualValve.HelixAbsorbing10ManualStartValve01:
                             BucketRealValue.BucketRealTimeValueNotify_NO_10.AbsorbingMaterialValveSetting_01 = (bool)dicValue[index];
                             break;
-                        case 111:
+                        case (int)ManualValve.HelixAbsorbing11ManualStartValve01:
                             BucketRealValue.BucketRealTimeValueNotify_NO_11.AbsorbingMaterialValveSetting_01 = (bool)dicValue[index];
                             break;
-                        case 112:
+                        case (int)ManualValve.HelixAbsorbing12ManualStartValve01:
                             BucketRealValue.BucketRealTimeValueNotify_NO_12.AbsorbingMaterialValveSetting_01 = (bool)dicValue[index];
                             break;
-                        case 113:
+                        case (int)ManualValve.HelixAbsorbing01ManualStartValve02:
                             BucketRealValue.BucketRealTimeValueNotify_NO_01.AbsorbingMaterialValveSetting_02 = (bool)dicValue[index];
                             break;
-                        case 114:
+                        case (int)ManualValve.HelixAbsorbing02ManualStartValve02:
                             BucketRealValue.BucketRealTimeValueNotify_NO_02.AbsorbingMaterialValveSetting_02 = (bool)dicValue[index];
                             break;
-                        case 115:
+                        case (int)ManualValve.HelixAbsorbing03ManualStartValve02:
                             BucketRealValue.BucketRealTimeValueNotify_NO_03.AbsorbingMaterialValveSetting_02 = (bool)dicValue[index];
                             break;
-                        case 116:
+                        case (int)ManualValve.HelixAbsorbing04ManualStartValve02:
                             BucketRealValue.BucketRealTimeValueNotify_NO_04.AbsorbingMaterialValveSetting_02 = (bool)dicValue[index];
                             break;
-                        case 117:
+                        case (int)ManualValve.HelixAbsorbing05ManualStartValve02:
                             BucketRealValue.BucketRealTimeValueNotify_NO_05.AbsorbingMaterialValveSetting_02 = (bool)dicValue[index];
                             break;
-                        case 118:
+                        case (int)ManualValve.HelixAbsorbing06ManualStartValve02:
                             BucketRealValue.BucketRealTimeValueNotify_NO_06.AbsorbingMaterialValveSetting_02 = (bool)dicValue[index];
                             break;
-                        case 119:
+                        case (int)ManualValve.HelixAbsorbing07ManualStartValve02:
                             BucketRealValue.BucketRealTimeValueNotify_NO_07.AbsorbingMaterialValveSetting_02 = (bool)dicValue[index];
                             break;
-                        case 120:
+                        case (int)ManualValve.HelixAbsorbing08ManualStartValve02:
                             BucketRealValue.BucketRealTimeValueNotify_NO_08.AbsorbingMaterialValveSetting_02 = (bool)dicValue[index];
                             break;
-                        case 121:
+                        case (int)ManualValve.HelixAbsorbing09ManualStartValve02:
                             BucketRealValue.BucketRealTimeValueNotify_NO_09.AbsorbingMaterialValveSetting_02 = (bool)dicValue[index];
                             break;
-                        case 122:
+                        case (int)ManualValve.HelixAbsorbing10ManualStartValve02:
                             BucketRealValue.BucketRealTimeValueNotify_NO_10.AbsorbingMaterialValveSetting_02 = (bool)dicValue[index];
                             break;
-                        case 123:
+                        case (int)ManualValve.HelixAbsorbing11ManualStartValve02:
                             BucketRealValue.BucketRealTimeValueNotify_NO_11.AbsorbingMaterialValveSetting_02 = (bool)dicValue[index];
                             break;
-                        case 124:
+                        case (int)ManualValve.HelixAbsorbing12ManualStartValve02:
                             BucketRealValue.BucketRealTimeValueNotify_NO_12.AbsorbingMaterialValveSetting_02 = (bool)dicValue[index];
                             break;
-                        case 125:
+                        case (int)ManualValve.HelixAbsorbing01ManualStartValve03:
                             BucketRealValue.BucketRealTimeValueNotify_NO_01.AbsorbingMaterialValveSetting_03 = (bool)dicValue[index];
                             break;
-                        case 126:
+                        case (int)ManualValve.HelixAbsorbing02ManualStartValve03:
                             BucketRealValue.BucketRealTimeValueNotify_NO_02.AbsorbingMaterialValveSetting_03 = (bool)dicValue[index];
                             break;
-                        case 127:
+                        case (int)ManualValve.HelixAbsorbing03ManualStartValve03:
                             BucketRealValue.BucketRealTimeValueNotify_NO_03.AbsorbingMaterialValveSetting_03 = (bool)dicValue[index];
                             break;
-                        case 128:
+                        case (int)ManualValve.HelixAbsorbing04ManualStartValve03:
                             BucketRealValue.BucketRealTimeValueNotify_NO_04.AbsorbingMaterialValveSetting_03 = (bool)dicValue[index];
                             break;
-                        case 129:
+                        case (int)ManualValve.HelixAbsorbing05ManualStartValve03:
                             BucketRealValue.BucketRealTimeValueNotify_NO_05.AbsorbingMaterialValveSetting_03 = (bool)dicValue[index];
                             break;
-                        case 130:
+                        case (int)ManualValve.HelixAbsorbing06ManualStartValve03:
                             BucketRealValue.BucketRealTimeValueNotify_NO_06.AbsorbingMaterialValveSetting_03 = (bool)dicValue[index];
                             break;
-                        case 131:
+                        case (int)ManualValve.HelixAbsorbing07ManualStartValve03:
                             BucketRealValue.BucketRealTimeValueNotify_NO_07.AbsorbingMaterialValveSetting_03 = (bool)dicValue[index];
                             break;
-                        case 132:
+                        case (int)ManualValve.HelixAbsorbing08ManualStartValve03:
                             BucketRealValue.BucketRealTimeValueNotify_NO_08.AbsorbingMaterialValveSetting_03 = (bool)dicValue[index];
                             break;
-                        case 133:
+                        case (int)ManualValve.HelixAbsorbing09ManualStartValve03:
                             BucketRealValue.BucketRealTimeValueNotify_NO_09.AbsorbingMaterialValveSetting_03 = (bool)dicValue[index];
                             break;
-                        case 134:
+                        case (int)ManualValve.HelixAbsorbing10ManualStartValve03:
                             BucketRealValue.BucketRealTimeValueNotify_NO_10.AbsorbingMaterialValveSetting_03 = (bool)dicValue[index];
                             break;
-                        case 135:
+                        case (int)ManualValve.HelixAbsorbing11ManualStartValve03:
                             BucketRealValue.BucketRealTimeValueNotify_NO_11.AbsorbingMaterialValveSetting_03 = (bool)dicValue[index];
                             break;
-                        case 136:
+                        case (int)ManualValve.HelixAbsorbing12ManualStartValve03:
                             BucketRealValue.BucketRealTimeValueNotify_NO_12.AbsorbingMaterialValveSetting_03 = (bool)dicValue[index];
                             break;
                     }
@@ -376,105 +376,105 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 // The handlers never set the displayed flags themselves. The new state is the
                 // inverse of the last value pushed by RefreshValue, and the screen changes only
                 // when RefreshValue brings the controller's state back.
-                bool cur = false;
+                bool newState = false;
                 Dictionary<int, object> dic = new Dictionary<int, object>();
                 switch (index)
                 {
-                    case 1:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_01.HighSpeed;
-                        dic.Add(index, cur);
+                    case (int)ManualValve.Helix01:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_01.HighSpeed;
+                        dic.Add(index, newState);
                         // Stopping a screw also stops its vibrator in the same write. Vibration
                         // keys sit 24 above the screw keys, so stopping screw 3 sends {3: false,
                         // 27: false}. Starting a screw sends only its own key.
-                        if (!cur)
+                        if (!newState)
                         {
                             dic.Add(index + 24, false);
                         }
                         break;
-                    case 2:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_02.HighSpeed;
-                        dic.Add(index, cur);
-                        if (!cur)
+                    case (int)ManualValve.Helix02:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_02.HighSpeed;
+                        dic.Add(index, newState);
+                        if (!newState)
                         {
                             dic.Add(index + 24, false);
                         }
                         break;
-                    case 3:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_03.HighSpeed;
-                        dic.Add(index, cur);
-                        if (!cur)
+                    case (int)ManualValve.Helix03:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_03.HighSpeed;
+                        dic.Add(index, newState);
+                        if (!newState)
                         {
                             dic.Add(index + 24, false);
                         }
                         break;
-                    case 4:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_04.HighSpeed;
-                        dic.Add(index, cur);
-                        if (!cur)
+                    case (int)ManualValve.Helix04:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_04.HighSpeed;
+                        dic.Add(index, newState);
+                        if (!newState)
                         {
                             dic.Add(index + 24, false);
                         }
                         break;
-                    case 5:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_05.HighSpeed;
-                        dic.Add(index, cur);
-                        if (!cur)
+                    case (int)ManualValve.Helix05:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_05.HighSpeed;
+                        dic.Add(index, newState);
+                        if (!newState)
                         {
                             dic.Add(index + 24, false);
                         }
                         break;
-                    case 6:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_06.HighSpeed;
-                        dic.Add(index, cur);
-                        if (!cur)
+                    case (int)ManualValve.Helix06:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_06.HighSpeed;
+                        dic.Add(index, newState);
+                        if (!newState)
                         {
                             dic.Add(index + 24, false);
                         }
                         break;
-                    case 7:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_07.HighSpeed;
-                        dic.Add(index, cur);
-                        if (!cur)
+                    case (int)ManualValve.Helix07:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_07.HighSpeed;
+                        dic.Add(index, newState);
+                        if (!newState)
                         {
                             dic.Add(index + 24, false);
                         }
                         break;
-                    case 8:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_08.HighSpeed;
-                        dic.Add(index, cur);
-                        if (!cur)
+                    case (int)ManualValve.Helix08:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_08.HighSpeed;
+                        dic.Add(index, newState);
+                        if (!newState)
                         {
                             dic.Add(index + 24, false);
                         }
                         break;
-                    case 9:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_09.HighSpeed;
-                        dic.Add(index, cur);
-                        if (!cur)
+                    case (int)ManualValve.Helix09:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_09.HighSpeed;
+                        dic.Add(index, newState);
+                        if (!newState)
                         {
                             dic.Add(index + 24, false);
                         }
                         break;
-                    case 10:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_10.HighSpeed;
-                        dic.Add(index, cur);
-                        if (!cur)
+                    case (int)ManualValve.Helix10:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_10.HighSpeed;
+                        dic.Add(index, newState);
+                        if (!newState)
                         {
                             dic.Add(index + 24, false);
                         }
                         break;
-                    case 11:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_11.HighSpeed;
-                        dic.Add(index, cur);
-                        if (!cur)
+                    case (int)ManualValve.Helix11:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_11.HighSpeed;
+                        dic.Add(index, newState);
+                        if (!newState)
                         {
                             dic.Add(index + 24, false);
                         }
                         break;
-                    case 12:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_12.HighSpeed;
-                        dic.Add(index, cur);
-                        if (!cur)
+                    case (int)ManualValve.Helix12:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_12.HighSpeed;
+                        dic.Add(index, newState);
+                        if (!newState)
                         {
                             dic.Add(index + 24, false);
                         }
@@ -484,7 +484,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 // Only one screw may run at a time. Turning a screw off is never blocked. Turning
                 // one on is refused while any other bucket reports HighSpeed, and in that case
                 // nothing is sent.
-                if (cur)
+                if (newState)
                 {
                     Type type = BucketRealValue.GetType();
                     PropertyInfo[] propInfoList = type.GetProperties();
@@ -493,7 +493,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     // BucketRealTimeValueNotify, so each one must be of that type and non-null. A
                     // property of any other kind makes this line throw into the catch below, and
                     // the screw is not started. The clicked bucket is off at this point (that is
-                    // why cur is true), so it never counts itself, and count is the number of
+                    // why newState is true), so it never counts itself, and count is the number of
                     // other running screws.
                     int count = propInfoList.Where(c => ((BucketRealTimeValueNotify)c.GetValue(BucketRealValue, null)).HighSpeed == true).Count();
 
@@ -532,7 +532,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 string tag = g.Tag.ToString();
 
                 int index = int.Parse(tag);
-                bool cur = false;
+                bool newState = false;
                 Dictionary<int, object> dic = new Dictionary<int, object>();
 
                 // This stays 0 when none of the three setting flags is set. The switch below then
@@ -541,8 +541,8 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
 
                 switch (index)
                 {
-                    case 1:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_01.AbsorbingMaterialValve;
+                    case (int)ManualValve.Helix01:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_01.AbsorbingMaterialValve;
                         // The first true flag wins, in the order Setting_01, Setting_02,
                         // Setting_03. A bucket with several flags set is therefore checked only
                         // against its lowest-numbered group.
@@ -563,12 +563,12 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         // PLCBucketNo go in the same write under the fixed keys 72 and 71. Opening
                         // bucket 1 sends {51: true, 72: AreaNo, 71: PLCBucketNo}, and closing it
                         // sends the same keys with false.
-                        dic.Add(index + 50, cur);
-                        dic.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_01.AreaNo);
-                        dic.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_01.PLCBucketNo);
+                        dic.Add(index + 50, newState);
+                        dic.Add((int)ManualValve.AreaNo, BucketRealValue.BucketRealTimeValueNotify_NO_01.AreaNo);
+                        dic.Add((int)ManualValve.PLCBucketNo, BucketRealValue.BucketRealTimeValueNotify_NO_01.PLCBucketNo);
                         break;
-                    case 2:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_02.AbsorbingMaterialValve;
+                    case (int)ManualValve.Helix02:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_02.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_02.AbsorbingMaterialValveSetting_01)
                         {
                             absorbingMaterialValveSettingNum = 1;
@@ -582,12 +582,12 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                             absorbingMaterialValveSettingNum = 3;
                         }
 
-                        dic.Add(index + 50, cur);
-                        dic.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_02.AreaNo);
-                        dic.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_02.PLCBucketNo);
+                        dic.Add(index + 50, newState);
+                        dic.Add((int)ManualValve.AreaNo, BucketRealValue.BucketRealTimeValueNotify_NO_02.AreaNo);
+                        dic.Add((int)ManualValve.PLCBucketNo, BucketRealValue.BucketRealTimeValueNotify_NO_02.PLCBucketNo);
                         break;
-                    case 3:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_03.AbsorbingMaterialValve;
+                    case (int)ManualValve.Helix03:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_03.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_03.AbsorbingMaterialValveSetting_01)
                         {
                             absorbingMaterialValveSettingNum = 1;
@@ -601,12 +601,12 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                             absorbingMaterialValveSettingNum = 3;
                         }
 
-                        dic.Add(index + 50, cur);
-                        dic.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_03.AreaNo);
-                        dic.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_03.PLCBucketNo);
+                        dic.Add(index + 50, newState);
+                        dic.Add((int)ManualValve.AreaNo, BucketRealValue.BucketRealTimeValueNotify_NO_03.AreaNo);
+                        dic.Add((int)ManualValve.PLCBucketNo, BucketRealValue.BucketRealTimeValueNotify_NO_03.PLCBucketNo);
                         break;
-                    case 4:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_04.AbsorbingMaterialValve;
+                    case (int)ManualValve.Helix04:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_04.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_04.AbsorbingMaterialValveSetting_01)
                         {
                             absorbingMaterialValveSettingNum = 1;
@@ -620,12 +620,12 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                             absorbingMaterialValveSettingNum = 3;
                         }
 
-                        dic.Add(index + 50, cur);
-                        dic.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_04.AreaNo);
-                        dic.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_04.PLCBucketNo);
+                        dic.Add(index + 50, newState);
+                        dic.Add((int)ManualValve.AreaNo, BucketRealValue.BucketRealTimeValueNotify_NO_04.AreaNo);
+                        dic.Add((int)ManualValve.PLCBucketNo, BucketRealValue.BucketRealTimeValueNotify_NO_04.PLCBucketNo);
                         break;
-                    case 5:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_05.AbsorbingMaterialValve;
+                    case (int)ManualValve.Helix05:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_05.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_05.AbsorbingMaterialValveSetting_01)
                         {
                             absorbingMaterialValveSettingNum = 1;
@@ -639,12 +639,12 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                             absorbingMaterialValveSettingNum = 3;
                         }
 
-                        dic.Add(index + 50, cur);
-                        dic.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_05.AreaNo);
-                        dic.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_05.PLCBucketNo);
+                        dic.Add(index + 50, newState);
+                        dic.Add((int)ManualValve.AreaNo, BucketRealValue.BucketRealTimeValueNotify_NO_05.AreaNo);
+                        dic.Add((int)ManualValve.PLCBucketNo, BucketRealValue.BucketRealTimeValueNotify_NO_05.PLCBucketNo);
                         break;
-                    case 6:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_06.AbsorbingMaterialValve;
+                    case (int)ManualValve.Helix06:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_06.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_06.AbsorbingMaterialValveSetting_01)
                         {
                             absorbingMaterialValveSettingNum = 1;
@@ -658,12 +658,12 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                             absorbingMaterialValveSettingNum = 3;
                         }
 
-                        dic.Add(index + 50, cur);
-                        dic.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_06.AreaNo);
-                        dic.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_06.PLCBucketNo);
+                        dic.Add(index + 50, newState);
+                        dic.Add((int)ManualValve.AreaNo, BucketRealValue.BucketRealTimeValueNotify_NO_06.AreaNo);
+                        dic.Add((int)ManualValve.PLCBucketNo, BucketRealValue.BucketRealTimeValueNotify_NO_06.PLCBucketNo);
                         break;
-                    case 7:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_07.AbsorbingMaterialValve;
+                    case (int)ManualValve.Helix07:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_07.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_07.AbsorbingMaterialValveSetting_01)
                         {
                             absorbingMaterialValveSettingNum = 1;
@@ -677,12 +677,12 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                             absorbingMaterialValveSettingNum = 3;
                         }
 
-                        dic.Add(index + 50, cur);
-                        dic.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_07.AreaNo);
-                        dic.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_07.PLCBucketNo);
+                        dic.Add(index + 50, newState);
+                        dic.Add((int)ManualValve.AreaNo, BucketRealValue.BucketRealTimeValueNotify_NO_07.AreaNo);
+                        dic.Add((int)ManualValve.PLCBucketNo, BucketRealValue.BucketRealTimeValueNotify_NO_07.PLCBucketNo);
                         break;
-                    case 8:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_08.AbsorbingMaterialValve;
+                    case (int)ManualValve.Helix08:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_08.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_08.AbsorbingMaterialValveSetting_01)
                         {
                             absorbingMaterialValveSettingNum = 1;
@@ -696,12 +696,12 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                             absorbingMaterialValveSettingNum = 3;
                         }
 
-                        dic.Add(index + 50, cur);
-                        dic.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_08.AreaNo);
-                        dic.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_08.PLCBucketNo);
+                        dic.Add(index + 50, newState);
+                        dic.Add((int)ManualValve.AreaNo, BucketRealValue.BucketRealTimeValueNotify_NO_08.AreaNo);
+                        dic.Add((int)ManualValve.PLCBucketNo, BucketRealValue.BucketRealTimeValueNotify_NO_08.PLCBucketNo);
                         break;
-                    case 9:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_09.AbsorbingMaterialValve;
+                    case (int)ManualValve.Helix09:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_09.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_09.AbsorbingMaterialValveSetting_01)
                         {
                             absorbingMaterialValveSettingNum = 1;
@@ -715,12 +715,12 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                             absorbingMaterialValveSettingNum = 3;
                         }
 
-                        dic.Add(index + 50, cur);
-                        dic.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_09.AreaNo);
-                        dic.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_09.PLCBucketNo);
+                        dic.Add(index + 50, newState);
+                        dic.Add((int)ManualValve.AreaNo, BucketRealValue.BucketRealTimeValueNotify_NO_09.AreaNo);
+                        dic.Add((int)ManualValve.PLCBucketNo, BucketRealValue.BucketRealTimeValueNotify_NO_09.PLCBucketNo);
                         break;
-                    case 10:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_10.AbsorbingMaterialValve;
+                    case (int)ManualValve.Helix10:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_10.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_10.AbsorbingMaterialValveSetting_01)
                         {
                             absorbingMaterialValveSettingNum = 1;
@@ -734,12 +734,12 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                             absorbingMaterialValveSettingNum = 3;
                         }
 
-                        dic.Add(index + 50, cur);
-                        dic.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_10.AreaNo);
-                        dic.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_10.PLCBucketNo);
+                        dic.Add(index + 50, newState);
+                        dic.Add((int)ManualValve.AreaNo, BucketRealValue.BucketRealTimeValueNotify_NO_10.AreaNo);
+                        dic.Add((int)ManualValve.PLCBucketNo, BucketRealValue.BucketRealTimeValueNotify_NO_10.PLCBucketNo);
                         break;
-                    case 11:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_11.AbsorbingMaterialValve;
+                    case (int)ManualValve.Helix11:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_11.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_11.AbsorbingMaterialValveSetting_01)
                         {
                             absorbingMaterialValveSettingNum = 1;
@@ -753,12 +753,12 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                             absorbingMaterialValveSettingNum = 3;
                         }
 
-                        dic.Add(index + 50, cur);
-                        dic.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_11.AreaNo);
-                        dic.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_11.PLCBucketNo);
+                        dic.Add(index + 50, newState);
+                        dic.Add((int)ManualValve.AreaNo, BucketRealValue.BucketRealTimeValueNotify_NO_11.AreaNo);
+                        dic.Add((int)ManualValve.PLCBucketNo, BucketRealValue.BucketRealTimeValueNotify_NO_11.PLCBucketNo);
                         break;
-                    case 12:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_12.AbsorbingMaterialValve;
+                    case (int)ManualValve.Helix12:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_12.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_12.AbsorbingMaterialValveSetting_01)
                         {
                             absorbingMaterialValveSettingNum = 1;
@@ -772,15 +772,15 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                             absorbingMaterialValveSettingNum = 3;
                         }
 
-                        dic.Add(index + 50, cur);
-                        dic.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_12.AreaNo);
-                        dic.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_12.PLCBucketNo);
+                        dic.Add(index + 50, newState);
+                        dic.Add((int)ManualValve.AreaNo, BucketRealValue.BucketRealTimeValueNotify_NO_12.AreaNo);
+                        dic.Add((int)ManualValve.PLCBucketNo, BucketRealValue.BucketRealTimeValueNotify_NO_12.PLCBucketNo);
                         break;
                 }
 
-                // The clicked bucket's valve is closed when cur is true, so the group count below
-                // never includes it.
-                if (cur)
+                // The clicked bucket's valve is closed when newState is true, so the group count
+                // below never includes it.
+                if (newState)
                 {
                     Type type = BucketRealValue.GetType();
                     PropertyInfo[] propInfoList = type.GetProperties();
@@ -841,65 +841,65 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 string tag = g.Tag.ToString();
 
                 int index = int.Parse(tag);
-                bool cur = false;
+                bool newState = false;
                 bool isOpenHelix = false;
-                // A tag outside 1–12 leaves cur false. The check below is then skipped, and false
-                // is sent under tag plus 24.
+                // A tag outside 1–12 leaves newState false. The check below is then skipped, and
+                // false is sent under tag plus 24.
                 switch (index)
                 {
-                    case 1:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_01.Vibration;
+                    case (int)ManualValve.Helix01:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_01.Vibration;
                         isOpenHelix = BucketRealValue.BucketRealTimeValueNotify_NO_01.HighSpeed;
                         break;
-                    case 2:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_02.Vibration;
+                    case (int)ManualValve.Helix02:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_02.Vibration;
                         isOpenHelix = BucketRealValue.BucketRealTimeValueNotify_NO_02.HighSpeed;
                         break;
-                    case 3:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_03.Vibration;
+                    case (int)ManualValve.Helix03:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_03.Vibration;
                         isOpenHelix = BucketRealValue.BucketRealTimeValueNotify_NO_03.HighSpeed;
                         break;
-                    case 4:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_04.Vibration;
+                    case (int)ManualValve.Helix04:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_04.Vibration;
                         isOpenHelix = BucketRealValue.BucketRealTimeValueNotify_NO_04.HighSpeed;
                         break;
-                    case 5:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_05.Vibration;
+                    case (int)ManualValve.Helix05:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_05.Vibration;
                         isOpenHelix = BucketRealValue.BucketRealTimeValueNotify_NO_05.HighSpeed;
                         break;
-                    case 6:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_06.Vibration;
+                    case (int)ManualValve.Helix06:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_06.Vibration;
                         isOpenHelix = BucketRealValue.BucketRealTimeValueNotify_NO_06.HighSpeed;
                         break;
-                    case 7:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_07.Vibration;
+                    case (int)ManualValve.Helix07:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_07.Vibration;
                         isOpenHelix = BucketRealValue.BucketRealTimeValueNotify_NO_07.HighSpeed;
                         break;
-                    case 8:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_08.Vibration;
+                    case (int)ManualValve.Helix08:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_08.Vibration;
                         isOpenHelix = BucketRealValue.BucketRealTimeValueNotify_NO_08.HighSpeed;
                         break;
-                    case 9:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_09.Vibration;
+                    case (int)ManualValve.Helix09:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_09.Vibration;
                         isOpenHelix = BucketRealValue.BucketRealTimeValueNotify_NO_09.HighSpeed;
                         break;
-                    case 10:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_10.Vibration;
+                    case (int)ManualValve.Helix10:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_10.Vibration;
                         isOpenHelix = BucketRealValue.BucketRealTimeValueNotify_NO_10.HighSpeed;
                         break;
-                    case 11:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_11.Vibration;
+                    case (int)ManualValve.Helix11:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_11.Vibration;
                         isOpenHelix = BucketRealValue.BucketRealTimeValueNotify_NO_11.HighSpeed;
                         break;
-                    case 12:
-                        cur = !BucketRealValue.BucketRealTimeValueNotify_NO_12.Vibration;
+                    case (int)ManualValve.Helix12:
+                        newState = !BucketRealValue.BucketRealTimeValueNotify_NO_12.Vibration;
                         isOpenHelix = BucketRealValue.BucketRealTimeValueNotify_NO_12.HighSpeed;
                         break;
                 }
 
                 // A vibrator may only be started while that bucket's screw reports HighSpeed.
                 // Stopping it is always allowed.
-                if (cur)
+                if (newState)
                 {
                     if (!isOpenHelix)
                     {
@@ -914,7 +914,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 Dictionary<int, object> dic = new Dictionary<int, object>();
                 // Vibration keys are the bucket number plus 24, so bucket 2 sends key 26. This
                 // matches cases 25–36 in RefreshValue and the key that stopping a screw clears.
-                dic.Add(index + 24, cur);
+                dic.Add(index + 24, newState);
                 WriteParam(dic, ManualValve.Helix, ScaleType);
             }
             catch (Exception ex)
@@ -937,30 +937,30 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 string tag = g.Tag.ToString();
 
                 int index = int.Parse(tag);
-                bool cur = false;
+                bool newState = false;
                 // The tag doubles as the write key. Key 13 (low speed) and keys 37–39 (manual
                 // suction) go out unchanged, and RefreshValue reads the same keys back into the
-                // same flags. A tag not listed here leaves cur false, and false is sent under that
-                // tag.
+                // same flags. A tag not listed here leaves newState false, and false is sent under
+                // that tag.
                 switch (index)
                 {
-                    case 13:
-                        cur = !LowSpeedFlagState.Value;
+                    case (int)ManualValve.HighLowSpeed:
+                        newState = !LowSpeedFlagState.Value;
                         break;
-                    case 37:
-                        cur = !ManualSuction_01_FlagState.Value;
+                    case (int)ManualValve.ManualSuction_01:
+                        newState = !ManualSuction_01_FlagState.Value;
                         break;
-                    case 38:
-                        cur = !ManualSuction_02_FlagState.Value;
+                    case (int)ManualValve.ManualSuction_02:
+                        newState = !ManualSuction_02_FlagState.Value;
                         break;
-                    case 39:
-                        cur = !ManualSuction_03_FlagState.Value;
+                    case (int)ManualValve.ManualSuction_03:
+                        newState = !ManualSuction_03_FlagState.Value;
                         break;
 
                 }
 
                 Dictionary<int, object> dic = new Dictionary<int, object>();
-                dic.Add(index, cur);
+                dic.Add(index, newState);
                 WriteParam(dic, ManualValve.Helix, ScaleType);
             }
             catch (Exception ex)
@@ -980,10 +980,10 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
             try
             {
                 Dictionary<int, object> dic = new Dictionary<int, object>();
-                Image c = (Image)sender;
+                Image img = (Image)sender;
                 // The Image's Tag string selects both the key and the valve type. An unknown tag
                 // sends nothing.
-                switch (c.Tag.ToString())
+                switch (img.Tag.ToString())
                 {
                     case "AirMachine":
                         // A write happens only while a listener is attached to WriteParam. With no
@@ -993,7 +993,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                             // Key 13 is also the low-speed key, which the low-speed grid sends
                             // with ManualValve.Helix. Here it goes out with ManualValve.AirMachine
                             // and the inverse of the key-13 state that RefreshValue keeps.
-                            dic.Add(13, !LowSpeedFlagState.Value);
+                            dic.Add((int)ManualValve.AirMachine, !LowSpeedFlagState.Value);
                             WriteParam(dic, ManualValve.AirMachine, ScaleType);
                         }
                         break;
@@ -1002,7 +1002,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         {
                             // Key 14 is the key RefreshValue writes into DischargeFlagState, and
                             // the discharge image's opacity follows that flag.
-                            dic.Add(14, !DischargeFlagState.Value);
+                            dic.Add((int)ManualValve.ScaleDischarge, !DischargeFlagState.Value);
                             WriteParam(dic, ManualValve.BlowdownValve, ScaleType);
                         }
                         break;
@@ -1011,7 +1011,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         {
                             // MiddleScaleDischargeFlagState is bound to no element. It only holds
                             // the key-15 state so that this branch can send its inverse.
-                            dic.Add(15, !MiddleScaleDischargeFlagState.Value);
+                            dic.Add((int)ManualValve.MiddleScaleDischarge, !MiddleScaleDischargeFlagState.Value);
                             WriteParam(dic, ManualValve.RelayTankBlowdownValve, ScaleType);
                         }
                         break;

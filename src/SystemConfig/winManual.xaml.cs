@@ -90,9 +90,9 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                                 {
                                     // Machine types 2 and 3 use different panel classes from types
                                     // 0 and 1, but the same mode numbering.
-                                    ucBaseManual manualPSS = new ucManualPSM(systemSetting, RealTimeValue[i], (ManualModeType)(i + 4));
-                                    manualPSS.WriteParam += ubm_WriteParam;
-                                    spBody.Children.Add(manualPSS);
+                                    ucBaseManual manualPSM = new ucManualPSM(systemSetting, RealTimeValue[i], (ManualModeType)(i + 4));
+                                    manualPSM.WriteParam += ubm_WriteParam;
+                                    spBody.Children.Add(manualPSM);
                                 }
                                 else
                                 {
@@ -137,9 +137,9 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                                 }
                                 else            //若为液料单段
                                 {
-                                    ucBaseManual manualLS = new ucManualLSML(systemSetting, RealTimeValue[i], (ManualModeType)(i + 1));
-                                    manualLS.WriteParam += ubm_WriteParam;
-                                    this.spBody.Children.Add(manualLS);
+                                    ucBaseManual manualLSML = new ucManualLSML(systemSetting, RealTimeValue[i], (ManualModeType)(i + 1));
+                                    manualLSML.WriteParam += ubm_WriteParam;
+                                    this.spBody.Children.Add(manualLSML);
                                 }
                             }
                         }

@@ -62,8 +62,8 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     if (WriteParam != null)
                     {
                         dicValue.Add(VNum, false);
-                        dicValue.Add(17, 0);
-                        dicValue.Add(18, 0);
+                        dicValue.Add((int)PlcMemoryIndexZK.BucketNo, 0);
+                        dicValue.Add((int)PlcMemoryIndexZK.AreaNo, 0);
                         WriteParam(dicValue, (ManualValve)VNum,(ManualModeType)ScaleNo);
                     }
                 }
@@ -107,8 +107,8 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     // Opening writes the valve together with its bucket and area, so the target
                     // knows where the material comes from.
                     dicValue.Add(VNum, true);
-                    dicValue.Add(17, bucketNo);
-                    dicValue.Add(18, Area);
+                    dicValue.Add((int)PlcMemoryIndexZK.BucketNo, bucketNo);
+                    dicValue.Add((int)PlcMemoryIndexZK.AreaNo, Area);
                     if (WriteParam != null)
                     {
                         WriteParam(dicValue, (ManualValve)VNum, (ManualModeType)ScaleNo);
@@ -134,24 +134,24 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                 // current state, so a click toggles the valve. Any other tag does nothing.
                 switch (int.Parse(tag))
                 {
-                    case 14:
+                    case (int)ManualValve.BlowdownValve:
                         if (WriteParam != null)
                         {
-                            dicValue.Add(14, !OtherValveNotify.BlowdownValve);
+                            dicValue.Add((int)PlcMemoryIndexZK.BlowdownValve, !OtherValveNotify.BlowdownValve);
                             WriteParam(dicValue, ManualValve.BlowdownValve,(ManualModeType)this.ScaleNo);
                         }
                         break;
-                    case 15:
+                    case (int)ManualValve.RelayTankBlowdownValve:
                         if (WriteParam != null)
                         {
-                            dicValue.Add(15, !OtherValveNotify.RelayTankBlowdownValve);
+                            dicValue.Add((int)PlcMemoryIndexZK.RelayTankBlowdownValve, !OtherValveNotify.RelayTankBlowdownValve);
                             WriteParam(dicValue, ManualValve.RelayTankBlowdownValve, (ManualModeType)this.ScaleNo);
                         }
                         break;
-                    case 16:
+                    case (int)ManualValve.AirBlowingValveForLiquid:
                         if (WriteParam != null)
                         {
-                            dicValue.Add(16, !OtherValveNotify.AirBlowingValveForLiquid);
+                            dicValue.Add((int)PlcMemoryIndexZK.AirBlowingValveForLiquid, !OtherValveNotify.AirBlowingValveForLiquid);
                             WriteParam(dicValue, ManualValve.AirBlowingValveForLiquid, (ManualModeType)this.ScaleNo);
                         }
                         break;

@@ -69,8 +69,8 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     if (WriteParam != null)
                     {
                         dicParam.Add(VNum, false);
-                        dicParam.Add(17, 0);
-                        dicParam.Add(18, 0);
+                        dicParam.Add((int)PlcMemoryIndexZK.BucketNo, 0);
+                        dicParam.Add((int)PlcMemoryIndexZK.AreaNo, 0);
                         WriteParam(dicParam, (ManualValve)VNum, (ManualModeType)ScaleNo);
                     }
 
@@ -117,8 +117,8 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     // On open, 17 carries the PLC bucket number and 18 the area number, next to
                     // the valve flag.
                     dicParam.Add(VNum, true);
-                    dicParam.Add(17, BucketNo);
-                    dicParam.Add(18, AreaNo);
+                    dicParam.Add((int)PlcMemoryIndexZK.BucketNo, BucketNo);
+                    dicParam.Add((int)PlcMemoryIndexZK.AreaNo, AreaNo);
 
                     if (WriteParam != null)
                         WriteParam(dicParam, (ManualValve)VNum, (ManualModeType)ScaleNo);
@@ -152,7 +152,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                             // This toggles by writing the opposite of the last notified state. Air
                             // uses 13, the weighing-bucket blowdown 14, and the relay-tank
                             // blowdown 15.
-                            dicParam.Add(13, !OtherValveNotify.AirMachine);
+                            dicParam.Add((int)ManualValve.AirMachine, !OtherValveNotify.AirMachine);
                             WriteParam(dicParam, ManualValve.AirMachine, (ManualModeType)ScaleNo);
                         }
                         break;
@@ -160,7 +160,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         //称量料桶吹塵閥On/Off
                         if (WriteParam != null)
                         {
-                            dicParam.Add(14, !OtherValveNotify.BlowdownValve);
+                            dicParam.Add((int)PlcMemoryIndexZK.BlowdownValve, !OtherValveNotify.BlowdownValve);
                             WriteParam(dicParam, ManualValve.BlowdownValve, (ManualModeType)ScaleNo);
                         }
                         break;
@@ -168,7 +168,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         //中间料桶吹塵閥On/Off
                         if (WriteParam != null)
                         {
-                            dicParam.Add(15, !OtherValveNotify.RelayTankBlowdownValve);
+                            dicParam.Add((int)PlcMemoryIndexZK.RelayTankBlowdownValve, !OtherValveNotify.RelayTankBlowdownValve);
                             WriteParam(dicParam, ManualValve.RelayTankBlowdownValve, (ManualModeType)ScaleNo);
                         }
                         break;
