@@ -49,7 +49,7 @@ namespace Melvirix.AutoWeighingSystem.Business.PropertyUI
         private bool _DeputySaidReadValueOverRange = false;
         private bool _DeputyCommunicationAnomaly = false;
         private bool _DeputyMiddleBucketMotionMotorOverload = false;
-        private bool _DeputyHostMotorOverload = false;
+        private bool _DeputyMotorOverload = false;
         private bool _DeputyScrap = false;
         private bool _DeputymiddleBucketScrap = false;
         private bool _DeputyStorageBucketVibrationMotorOverload = false;

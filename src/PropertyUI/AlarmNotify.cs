@@ -621,13 +621,10 @@ namespace Melvirix.AutoWeighingSystem.Business.PropertyUI
         /// </summary>
         public bool DeputyMotorOverload
         {
-            // The backing field is _DeputyHostMotorOverload, but the ImportantAlarm key is the
-            // property name "DeputyMotorOverload". Searching for the field name will not find the
-            // key.
-            get { return _DeputyHostMotorOverload; }
+            get { return _DeputyMotorOverload; }
             set
             {
-                if (_DeputyHostMotorOverload != value)
+                if (_DeputyMotorOverload != value)
                 {
                     if (value)
                     {
@@ -650,7 +647,7 @@ namespace Melvirix.AutoWeighingSystem.Business.PropertyUI
                     }
                     // As in every setter here, the field is assigned last, after the listeners
                     // have been notified.
-                    _DeputyHostMotorOverload = value;
+                    _DeputyMotorOverload = value;
                 }
             }
         }
