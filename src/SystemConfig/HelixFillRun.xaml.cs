@@ -404,8 +404,8 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                     {
                         #region 高料位
 
-                        // Handles 301–312 and 501–512 reach ShowBucektLevel with IsHigh false, and
-                        // 401–412 and 601–612 with IsHigh true. The last argument alone decides
+                        // Handles 301–312 and 501–512 reach ShowBucektLevel with IsHigh true, and
+                        // 401–412 and 601–612 with IsHigh false. The last argument alone decides
                         // which flag is written.
                         case 301:
                         case 302:
@@ -420,7 +420,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         case 311:
                         case 312:
                             {
-                                ShowBucektLevel(true, item.ClientHandle, item.BooleanValue, false);
+                                ShowBucektLevel(true, item.ClientHandle, item.BooleanValue, true);
                             }
                             break;
 
@@ -441,7 +441,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         case 411:
                         case 412:
                             {
-                                ShowBucektLevel(true, item.ClientHandle, item.BooleanValue, true);
+                                ShowBucektLevel(true, item.ClientHandle, item.BooleanValue, false);
                             }
                             break;
 
@@ -462,7 +462,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         case 511:
                         case 512:
                             {
-                                ShowBucektLevel(false, item.ClientHandle, item.BooleanValue, false);
+                                ShowBucektLevel(false, item.ClientHandle, item.BooleanValue, true);
                             }
                             break;
 
@@ -483,7 +483,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                         case 611:
                         case 612:
                             {
-                                ShowBucektLevel(false, item.ClientHandle, item.BooleanValue, true);
+                                ShowBucektLevel(false, item.ClientHandle, item.BooleanValue, false);
                             }
                             break;
 
@@ -744,13 +744,13 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
 
                             if (BucketSettingNotify != null)
                             {
-                                // IsHigh true sets HighLevel and subtracts 400 (M) or 600 (A) from
-                                // the handle. IsHigh false sets LowLevel and subtracts 300 (M) or
-                                // 500 (A). Example: handle 403 with M true sets HighLevel on the
+                                // IsHigh true sets HighLevel and subtracts 300 (M) or 500 (A) from
+                                // the handle. IsHigh false sets LowLevel and subtracts 400 (M) or
+                                // 600 (A). Example: handle 303 with M true sets HighLevel on the
                                 // box with BucketNo 3.
                                 if (IsHigh)
                                 {
-                                    if (BucketSettingNotify.BucketNo == (M ? ClientHandle - 400 : ClientHandle - 600))
+                                    if (BucketSettingNotify.BucketNo == (M ? ClientHandle - 300 : ClientHandle - 500))
                                     {
                                         BucketSettingNotify.HighLevel = Value;
                                         break;
@@ -758,7 +758,7 @@ namespace Melvirix.AutoWeighingSystem.Business.SystemConfig
                                 }
                                 else
                                 {
-                                    if (BucketSettingNotify.BucketNo == (M ? ClientHandle - 300 : ClientHandle - 500))
+                                    if (BucketSettingNotify.BucketNo == (M ? ClientHandle - 400 : ClientHandle - 600))
                                     {
                                         BucketSettingNotify.LowLevel = Value;
                                         break;
